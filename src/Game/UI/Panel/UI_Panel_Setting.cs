@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+using Sirenix.Utilities;
+using System;
+using UserData;
+
+namespace Game.UI.Panel
+{
+    /// <summary>
+    /// Settings panel for resolution, volumes and frame rate.
+    /// </summary>
+    public class UI_Panel_Setting : UI_Panel_Base
+    {
+        public override void On_Init()
+        {
+            #region 分辨率
+            TMP_Dropdown dropdown_Pixel = Get_Control<TMP_Dropdown>("Dropdown_Pixel");
+            // Clear runs before the null check below, so a missing dropdown throws here.
+            dropdown_Pixel.options.Clear();
+            if (dropdown_Pixel != null)
+            {
+                List<string> options = new List<string>();
+                // On Android each entry is height:width, and on a Windows player it is
+                // width:height. The handler passes the first number as x and the second as y.
+                if (Application.platform == RuntimePlatform.Android)
+                {
+                    foreach (var res in Settings.data.Device_Resolution_All)
+                    {
+                        // A 1080 by 2400 screen becomes "2400:1080".
+                        string str = string.Format("{0}:{1}", res.height, res.width);
+                        options.Add(str);
+                    }
+                }
+                if (Application.platform == RuntimePlatform.WindowsPlayer)
+                {
+                    foreach (var res in Settings.data.Device_Resolution_All)
+                    {
+                        string str = string.Format("{0}:{1}", res.width, res.height);
+                        options.Add(str);
+                    }
+                }
+                dropdown_Pixel.AddOptions(options);
+                dropdown_Pixel.onValueChanged.AddListener(delegate
+                {
+                    string[] ss = dropdown_Pixel.options[dropdown_Pixel.value].text.Split(":");
+                    if (ss.Length > 1)
+                    {
+                        Settings.Set_Resolution(new Vector2Int(int.Parse(ss[0]), int.Parse(ss[1])), true);
+                    }
+                });
+                // Picks the last entry. If options is empty this sets the value to -1.
+                dropdown_Pixel.value = dropdown_Pixel.options.Count - 1;
+            }
+            #endregion
+
+            #region 音量
+            Get_Control<Button>("Btn_Close").onClick.AddListener(() =>
+            {
+                UI_Module.Hide_Panel(gameObject);
+                // Deactivated here as well as hidden through UI_Module.
+                gameObject.SetActive(false);
+            });
+
+            // Each slider is set from the saved data before its listener is added, so that first
+            // set does not go to Audio_Mgr.
+            Get_Control<Slider>("Slider_SFX").value = Settings.data.Audio_Volume_SFX;
+            Get_Control<Slider>("Slider_SFX").onValueChanged.AddListener((value) =>
+            {
+                Singleton_Mono<Audio.Audio_Mgr>.Singleton.Set_Audio_Volume_SFX(value);
+            });
+            Get_Control<Slider>("Slider_BGM").value = Settings.data.Audio_Volume_BGM;
+            Get_Control<Slider>("Slider_BGM").onValueChanged.AddListener((value) =>
+            {
+                Singleton_Mono<Audio.Audio_Mgr>.Singleton.Set_Audio_Volume_BGM(value);
+            });
+            #endregion
+
+            #region 帧率
+            Slider fps_Slider = Get_Control<Slider>("Slider_FPS");
+            if (fps_Slider != null)
+            {
+                fps_Slider.TryGetComponent(out UI_Text fps_Text);
+                // The listener is added before the value is set, so setting FPS_Cur runs it and
+                // updates the label.
+                fps_Slider.onValueChanged.AddListener((value) =>
+                {
+                    fps_Text.Set_Text(fps_Slider.value, true);
+                    Settings.Set_FPS((int)value);
+                });
+                fps_Slider.value = Settings.data.FPS_Cur;
+                // The range is set after the value, so Unity clamps FPS_Cur to the old range. If
+                // the old range is 0 to 1, a saved 60 ends up as 1.
+                fps_Slider.minValue = Settings.data.FPS_Range.x;
+                fps_Slider.maxValue = Settings.data.FPS_Range.y;
+                fps_Slider.wholeNumbers = true;
+            } 
+            #endregion
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using Game;
+using Game.Character;
+using Game.Skill;
+using Game.Spawn;
+using UnityEngine;
+
+public class Skill_Base_10 : Skill_Base
+{
+    protected override void On_Skill_Init() {
+        
+    }
+
+    protected override bool On_Skill_Release() {
+        
+        return true;
+    }
+
+    /// <summary>
+    /// Applies the change to both the spawn prefab and every live character in the group, so later
+    /// spawns match the current ones.
+    /// </summary>
+    protected override void On_Skill_Lv_Change_Re_Data() {
+        //攻击变成烈性土豆
+        Character_Base character;
+        // The prefab may lack a Character_Base, so the calls below use null-conditional access.
+        Spawn_Mgr.Singleton.Get_Prefab_Real(info.tag).TryGetComponent(out character);   //检测预制体
+        //玩家{'★★★':羽毛蛋弓; '★★★★',富贫弓;'★★★★★',电气核心能量弓}
+        character?.Weapon.Set_Weapon_Model(info.quality-1);
+        //添加增益                                                 
+        character?.data.Add_Data_Modify(new Character_Data_Base(){name=Skill_Name(),
+            damage_Distance=(int)data.Data_Final.value    //增益数值(Data 终值)
+        },false);
+
+        // Each level change adds another modify entry named after this skill. The value is
+        // truncated to int, so 2.9 becomes 2.
+        foreach (var item in Character_Mgr.Singleton.Get_Character_Group(info.tag))   //挨个设置
+        {
+            //玩家{'★★★':羽毛蛋弓; '★★★★',富贫弓;'★★★★★',电气核心能量弓}
+            item?.Weapon.Set_Weapon_Model(info.quality-1);
+            //添加增益
+            item?.data.Add_Data_Modify(new Character_Data_Base(){name=Skill_Name(),
+                damage_Distance=(int)data.Data_Final.value     //增益数值(Data 终值)
+            },false);
+        }
+    }
+
+    protected override void On_Skill_Time()
+    {
+        
+    }
+
+    /// <summary>
+    /// The numeric class suffix selects the E_Skill_Name entry.
+    /// </summary>
+    protected override string Skill_Name() {
+        string[] temp=GetType().Name.Split("_");
+        return ((E_Skill_Name)int.Parse(temp[temp.Length-1])).ToString();   //通过类名获取配置键
+    }
+}

@@ -1,0 +1,41 @@
+using Game;
+using Game.Skill;
+using UnityEngine;
+
+/// <summary>
+/// 小土豆助手：道具解锁倒计时缩短
+/// </summary>
+public class Skill_Base_16 : Skill_Base
+{
+    protected override void On_Skill_Init() {
+        
+    }
+
+    protected override bool On_Skill_Release() {
+        
+        return true;
+    }
+
+    /// <summary>
+    /// Adds a cd modifier to the "解锁_"+tag skill on every level change. The value is truncated to
+    /// int.
+    /// </summary>
+    protected override void On_Skill_Lv_Change_Re_Data() {
+        Skill_Mgr.Singleton.Get_Skill_Use("解锁_"+info.tag).Data.Add_Data_Modify(new Skill_Data_Base(){name=Skill_Name(),
+            cd=(int)data.Data_Final.value
+        },false);
+    }
+
+    protected override void On_Skill_Time()
+    {
+        
+    }
+
+    /// <summary>
+    /// The suffix "16" selects the name.
+    /// </summary>
+    protected override string Skill_Name() {
+        string[] temp=GetType().Name.Split("_");
+        return ((E_Skill_Name)int.Parse(temp[temp.Length-1])).ToString();   //通过类名获取配置键
+    }
+}

@@ -1,0 +1,96 @@
+using Game.Character;
+using Game.Health;
+using Game.Spawn;
+using UnityEngine;
+
+public class Skill_Base_57 : Skill_Base
+{
+    protected override void On_Skill_Init()
+    {
+        //左右区域爆炸技能
+        Character_Base character = null;
+        Singleton_Mono<Game.Spawn.Spawn_Mgr>.Singleton.Get_Prefab_Real(this.info.tag).TryGetComponent(out Character_Base character_Base);
+        character = character_Base;
+
+        // Remove then add keeps a single real-attack listener per weapon across repeated init.
+        if (character?.Weapon)
+        {
+            character?.Weapon.onAtk_Real.RemoveListener(Skill);
+            character?.Weapon.onAtk_Real.AddListener(Skill);
+        }
+
+        Singleton_Mono<Character_Mgr>.Singleton.Get_Character_Group(this.info.tag).ForEach(delegate (Character_Base item)
+        {
+            character = item;
+            if (character?.Weapon)
+            {
+                character?.Weapon.onAtk_Real.RemoveListener(Skill);
+                character?.Weapon.onAtk_Real.AddListener(Skill);
+            }
+        });
+    }
+
+    private void Skill(I_Health hitHealth, Vector3 owner_point)
+    {
+        // i takes only -1 and 1, so two blasts occur, one on each side along X at the skill's
+        // final value; a value of 2 puts them at x-2 and x+2.
+        for (int i = -1; i < 2; i += 2)
+        {
+            Vector3 offset = new Vector3(i * data.Set_Data_Final().value, 0, 0);
+            Vector3 position = owner_point + offset;
+            // Overlap radius is the owner's final attack distance, and only layer bit 64 is
+            // searched.
+            foreach (var item in Physics.OverlapSphere(position, owner.data.final.damage_Distance, 64))
+            {
+                if (item.TryGetComponent(out I_Health health))
+                {
+                    // Objects with health but no character component are always hurt, with no team
+                    // check.
+                    if (!item.TryGetComponent(out Character_Base character_Base))
+                    {
+                        health.Take_Hurt(owner.data.final.damage, owner.gameObject, Attack_Type.yintao_zhadan);
+                        continue;
+                    }
+                    // Characters are hurt only if on another team and not the owner itself.
+                    if (character_Base.data.normal.team != owner.data.normal.team && character_Base != owner)
+                    {
+                        health.Take_Hurt(owner.data.final.damage, owner.gameObject, Attack_Type.yintao_zhadan);
+                    }
+                }
+                continue;
+            }
+            // The effect is shown only when the owner's weapon is a boom weapon with a vfx set; it
+            // is handed back to the spawn manager after 3 seconds.
+            if (owner.Weapon is Weapon_Base_Boom)
+            {
+
+                Weapon_Base_Boom weapon_Shoot = owner.Weapon as Weapon_Base_Boom;
+                if (weapon_Shoot.vfx != null)
+                {
+                    GameObject gameObject = Object.Instantiate(weapon_Shoot.vfx);
+                    gameObject.transform.position = position;
+
+                    Singleton_Mono<Spawn_Mgr>.Singleton.Retrun(gameObject, 3f, Attack_Type.other);
+                }
+            }
+        }
+    }
+    protected override bool On_Skill_Release()
+    {
+        return true;
+    }
+    protected override void On_Skill_Lv_Change_Re_Data()
+    {
+
+    }
+    protected override void On_Skill_Time()
+    {
+
+    }
+
+    protected override string Skill_Name()
+    {
+        string[] strings = this.GetType().Name.Split("_");
+        return ((Game.Skill.E_Skill_Name)int.Parse(strings[^1])).ToString();
+    }
+}

@@ -1,0 +1,35 @@
+using Game;
+using Game.Character;
+using Game.Skill;
+using UnityEngine;
+
+public class Skill_Base_79 : Skill_Base
+{
+    protected override void On_Skill_Init()
+    {
+        
+    }
+    protected override bool On_Skill_Release()
+    {
+        return true;
+    }
+    protected override void On_Skill_Lv_Change_Re_Data()
+    {
+        
+        // Adds range to the move weapon. The player's stats are not refreshed here, so the new
+        // value shows only once they are applied somewhere else.
+        Singleton_Mono<Character_Mgr>.Singleton.Get_Player_Weapon(Game.Equip.E_Equip_Type.武器_移动).Data.Add_Data_Modify(new Character_Data_Base()
+        {
+            name=Skill_Name(),
+            damage_Distance=data.Set_Data_Final().value
+        },false);
+    }
+    protected override void On_Skill_Time()
+    {
+    }
+    protected override string Skill_Name()
+    {
+        string[] type_Name_Split = GetType().Name.Split("_");
+        return ((E_Skill_Name)int.Parse(type_Name_Split[^1])).ToString();
+    }
+}
