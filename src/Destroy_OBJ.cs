@@ -1,4 +1,3 @@
-using Game.Effect;
 using UnityEngine;
 
 public class Destroy_OBJ : MonoBehaviour

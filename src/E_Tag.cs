@@ -18,4 +18,5 @@ public enum E_Tag {
     CinemachineTarget,
     FxTemporaire,
     Ground,
+    Null,
 }

@@ -2,18 +2,14 @@ using Cinemachine;
 using Game;
 using Game.Audio;
 using Game.Character;
-using Game.Character.NPC;
-using Game.Character.Player;
 using Game.Event;
 using Game.Light;
 using Game.Spawn;
 using Game.Transition;
-using NPC_Pro;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using static NPC.NPC_Base;
 
 /// <summary>
 /// Central singleton that brings up the child managers and handles the new, start, win, lose and

@@ -3,7 +3,6 @@ using System.Linq;
 using Game;
 using Game.Character;
 using Game.Equip;
-using Game.GamePlay;
 using Game.Skill;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,5 +1,4 @@
 using System.Linq;
-using Game.GamePlay;
 using Game.Skill;
 using Game.Spawn;
 using UnityEngine;

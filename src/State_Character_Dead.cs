@@ -1,6 +1,5 @@
 using Game.Character;
 using Game.FSM;
-using Game.GamePlay;
 using UnityEngine;
 
 /// <summary>

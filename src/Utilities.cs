@@ -60,7 +60,7 @@ public static class Utilities
     /// <summary>
     /// Falls back to the sprite named "empty" in the same folder when the name is not found.
     /// </summary>
-    public static Sprite Get_Sprite(string name,string path = "Textures")
+    public static Sprite Get_Sprite(this string name,string path = "Textures")
     {
         Sprite obj = Resources.Load<Sprite>(path+"/" + name);
         if (obj == null)

@@ -1,7 +1,6 @@
 namespace Game
 {
     using UnityEngine;
-    using Game.Data;
     using Game.Audio;
     using Game.Event;
     using Game.Item;

@@ -176,7 +176,7 @@ namespace Game.Character
                 Event_Module.Cal("List_move");
             }
             //設定選單
-            if (Character_Mgr.Singleton.Player_Weapon_Type == E_Equip_Type.武器_近戰 && Character_Mgr.Singleton.player_Weapon_Fight_Lv == 2 &&  In_Atk)
+            if (Character_Mgr.Singleton.Player_Weapon_Type == E_Equip_Type.武器_近战 && Character_Mgr.Singleton.player_Weapon_Fight_Lv == 2 &&  In_Atk)
             {
                 // The move layer stays shown while a level 2 melee weapon is attacking, or with a
                 // movement weapon, or during the "Dance" state; otherwise it is hidden.

@@ -85,7 +85,7 @@ namespace Game.Character
             {
                 GameObject temp = Instantiate(vfx);
                 temp.transform.position = vfx_Pos.transform.position;
-                Spawn_Mgr.Singleton.Retrun(temp, 3);
+                Spawn_Mgr.Singleton.Retrun(temp, 3, Attack_Type.other);
             }
 
             // The bomb destroys itself by raising its own owner's death event with

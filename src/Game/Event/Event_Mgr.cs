@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Game.Character;
 using Sirenix.OdinInspector;
-using UI;
-using UI.Ads;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Game.Item
 {
     [CreateAssetMenu(fileName = "Item_Data_Group", menuName = "Game/Item/Data_Group")]
-    public class Item_Data_Group_SO : Data.Game_Data_Group_SO<Item_Data_Base>
+    public class Item_Data_Group_SO : Game_Data_Group_SO<Item_Data_Base>
     {
         public string path_Resource_Icon = "Textures";
         #region import_Data
@@ -36,7 +36,7 @@ namespace Game.Item
                     name = _line_1[0],
                     type = "Item",
                     shop = false,
-                    icon = new Data.Game_Data_Bind<Sprite>(Utilities.Get_Sprite("Item_" + _line_1[0], "Textures")),
+                    icon = new Game_Data_Bind<Sprite>(Utilities.Get_Sprite("Item_" + _line_1[0], "Textures")),
                     cost = (int.Parse(_line_1[5])),
                     cost_Mult = (int.Parse(_line_1[7])),
                     cost_Up = new FloatRange(int.Parse(_line_1[6]), int.Parse(_line_1[6])),
@@ -57,7 +57,7 @@ namespace Game.Item
                     name = skill.name,
                     type = "Skill",
                     shop = true,
-                    icon = new Data.Game_Data_Bind<Sprite>(Utilities.Get_Sprite("Skill_" + skill.name, "Textures")),
+                    icon = new Game_Data_Bind<Sprite>(Utilities.Get_Sprite("Skill_" + skill.name, "Textures")),
                     cost = 100 * skill.quality,
                     cost_Mult = 1,
                     cost_Up = new FloatRange(100, 100),
@@ -121,7 +121,7 @@ namespace Game.Item
                 item_Name = data_Info_Name,
                 type = data_Type,
                 shop = data_Shop,
-                icon = new Data.Game_Data_Bind<Sprite>(data_Icon == null ? null : data_Icon),
+                icon = new Game_Data_Bind<Sprite>(data_Icon == null ? null : data_Icon),
                 cost = data_Cost,
                 cost_Up = data_Cost_Info.Length > 1 ? new FloatRange(float.Parse(data_Cost_Info[0]), float.Parse(data_Cost_Info[1])) : new FloatRange(float.Parse(data_Cost_Info[0]), float.Parse(data_Cost_Info[0])),
                 cost_Mult = data_Cost_Mult,
@@ -230,7 +230,7 @@ namespace Game.Item
         public string item_Name = "";
         public string type = "";
         public bool shop = false;
-        public Data.Game_Data_Bind<Sprite> icon;
+        public Game_Data_Bind<Sprite> icon;
         Sprite icon_Prv => icon?.Value;
         public Sprite Show_Icon;
         public Sprite Lock_Icon;
@@ -278,7 +278,7 @@ namespace Game.Item
             name = data.name;
             type = data.type;
             shop = data.shop;
-            icon = new Data.Game_Data_Bind<Sprite>(data.icon.Value);
+            icon = new Game_Data_Bind<Sprite>(data.icon.Value);
             cost = data.cost;
             cost_Mult = data.cost_Mult;
             cost_Up = data.cost_Up;

@@ -64,7 +64,7 @@ namespace Game.Light
 
         protected override void On_Awake()
         {
-
+            Event_Module.Add<string>(E_Event_Name.Transition_Add.ToString(), Find_Lights);
         }
         public void Switch_Light()
         {

@@ -45,6 +45,7 @@ namespace Game.Skill
         protected override void On_Awake()
         {
             On_Game_Start();
+            Event_Module.Add(E_Event_Name.Game_Start.ToString(), On_Game_Start);
         }
         private void On_Game_Start()
         {

@@ -1,7 +1,6 @@
 namespace Game.Skill
 {
     using System;
-    using Game.Data;
 
     /// <summary>
     /// empty is 0 here, so a default E_Skill_Name is empty, unlike E_Item_Name.

@@ -131,15 +131,15 @@ namespace Game.Skill
                     // model. Names with fewer than three parts would throw here.
                     Map_Mgr.Singleton.Set_Plant_modle(skill_Item_Info.name.Split("_")[2]);
                 }
-                Event.Event_Module.Cal(Event.E_Event_Name.Skill_Select.ToString(), this);
+                Event_Module.Cal(E_Event_Name.Skill_Select.ToString(), this);
                 // Passive cards enter plant mode and register Return_plant and Plant_acion through
                 // events, instead of releasing the skill right away.
                 if (skill.Info.passive)
                 {
                     Character.Character_Mgr.Singleton.Player.GetComponent<Spine_Filp>().Plating = true;
-                    Event.Event_Module.Cal("switch_Mode");
-                    Event.Event_Module.Cal<UnityEngine.Events.UnityAction>("Delage", Return_plant);
-                    Event.Event_Module.Cal<UnityEngine.Events.UnityAction>("Add_Plant_Action", Plant_acion);
+                    Event_Module.Cal("switch_Mode");
+                    Event_Module.Cal<UnityEngine.Events.UnityAction>("Delage", Return_plant);
+                    Event_Module.Cal<UnityEngine.Events.UnityAction>("Add_Plant_Action", Plant_acion);
                     return;
                 }
                 skill_CD_UI?.SetActive(true);
@@ -151,11 +151,11 @@ namespace Game.Skill
             // This is the deselect path: it clears the cursor, leaves plant mode and moves the
             // preview to 100 units behind its parent, out of view.
             Audio.Audio_Mgr.Singleton.Play_Audio("Get_Card_Cant");
-            Event.Event_Module.Cal(Event.E_Event_Name.UI_Cursor_Image_Set.ToString(), empty);
+            Event_Module.Cal(E_Event_Name.UI_Cursor_Image_Set.ToString(), empty);
             Character.Character_Mgr.Singleton.Player.GetComponent<Spine_Filp>().Plating = false;
-            Event.Event_Module.Cal("switch_Mode");
+            Event_Module.Cal("switch_Mode");
             Map_Mgr.Singleton.Show_Plant.transform.localPosition = Vector3.back * 100;
-            Event.Event_Module.Cal("Hide_Plant_btn");
+            Event_Module.Cal("Hide_Plant_btn");
         }
 
         /// <summary>
@@ -165,14 +165,14 @@ namespace Game.Skill
         public void Return_plant()
         {
             Audio_Mgr.Singleton.Play_Audio("Get_Card_Cant");
-            Event.Event_Module.Cal(Event.E_Event_Name.UI_Cursor_Image_Set.ToString(), empty);
+            Event_Module.Cal(E_Event_Name.UI_Cursor_Image_Set.ToString(), empty);
             if (Character.Character_Mgr.Singleton.Player != null)
             {
                 Character.Character_Mgr.Singleton.Player.GetComponent<Spine_Filp>().Plating = false;
             }
-            Event.Event_Module.Cal("switch_Mode");
+            Event_Module.Cal("switch_Mode");
             Map_Mgr.Singleton.Show_Plant.transform.localPosition = Vector3.back * 100;
-            Event.Event_Module.Cal("Hide_Plant_btn");
+            Event_Module.Cal("Hide_Plant_btn");
 
             active = false;
         }
@@ -202,7 +202,7 @@ namespace Game.Skill
             {
                 Set_Card_show(Map_Mgr.Singleton.Show_Plant.transform.position);
                 Map_Mgr.Singleton.Show_Plant.transform.localPosition = Vector3.back * 100;
-                Event.Event_Module.Cal("Hide_Plant_btn");
+                Event_Module.Cal("Hide_Plant_btn");
             }
         }
         public void Show_Plant()

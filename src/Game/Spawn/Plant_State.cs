@@ -3,7 +3,6 @@ namespace Game.Spawn{
     using System;
     using LitJson;
     using Random = System.Random;
-    using Game.Data;
     using Game.Event;
     using Health;
     using Skill;

@@ -1,6 +1,5 @@
 using Game.Character;
 using Game.Health;
-using Game.Projectile;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -1,5 +1,4 @@
 using Game.Health;
-using Game.Projectile;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Game.Character.Player;
 using Game.Health;
 using UnityEngine;
 using UnityEngine.Events;

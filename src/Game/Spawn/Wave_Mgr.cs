@@ -81,6 +81,8 @@ namespace Game.Spawn
             active = true;
             wave_Cur = 0;
             Time_Rate = 1f;
+            // A run left during an end of wave (or won) leaves the spawners frozen.
+            Singleton_Mono<Spawn_Mgr>.Singleton?.Set_Spawn_Time_Scale(1);
 
             wave_Rate.x = 1;
             Kill_Count = 1;
@@ -187,6 +189,8 @@ namespace Game.Spawn
         public IEnumerator Room_Gap()
         {
             cur_state = Wave_state.Wave_End;
+            // The wave numbered Max_Cur has just ended: the run is won once its end-of-wave clean-up is done.
+            bool win = wave_Cur >= Max_Cur;
             // The kill target and timer come from the table entry for the wave just played, before
             // wave_Cur is advanced.
             Re_Wave_Rate();
@@ -198,7 +202,7 @@ namespace Game.Spawn
             Updata_Kill_data(0);
             // After the first wave the game moves straight to action, with no reward, cleanup or
             // grow panel.
-            if (wave_Cur == 1)
+            if (wave_Cur == 1 && !win)
             {
 
                 {
@@ -262,6 +266,12 @@ namespace Game.Spawn
                     // A dead player gets no shop state or grow panel.
                     if(Singleton_Mono<Character_Mgr>.Singleton.player_dead)
                     {
+                        yield break;
+                    }
+                    if (win)
+                    {
+                        active = false;
+                        Event_Module.Cal(E_Event_Name.Game_Win.ToString());
                         yield break;
                     }
                     cur_state = Wave_state.Wave_Shop;

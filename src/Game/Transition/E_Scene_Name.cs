@@ -1,8 +1,6 @@
 namespace Game.Transition
 {
-    using Config;
     using Game.Audio;
-    using Game.Data;
     using Game.Event;
     using Game.Item;
     using Game.UI;

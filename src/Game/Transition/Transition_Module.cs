@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
-using static Game.Event.Event_Module;
+using static Event_Module;
 namespace Game.Transition
 {
     public class Transition_Module : Singleton_Static<Transition_Module>
@@ -90,7 +90,7 @@ namespace Game.Transition
             Scene _scene = SceneManager.GetSceneAt(SceneManager.sceneCount > 1 ? SceneManager.sceneCount - 1 : 0);
             SceneManager.SetActiveScene(_scene);
         }
-        [Event.Event_EnumAttribute]
+        [Event_EnumAttribute]
         public enum E_Event_Name_Transition
         {
             Transition,

@@ -3,7 +3,7 @@ using PrimeTween;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using static Game.Event.Event_Module;
+using static Event_Module;
 
 namespace Game.Transition
 {
@@ -45,26 +45,26 @@ namespace Game.Transition
             }
             // Each handler is removed before it is added, so re-running On_Awake never subscribes
             // twice.
-            Event.Event_Module.Del<string>("Set_text", Set_text);
-            Event.Event_Module.Add<string>("Set_text", Set_text);
+            Event_Module.Del<string>("Set_text", Set_text);
+            Event_Module.Add<string>("Set_text", Set_text);
 
-            Event.Event_Module.Del<float>("set_process", set_process);
-            Event.Event_Module.Add<float>("set_process", set_process);
+            Event_Module.Del<float>("set_process", set_process);
+            Event_Module.Add<float>("set_process", set_process);
 
-            Event.Event_Module.Del<bool>("FADE_IMAGE", FADE_IMAGE);
-            Event.Event_Module.Add<bool>("FADE_IMAGE", FADE_IMAGE);
+            Event_Module.Del<bool>("FADE_IMAGE", FADE_IMAGE);
+            Event_Module.Add<bool>("FADE_IMAGE", FADE_IMAGE);
 
-            Event.Event_Module.Del<bool>(Event.Event_Lib.E_Event_Name.UI_Fade.ToString(), Fade_Alpha);
-            Event.Event_Module.Add<bool>(Event.Event_Lib.E_Event_Name.UI_Fade.ToString(), Fade_Alpha);
+            Event_Module.Del<bool>(E_Event_Name.UI_Fade.ToString(), Fade_Alpha);
+            Event_Module.Add<bool>(E_Event_Name.UI_Fade.ToString(), Fade_Alpha);
 
-            Event.Event_Module.Del(Event.Event_Lib.E_Event_Name.UI_Fade_YooYoo.ToString(), Fade_Alpha_PingPong);
-            Event.Event_Module.Add(Event.Event_Lib.E_Event_Name.UI_Fade_YooYoo.ToString(), Fade_Alpha_PingPong);
+            Event_Module.Del(E_Event_Name.UI_Fade_YooYoo.ToString(), Fade_Alpha_PingPong);
+            Event_Module.Add(E_Event_Name.UI_Fade_YooYoo.ToString(), Fade_Alpha_PingPong);
 
-            Event.Event_Module.Del<float>(Event.Event_Lib.E_Event_Name.UI_Fade_Set_Duration.ToString(), Set_Duration);
-            Event.Event_Module.Add<float>(Event.Event_Lib.E_Event_Name.UI_Fade_Set_Duration.ToString(), Set_Duration);
+            Event_Module.Del<float>(E_Event_Name.UI_Fade_Set_Duration.ToString(), Set_Duration);
+            Event_Module.Add<float>(E_Event_Name.UI_Fade_Set_Duration.ToString(), Set_Duration);
 
-            Event.Event_Module.Del<bool>(Event.Event_Lib.E_Event_Name.UI_Fade_Set_Time_Scale_Disable.ToString(), Set_Time_Scale_Disable);
-            Event.Event_Module.Add<bool>(Event.Event_Lib.E_Event_Name.UI_Fade_Set_Time_Scale_Disable.ToString(), Set_Time_Scale_Disable);
+            Event_Module.Del<bool>(E_Event_Name.UI_Fade_Set_Time_Scale_Disable.ToString(), Set_Time_Scale_Disable);
+            Event_Module.Add<bool>(E_Event_Name.UI_Fade_Set_Time_Scale_Disable.ToString(), Set_Time_Scale_Disable);
             // Plays one fade in and out at startup, so the first scene appears from black.
             Fade_Alpha_PingPong();
         }
@@ -82,7 +82,7 @@ namespace Game.Transition
                     .OnComplete(() =>
                     {
                         fade_Group.blocksRaycasts = fade ? true : false;
-                        Cal(Event.Event_Lib.E_Event_Name.UI_Fade_Done.ToString());
+                        Cal(E_Event_Name.UI_Fade_Done.ToString());
                     }, true);
                 Debug.Log("loding_3");
             }
@@ -117,7 +117,7 @@ namespace Game.Transition
                     .OnComplete(() =>
                     {
                         fade_Group.blocksRaycasts = false;
-                        Cal(Event.Event_Lib.E_Event_Name.UI_Fade_Done.ToString());
+                        Cal(E_Event_Name.UI_Fade_Done.ToString());
                     }, true);
             }
         }

@@ -1,7 +1,6 @@
 namespace Game.UI
 {
     using UnityEngine;
-    using Game.Data;
     using Game.Event;
     using Sirenix.OdinInspector;
 

@@ -1,6 +1,4 @@
-using Game.Action;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace Game.Weapon
 {

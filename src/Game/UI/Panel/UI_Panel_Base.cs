@@ -56,6 +56,28 @@ namespace Game.UI.Panel
 
         }
 
+        /// <summary>
+        /// The T on the control of that name, or null. Controls without a Graphic (a bare Slider)
+        /// or inactive at Init are not collected, so they are looked up among the children.
+        /// </summary>
+        public T Get_Control<T>(string name) where T : Component
+        {
+            if (control_Dic.TryGetValue(name, out var list))
+            {
+                foreach (var control in list)
+                {
+                    if (control.TryGetComponent(out T t)) return t;
+                }
+            }
+
+            foreach (var t in GetComponentsInChildren<T>(true))
+            {
+                if (t.gameObject.name == name) return t;
+            }
+
+            return null;
+        }
+
         protected void Find_Control()
         {
             // Graphic first, then ScrollRect, then Button; a name's list holds entries in this

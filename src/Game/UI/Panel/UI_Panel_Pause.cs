@@ -1,3 +1,4 @@
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
@@ -73,6 +74,30 @@ namespace Game.UI.Panel
             {
                 GameManager.Game_Cls();
             });
+
+            #region 确认框
+            // tip_panel is the confirm dialog: "Confirm_action" shows it with the label, its Btn_OK
+            // runs the action, Btn_Cancel and "return_action" close it.
+            Event_Module.Del<UnityAction, string>("Confirm_action", Show_Tip);
+            Event_Module.Add<UnityAction, string>("Confirm_action", Show_Tip);
+            Event_Module.Del("return_action", Hide_Tip);
+            Event_Module.Add("return_action", Hide_Tip);
+            Get_Control<Button>("Btn_Cancel")?.onClick.AddListener(Hide_Tip);
+            #endregion
+        }
+
+        void Show_Tip(UnityAction action, string label)
+        {
+            tip_panel.SetActive(true);
+            Get_Control<TMP_Text>("Tip_Text").text = label;
+            Button ok = Get_Control<Button>("Btn_OK");
+            ok.onClick.RemoveAllListeners();
+            ok.onClick.AddListener(action);
+        }
+
+        void Hide_Tip()
+        {
+            tip_panel.SetActive(false);
         }
         public override void Open_Panel()
         {

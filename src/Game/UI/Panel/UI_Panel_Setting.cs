@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Sirenix.Utilities;
 using System;
-using UserData;
 
 namespace Game.UI.Panel
 {

@@ -1,0 +1,63 @@
+// Stand-in for UnityEngine's legacy Input class (Input, Touch, TouchPhase; KeyCode is in Math): reads the same
+// keyboard and mouse as the Input System stand-in. No touches are fed here: touchCount is 0.
+using System;
+using UnityEngine.InputSystem;
+using UnityEngine.InputSystem.Controls;
+
+namespace UnityEngine
+{
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 rawPosition { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public float deltaTime { get; set; }
+        public int tapCount { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public static class Input
+    {
+        public static Vector3 mousePosition
+        {
+            get { var p = Mouse.current.position.ReadValue(); return new Vector3(p.x, p.y, 0); }
+        }
+        public static int touchCount => 0;
+        public static Touch[] touches => new Touch[0];
+        public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
+
+        public static bool anyKey => Keyboard.current.anyKey.isPressed;
+        public static bool anyKeyDown => Keyboard.current.anyKey.wasPressedThisFrame;
+        public static bool GetKey(KeyCode key) => Control(key)?.isPressed ?? false;
+        public static bool GetKeyDown(KeyCode key) => Control(key)?.wasPressedThisFrame ?? false;
+        public static bool GetKeyUp(KeyCode key) => Control(key)?.wasReleasedThisFrame ?? false;
+        public static bool GetMouseButton(int button) => Mouse_Button(button)?.isPressed ?? false;
+        public static bool GetMouseButtonDown(int button) => Mouse_Button(button)?.wasPressedThisFrame ?? false;
+        public static bool GetMouseButtonUp(int button) => Mouse_Button(button)?.wasReleasedThisFrame ?? false;
+
+        static ButtonControl Mouse_Button(int b)
+            => b == 0 ? Mouse.current.leftButton : b == 1 ? Mouse.current.rightButton : b == 2 ? Mouse.current.middleButton : null;
+
+        /// <summary>The Input System control of a key code (e.g. KeyCode.W -> "w", Alpha1 -> "1").</summary>
+        static ButtonControl Control(KeyCode k)
+        {
+            if (k >= KeyCode.Mouse0 && k <= KeyCode.Mouse2) return Mouse_Button(k - KeyCode.Mouse0);
+            string n;
+            if (k >= KeyCode.A && k <= KeyCode.Z) n = ((char)k).ToString();
+            else if (k >= KeyCode.Alpha0 && k <= KeyCode.Alpha9) n = ((char)('0' + (k - KeyCode.Alpha0))).ToString();
+            else if (k >= KeyCode.F1 && k <= KeyCode.F12) n = "f" + (k - KeyCode.F1 + 1);
+            else
+                switch (k)
+                {
+                    case KeyCode.Return: n = "enter"; break;
+                    case KeyCode.RightControl: n = "rightCtrl"; break;
+                    case KeyCode.LeftControl: n = "leftCtrl"; break;
+                    default: n = k.ToString(); n = char.ToLowerInvariant(n[0]) + n.Substring(1); break;
+                }
+            return Keyboard.current.Key(n);
+        }
+    }
+}

@@ -1,0 +1,53 @@
+// Stands in for the Spine runtime (Spine.Skeleton) and Spine-Unity components SkeletonRenderer, SkeletonAnimation and
+// BoneFollower (plain holders: the skin name is kept; nothing is drawn or animated).
+using UnityEngine;
+
+namespace Spine
+{
+    public class Skin
+    {
+        public string Name { get; }
+        public Skin(string name) { Name = name; }
+    }
+
+    public class Skeleton
+    {
+        public Skin Skin { get; private set; }
+        public float ScaleX { get; set; } = 1;
+        public float ScaleY { get; set; } = 1;
+        public void SetSkin(string skinName) => Skin = string.IsNullOrEmpty(skinName) ? null : new Skin(skinName);
+        public void SetSkin(Skin newSkin) => Skin = newSkin;
+        public void SetSlotsToSetupPose() { }
+    }
+}
+
+namespace Spine.Unity
+{
+    public class SkeletonRenderer : MonoBehaviour
+    {
+        public string initialSkinName = "default";
+        public bool initialFlipX, initialFlipY;
+
+        Skeleton skeleton;
+        /// <summary>Built on first use with the initial skin.</summary>
+        public Skeleton Skeleton { get { if (skeleton == null) Initialize(false); return skeleton; } }
+        public bool valid => skeleton != null;
+
+        /// <summary>Builds the skeleton with initialSkinName (again when overwrite is set).</summary>
+        public virtual void Initialize(bool overwrite, bool quiet = false)
+        {
+            if (skeleton != null && !overwrite) return;
+            skeleton = new Skeleton { ScaleX = initialFlipX ? -1 : 1, ScaleY = initialFlipY ? -1 : 1 };
+            skeleton.SetSkin(initialSkinName);
+        }
+    }
+
+    public class SkeletonAnimation : SkeletonRenderer { }
+
+    public class BoneFollower : MonoBehaviour
+    {
+        public SkeletonRenderer skeletonRenderer;
+        public string boneName;
+        public bool followXYPosition = true, followZPosition = true, followBoneRotation = true;
+    }
+}

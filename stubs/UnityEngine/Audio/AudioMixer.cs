@@ -1,0 +1,18 @@
+// Stands in for UnityEngine.Audio.AudioMixer and AudioMixerGroup (plain: exposed parameters are stored).
+using System.Collections.Generic;
+
+namespace UnityEngine.Audio
+{
+    public class AudioMixer : Object
+    {
+        readonly Dictionary<string, float> values = new Dictionary<string, float>();
+        public bool SetFloat(string name, float value) { values[name] = value; return true; }
+        public bool GetFloat(string name, out float value) => values.TryGetValue(name, out value);
+        public bool ClearFloat(string name) => values.Remove(name);
+    }
+
+    public class AudioMixerGroup : Object
+    {
+        public AudioMixer audioMixer;
+    }
+}
