@@ -29,6 +29,13 @@ namespace Game.Tests
             return c;
         }
 
+        static T New_Mgr<T>() where T : Singleton_Mono<T>
+        {
+            var go = new GameObject(typeof(T).Name);
+            go.SetActive(false);
+            return Set_Singleton(go.AddComponent<T>());
+        }
+
         // Managers as the boot would hold them, without their event registrations.
         static T Set_Singleton<T>(T value) where T : Singleton_Mono<T>
         {
@@ -57,8 +64,8 @@ namespace Game.Tests
         [Fact]
         public void Death_leaves_group_raises_onDead_and_counts_the_kill()
         {
-            var mgr = Set_Singleton(new GameObject("Character_Mgr").AddComponent<Character_Mgr>());
-            var wave = Set_Singleton(new GameObject("Wave_Mgr").AddComponent<Wave_Mgr>());
+            var mgr = New_Mgr<Character_Mgr>();
+            var wave = New_Mgr<Wave_Mgr>();
             wave.Kill_Count = 3;
             try
             {
@@ -93,7 +100,7 @@ namespace Game.Tests
         [Fact]
         public void Wave_clear_kills_without_counting()
         {
-            var wave = Set_Singleton(new GameObject("Wave_Mgr").AddComponent<Wave_Mgr>());
+            var wave = New_Mgr<Wave_Mgr>();
             wave.Kill_Count = 3;
             try
             {

@@ -80,13 +80,15 @@ namespace Game.Character
             // 出池/生成: 读数据行, 满血, 回到 Idle, 加入分组
             dead = false;
             killer = null;
+            if (input_Cur) input_Cur.enabled = true;
             Character_Data_Base row = Character_Mgr.Singleton?.Get_Character_Data_Real(Data_Name);
             if (row != null) data.normal = new Character_Data_Base(row);
             data.Set_Final();
             if (Health)
             {
                 Health.enabled = true;
-                Health.Init_Health(data.final.health);
+                if (data.final.health > 0) Health.Init_Health(data.final.health);
+                else Health.Reset_Health(); // 无数据行时用预制体里的血量
                 Health.Set_Health_Time_Heal(data.final.health_Heal);
             }
             if (State && State.StateTable != null) State.Switch_State("Idle");
@@ -122,7 +124,7 @@ namespace Game.Character
         /// <summary>动画事件: 武器攻击</summary>
         public void Atk()
         {
-            if (!Weapon) return;
+            if (dead || !Weapon) return;
             Weapon.Atk();
             onAtk?.Invoke(Weapon);
         }
@@ -217,6 +219,8 @@ namespace Game.Character
             dead = true;
             if (State) State.Switch_State("Dead");
             Health.enabled = false;
+            if (input_Cur) input_Cur.enabled = false; // 死后不再寻敌、移动
+            if (Rigid) Rigid.velocity = Vector3.zero;
             Leave_Group();
             onDead?.Invoke(killer, transform.position);
 

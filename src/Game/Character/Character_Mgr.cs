@@ -400,7 +400,7 @@ namespace Game.Character
 
         public Character_Data_Base Get_Character_Data_Real(string data_Name)
         {
-            return list_Character_Data?.Find((i) => i.name == data_Name);
+            return list_Character_Data.Find((i) => i.name == data_Name);
         }
 
         /// <summary>

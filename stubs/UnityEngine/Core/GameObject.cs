@@ -92,6 +92,7 @@ namespace UnityEngine
             if (destroyed) return null;
             if (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract) { Debug.LogError("AddComponent: not a component type " + t); return null; }
             var c = Add_Component_Raw(t);
+            Stand_In_Serializer.Init_Fields(c); // serialized lists, strings and events are never null
             Life.Sync(c);
             return c;
         }

@@ -84,7 +84,7 @@ namespace UnityEngine
             if (json["type"] != null && json["components"] == null && json["base"] == null)
             {
                 var t = Resolve_Type((string)json["type"], path);
-                if (!typeof(Object).IsAssignableFrom(t)) throw new Exception($"{path}: {t} is not a UnityEngine.Object");
+                if (!typeof(Object).IsAssignableFrom(t)) throw new Exception($"Resources/{path}: {t} is not a UnityEngine.Object");
                 var asset = t.IsSubclassOf(typeof(ScriptableObject)) ? ScriptableObject.Create_Raw(t) : (Object)New_Instance(t);
                 asset.name = Path.GetFileNameWithoutExtension(file);
                 loaded[key] = asset;
