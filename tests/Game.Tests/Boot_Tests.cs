@@ -7,7 +7,7 @@ using Xunit;
 public class Boot_Tests
 {
     /// <summary>Runs Host.dll (next to the test assembly) with the commands on stdin; exit code and output.</summary>
-    static (int code, string output) Run_Host(string data, string commands)
+    internal static (int code, string output) Run_Host(string data, string commands)
     {
         var info = new ProcessStartInfo("dotnet")
         {
@@ -25,7 +25,7 @@ public class Boot_Tests
         return (p.ExitCode, output + err.Result);
     }
 
-    static string New_Data_Folder() => Path.Combine(Path.GetTempPath(), "boot_test_" + Guid.NewGuid().ToString("N"));
+    internal static string New_Data_Folder() => Path.Combine(Path.GetTempPath(), "boot_test_" + Guid.NewGuid().ToString("N"));
 
     [Fact]
     public void Boot_shows_the_title_panel_with_its_buttons()
