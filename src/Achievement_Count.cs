@@ -95,8 +95,8 @@ public class Achievement_Count : MonoBehaviour
     //击杀者
     string[] names = dead_name.Split("_");
     // names[0] is the text before the first "_". A name with no "_" is compared whole. The
-    // attack-type counters run only when this prefix is not "僵尸".
-    if (names[0] != "僵尸")
+    // attack-type counters run only when this prefix is "僵尸".
+    if (names[0] == "僵尸")
     {
       switch (attck_type)
       {

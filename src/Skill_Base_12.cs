@@ -24,7 +24,7 @@ public class Skill_Base_12 : Skill_Base
     /// </summary>
     protected override void On_Skill_Time()
     {
-        foreach (var item in Physics.OverlapSphere(transform.position, owner.data.final.damage_Distance, 1<<6))
+        foreach (var item in Physics.OverlapSphere(owner.transform.position, owner.data.final.damage_Distance, 1<<6))
         {
             // Excludes the owner and same-team characters.
             if(item.TryGetComponent(out Character_Base character) && character.data.normal.team!=owner.data.normal.team

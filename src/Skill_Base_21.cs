@@ -27,9 +27,8 @@ public class Skill_Base_21 : Skill_Base
 
         foreach (var item in Character_Mgr.Singleton.Get_Character_Group(info.tag))   //挨个设置
         {
-            // The sign here differs from the prefab entry above.
             item?.data.Add_Data_Modify(new Character_Data_Base(){name=Skill_Name(),
-                damage_Rate=-(int)data.Set_Data_Final().value     //增益数值(Data 终值)
+                damage_Rate=(int)data.Set_Data_Final().value     //增益数值(Data 终值)
             },false);
         }
     }

@@ -16,12 +16,9 @@ public class Skill_Base_24 : Skill_Base
         return true;
     }
 
-    /// <summary>
-    /// Targets the skill looked up by info.name, unlike 15 and 25, which use the unlock key.
-    /// </summary>
     protected override void On_Skill_Lv_Change_Re_Data() {
 
-        Skill_Mgr.Singleton.Get_Skill_Use(info.name).Data.Add_Data_Modify(new Skill_Data_Base(){name=Skill_Name(),
+        Skill_Mgr.Singleton.Get_Skill_Use("解锁_"+info.tag).Data.Add_Data_Modify(new Skill_Data_Base(){name=Skill_Name(),
             amount=(int)data.Data_Final.value
         },false);
     }

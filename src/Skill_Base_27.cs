@@ -39,8 +39,8 @@ public class Skill_Base_27 : Skill_Base
         foreach (var charter in charlist)
         {
 
-            target?.State.Switch_State("Other");
-            target?.Weapon.anim_Event.SetSkin("高坚果");
+            charter?.State.Switch_State("Other");
+            charter?.Weapon.anim_Event.SetSkin("高坚果");
             // Null entries in the group are skipped instead of stopping the loop.
             if (charter is null)
                 continue;

@@ -3,7 +3,7 @@ using Game.Skill;
 using UnityEngine;
 
 /// <summary>
-/// Each skill tick lowers the damage of enemies within radius 2.
+/// Each skill tick lowers the damage of enemies within radius 2 of the owner.
 /// </summary>
 public class Skill_Base_31 : Skill_Base
 {
@@ -22,7 +22,7 @@ public class Skill_Base_31 : Skill_Base
 
     protected override void On_Skill_Time()
     {
-        var cols = Physics.OverlapSphere(transform.position, 2, 1 << 6);
+        var cols = Physics.OverlapSphere(owner.transform.position, 2, 1 << 6);
 
         foreach (var target in cols)
         {

@@ -2,7 +2,7 @@ using Game.Character;
 using Game.Skill;
 
 /// <summary>
-/// Adds the level value to the amount of the unlock skill for this unit tag, cast to int.
+/// Adds the level value to the cd of the unlock skill for this unit tag, cast to int.
 /// </summary>
 public class Skill_Base_43 : Skill_Base
 {
@@ -20,7 +20,7 @@ public class Skill_Base_43 : Skill_Base
         Skill_Mgr.Singleton.Get_Skill_Use("解锁_" + info.tag).Data.Add_Data_Modify(new Skill_Data_Base()
         {
             name = Skill_Name(),
-            amount = (int)data.Data_Final.value
+            cd = (int)data.Data_Final.value
         });
     }
 

@@ -46,13 +46,13 @@ public class Skill_Base_58 : Skill_Base
                     // Health holders without a character component take damage regardless of team.
                     if (!item.TryGetComponent(out Character_Base character_Base))
                     {
-                        health.Take_Hurt(owner.data.final.damage, owner.gameObject, Attack_Type.taiyanhua);
+                        health.Take_Hurt(owner.data.final.damage, owner.gameObject, Attack_Type.yintao_zhadan);
                         continue;
                     }
                     // Only characters of another team, and never the owner, take damage.
                     if (character_Base.data.normal.team != owner.data.normal.team && character_Base != owner)
                     {
-                        health.Take_Hurt(owner.data.final.damage, owner.gameObject, Attack_Type.taiyanhua);
+                        health.Take_Hurt(owner.data.final.damage, owner.gameObject, Attack_Type.yintao_zhadan);
                     }
                 }
                 continue;

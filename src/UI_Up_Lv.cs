@@ -44,9 +44,9 @@ public class UI_Up_Lv : MonoBehaviour
         {
             return;
         }
-        // The sunlight item's cost is compared as the available sunlight, and the upgrade is
-        // refused when that is lower than the upgrade's cost.
-        if(plant_data.cost>Singleton_Mono<Item_Mgr>.Singleton.Get_Item_Data(E_Item_Name.阳光).cost)
+        // The upgrade's cost is paid in sunlight, and the upgrade is refused when that is lower
+        // than the upgrade's cost.
+        if(!Singleton_Mono<Item_Mgr>.Singleton.Try_Add_Item_Cost(E_Item_Name.阳光.ToString(), -plant_data.cost))
         {
             return;
         }

@@ -89,12 +89,10 @@ namespace Game
 
                         //* 记录名称 *//
                         {
+                            if (row_CSV_Data[0].Contains("DEL")) continue;
+
                             //* 记录所有文件中名字 * /
                             data_Name_All_List.Add(row_CSV_Data[0]);
-
-                            // The name is recorded before this check, so rows marked DEL still
-                            // count for ordering in Sort_Data but never reach Add_Data.
-                            if (row_CSV_Data[0].Contains("DEL")) continue;
 
 
                             //* 记录脚本中名字 * /
@@ -102,8 +100,8 @@ namespace Game
                         }
                     }
 
-                    // Receives every name in file order, including DEL rows, so the subclass can
-                    // match the file's order.
+                    // Receives the imported names in file order, so the subclass can match the
+                    // file's order.
                     Sort_Data(data_Name_All_List);
 
                     On_Improt_Data_Done();

@@ -186,6 +186,7 @@ namespace UnityEngine.InputSystem
             Stand_In.pointer_Over_UI = false;
             InputActionRebindingExtensions.RebindingOperation.active.Clear();
             InputAction.Reset_All();
+            Mouse_Messages.Reset();
         }
 
         static void Step()
@@ -193,6 +194,7 @@ namespace UnityEngine.InputSystem
             InputSystem.Update_Devices();
             InputActionRebindingExtensions.RebindingOperation.Step();
             InputAction.Update_All();
+            Mouse_Messages.Step();
         }
     }
 }

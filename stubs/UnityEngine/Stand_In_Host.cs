@@ -92,13 +92,17 @@ namespace UnityEngine
         }
 
         /// <summary>The matching active object drawn last (highest canvas order, then latest in the hierarchy),
-        /// skipping objects under a CanvasGroup that blocks no raycasts.</summary>
+        /// skipping objects under a CanvasGroup that blocks no raycasts; "Name#N" picks the N-th match (from 1)
+        /// in drawing order instead.</summary>
         static GameObject Top(IEnumerable<GameObject> objects, string name)
         {
-            return objects.Distinct()
+            int n = 0, hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash);
+            var found = objects.Distinct()
                 .Where(g => g != null && g.activeInHierarchy && (g.name == name || name.Contains('/') && Path(g.transform).EndsWith("/" + name)))
                 .Where(g => CanvasGroup.All(g.transform, c => c.blocksRaycasts))
-                .OrderBy(g => g, Comparer<GameObject>.Create(Draw_Order)).LastOrDefault();
+                .OrderBy(g => g, Comparer<GameObject>.Create(Draw_Order)).ToList();
+            return n > 0 ? found.ElementAtOrDefault(n - 1) : found.LastOrDefault();
         }
 
         static string Path(Transform t) => t.parent == null ? "/" + t.name : Path(t.parent) + "/" + t.name;

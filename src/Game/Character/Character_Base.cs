@@ -26,7 +26,8 @@ namespace Game.Character
         public Character_Input input_Cur { get; private set; }
         public Character_Input_Player input_Player => input_Cur as Character_Input_Player;
         public Character_Input_AI input_AI => input_Cur as Character_Input_AI;
-        public Weapon_Base Weapon { get; private set; }
+        [SerializeField] private Weapon_Base weapon; // 序列化: 复制体在 Awake 前就有武器(Get_Prefab_Clone)
+        public Weapon_Base Weapon { get => weapon; private set => weapon = value; }
         public Weapon_Base_Shoot shoot_weapon => GetComponentInChildren<Weapon_Base_Shoot>(true);
         public Audio_Player Sound { get; private set; }
         public Rigidbody Rigid { get; private set; }
@@ -68,7 +69,7 @@ namespace Game.Character
             input_Cur = GetComponent<Character_Input>();
             Sound = GetComponent<Audio_Player>();
             Rigid = GetComponent<Rigidbody>();
-            Weapon = GetComponent<Weapon_Base>(); // 武器在本体上; 玩家的武器由 Equip_Slot 设置
+            if (!Weapon) Weapon = GetComponent<Weapon_Base>(); // 武器在本体上; 玩家的武器由 Equip_Slot 设置
             if (check_Point == null) check_Point = transform;
             if (Health) Health.onDead.AddListener(On_Dead);
             State = GetComponent<State_Machine>();

@@ -22,6 +22,8 @@ namespace Game.Control
         protected override void On_Awake()
         {
             Input = new Game_Input_Map();
+            // The overrides Re_Bind_Action saved under "ActionMap" are put back at start.
+            Input.LoadBindingOverridesFromJson(PlayerPrefs.GetString("ActionMap"));
 
             Input_Enable();
             // Cancel in the UI map closes whatever panel is on top.

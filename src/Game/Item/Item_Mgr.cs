@@ -865,7 +865,7 @@ namespace Game.Item
             /// </summary>
             protected override void Invoke()
             {
-                if (gameObject.TryGetComponent(out I_Health I_Health))
+                if (Character_Mgr.Singleton.Player.TryGetComponent(out I_Health I_Health))
                 {
                     var item = Item_Mgr.Singleton.Get_Item_Data(item_Name);
                     var health = I_Health.Health;

@@ -230,7 +230,7 @@ namespace Game.Spawn
                 {
                     foreach (List<Character_Base> item in output)
                     {
-                        foreach (Character_Base item1 in item)
+                        foreach (Character_Base item1 in item.ToArray()) // a copy: the dead leave their group
                         {
                             item1.Take_Dead(gameObject,Attack_Type.system);
                         }
@@ -247,7 +247,7 @@ namespace Game.Spawn
                     {
                         foreach (List<Character_Base> item in output1)
                         {
-                            foreach (Character_Base item1 in item)
+                            foreach (Character_Base item1 in item.ToArray()) // a copy: the dead leave their group
                             {
                                 item1.Take_Dead(gameObject,Attack_Type.system);
                             }

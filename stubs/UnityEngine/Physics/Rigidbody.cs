@@ -6,6 +6,8 @@ namespace UnityEngine
 {
     public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
 
+    [Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+
     public class Rigidbody : Component
     {
         [NonSerialized] public Vector3 velocity;
@@ -14,6 +16,8 @@ namespace UnityEngine
         public float angularDrag = 0.05f;
         public bool useGravity = true;
         public bool isKinematic;
+        /// <summary>Frozen position axes keep no velocity (rotation is not simulated).</summary>
+        public RigidbodyConstraints constraints;
         /// <summary>Layers whose colliders this body gets no contacts with.</summary>
         public LayerMask excludeLayers;
 
@@ -43,6 +47,9 @@ namespace UnityEngine
             velocity = velocity + pending_Accel * dt + pending_Dv;
             pending_Accel = pending_Dv = default;
             velocity = velocity * Math.Max(0f, 1f - drag * dt);
+            if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) velocity.x = 0;
+            if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) velocity.y = 0;
+            if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) velocity.z = 0;
             if (Vector3.Dot(velocity, velocity) > 0) transform.position = transform.position + velocity * dt;
         }
     }

@@ -6,6 +6,7 @@
 // - Values: numbers, bools, strings, enums by name, structs as arrays [x,y,z] (or objects), lists as arrays,
 //   [Serializable] classes as objects; "#Child/Path[:Type]" a part of the same prefab ("#" the root),
 //   "@Path" an asset or prefab; UnityEvents as [ {"target": "#Path:Type", "method": "Name", "arg": value?} ].
+//   A member named "type" of a component or asset is written "@type" ("type" names the class).
 // A prefab is a template for ever "held" by the core (new GameObject(name, held: true)): outside every
 // scene, no lifecycle, not found by FindObjectsOfType, never destroyed by scene loads; Instantiate releases
 // its copy. Its components run no Awake.
@@ -89,7 +90,7 @@ namespace UnityEngine
                 asset.name = Path.GetFileNameWithoutExtension(file);
                 loaded[key] = asset;
                 foreach (var p in json.Properties())
-                    if (p.Name != "type") Set_Member(asset, p.Name, p.Value, ctx, asset.name);
+                    if (p.Name != "type") Set_Member(asset, p.Name.TrimStart('@'), p.Value, ctx, asset.name);
                 Fill_Defaults(asset, 0);
                 return asset;
             }
@@ -101,7 +102,7 @@ namespace UnityEngine
             foreach (var (c, entry, where) in ctx.pending)
             {
                 foreach (var p in entry.Properties())
-                    if (p.Name != "type") Set_Member(c, p.Name, p.Value, ctx, where);
+                    if (p.Name != "type") Set_Member(c, p.Name.TrimStart('@'), p.Value, ctx, where);
                 Fill_Defaults(c, 0);
             }
             return root;

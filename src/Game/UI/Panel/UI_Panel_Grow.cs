@@ -66,7 +66,7 @@ namespace Game.UI.Panel
 
         void Get_Select_Item()
         {
-            Utilities.Get_Childrens_Component<Transform>(item_Select_Group.gameObject);
+            Utilities.Get_Childrens_Component<Transform>(item_Select_Group.gameObject, true);
 
             // Up to three offers; fewer when the filtered pool runs short.
             List<Item_UI_Slot> item_Shop = Get_Item_Shop_Prefab(3);

@@ -46,14 +46,14 @@ namespace Game.UI.Panel
                     UI_Module.Show_Panel_Only(E_UI_Panel_Name.UI_Panel_Main, E_UI_Panel_Layer.Bot);
                 });
             });
-            // Time and score are set only once, in On_Init, so later opens show those same values.
-            text_Game_Time.Set_Text(Singleton_Mono<GameManager>.Singleton.game_time_count.ToString("0.00") + "S");
-            text_Game_Score.Set_Text(Singleton_Mono<Spawn.Wave_Mgr>.Singleton.Sum_Kill_Count);
         }
 
         public override void Open_Panel()
         {
             base.Open_Panel();
+            // Time and score of the run that just ended, set on every open.
+            text_Game_Time.Set_Text(Singleton_Mono<GameManager>.Singleton.game_time_count.ToString("0.00") + "S");
+            text_Game_Score.Set_Text(Singleton_Mono<Spawn.Wave_Mgr>.Singleton.Sum_Kill_Count);
             // The running scale is saved before it is set to 0, so the exit buttons can put it
             // back.
             cur_time_scale = Time.timeScale;

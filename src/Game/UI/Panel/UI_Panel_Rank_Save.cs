@@ -21,10 +21,17 @@ namespace Game.UI.Panel
         }
         #region 排行榜存储
         /// <summary>
-        /// Saving to the leaderboard has no effect here.
+        /// Adds this run (score, wave, kills) to the leaderboard file and hides this panel.
         /// </summary>
         private void Save_Rank_Data()
         {
+            Rank_Data.Add(new Rank_Data
+            {
+                score = GameManager.Game_Score,
+                wave = Singleton_Mono<Spawn.Wave_Mgr>.Singleton.wave_Cur,
+                kill = Singleton_Mono<Spawn.Wave_Mgr>.Singleton.Sum_Kill_Count,
+            });
+            UI_Module.Hide_Panel(this);
         } 
         #endregion
     }

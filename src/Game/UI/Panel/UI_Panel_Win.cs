@@ -19,7 +19,10 @@ namespace Game.UI.Panel
             Get_Control<Button>("Button_Main").onClick.AddListener(() => 
             { 
                 UI_Module.Hide_Panel_All();
-                Transition_Module.Load_Scene_Asyn("Main"); 
+                Transition_Module.Load_Scene_Asyn("Main", false, () =>
+                {
+                    UI_Module.Show_Panel_Only(E_UI_Panel_Name.UI_Panel_Main, E_UI_Panel_Layer.Bot);
+                });
             });
 
             // 重新开始事件

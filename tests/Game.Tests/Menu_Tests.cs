@@ -1,0 +1,163 @@
+// J13 leaderboard, J14 pause, J15 settings, J16 achievements, J17 audio, J22 debug panel; the rank and
+// achievement rules they rest on.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Game.Audio;
+using Game.Save;
+using Game.UI.Panel;
+using UnityEngine;
+using UnityEngine.Audio;
+using Xunit;
+
+[Collection("Engine")]
+public class Menu_Tests
+{
+    static (string data, string output) Host(string commands, string data = null)
+    {
+        data ??= Boot_Tests.New_Data_Folder();
+        var (code, output) = Boot_Tests.Run_Host(data, commands);
+        Assert.Equal(0, code);
+        Assert.DoesNotContain("[Exception]", output);
+        return (data, output);
+    }
+
+    static string Save_File(string data, string name) => File.ReadAllText(Path.Combine(data, "SAVE", name + ".Dat"));
+
+    [Fact]
+    public void Rank_button_lists_the_saved_runs_and_clear_empties_them()
+    {
+        var data = Boot_Tests.New_Data_Folder();
+        Directory.CreateDirectory(Path.Combine(data, "SAVE"));
+        File.WriteAllText(Path.Combine(data, "SAVE", "Rank.Dat"), "[{\"score\":30,\"wave\":3,\"kill\":12},{\"score\":10,\"wave\":1,\"kill\":4}]");
+        var (_, output) = Host("wait 1\nclick Btn_Rank\nshow\nclick Button_Clear\nshow\nquit\n", data);
+
+        var shows = output.Split("UI:");
+        Assert.Contains("1. 分数 30  第3波  击杀 12", shows[1]);
+        Assert.Contains("2. 分数 10  第1波  击杀 4", shows[1]);
+        Assert.DoesNotContain("分数", shows[2]);
+        Assert.EndsWith("[]", Save_File(data, "Rank"));
+        Directory.Delete(data, true);
+    }
+
+    [Fact]
+    public void Settings_apply_and_the_rebound_key_and_volumes_come_back_at_the_next_start()
+    {
+        var (data, output) = Host("wait 1\nclick Btn_Setting\nclick Rebind_Right\npress x\nslide Slider_BGM 0.3\nslide Slider_FPS 60\npick Dropdown_Pixel 0\nshow\nquit\n");
+        Assert.Contains("Text Key: \"X [Keyboard]\"", output);
+        Assert.Contains("Text Value: \"60\"", output);
+        Assert.Contains("Dropdown Dropdown_Pixel = 0 \"1280:720\"", output);
+        var settings = Save_File(data, "Settings");
+        Assert.Contains("\"Audio_Volume_BGM\": 0.3", settings);
+        Assert.Contains("\"FPS_Cur\": 60", settings);
+
+        var (_, again) = Host("wait 1\nclick Btn_Setting\nshow\nquit\n", data);
+        Assert.Contains("Text Key: \"X [Keyboard]\"", again);
+        Assert.Contains("Slider Slider_BGM = 0.3", again);
+        Directory.Delete(data, true);
+    }
+
+    static string World(string show) => show.Substring(show.IndexOf("World:"));
+
+    [Fact]
+    public void Pause_stops_time_close_resumes_settings_open_and_restart_asks_first()
+    {
+        var (data, output) = Host("wait 1\nclick Btn_Start\nwait 6\nclick Btn_Pause\nshow\nwait 2\nshow\nclick Btn_Setting\nshow\n" +
+            "click Btn_Close\nclick Btn_Close\nwait 1\nshow\nclick Btn_Pause\nclick Btn_ReStart\nshow\nclick Btn_OK\nwait 3\nquit\n");
+        var shows = output.Split("UI:");
+        Assert.Contains("[UI_Panel_Pause]", shows[1]);
+        Assert.Contains("僵尸_", World(shows[1]));
+        Assert.Equal(World(shows[1]), World(shows[2]));      // nothing moves while paused
+        Assert.Contains("[UI_Panel_Setting]", shows[3]);
+        Assert.DoesNotContain("[UI_Panel_Pause]", shows[4]);
+        Assert.NotEqual(World(shows[2]), World(shows[4]));   // running again
+        Assert.Contains("Text Tip_Text: \"重新开始\"", shows[5]);
+        Assert.Contains("GAME_ORDER_NEW", shows[5]);             // after OK
+        Directory.Delete(data, true);
+    }
+
+    [Fact]
+    public void Achievement_progress_loads_a_kill_unlocks_it_and_the_panel_shows_the_state()
+    {
+        var data = Boot_Tests.New_Data_Folder();
+        Directory.CreateDirectory(Path.Combine(data, "SAVE"));
+        File.WriteAllText(Path.Combine(data, "SAVE", "Achievement.Dat"), "{\"acm_list\":[{\"name\":\"宇宙CQC大师\",\"need_Count\":1}]}");
+        Host("wait 1\nclick Btn_Start\nwait 15\nquit\n", data);
+        var (_, output) = Host("wait 1\nclick Btn_Achievement\nshow\nquit\n", data);
+
+        Assert.Matches("\"宇宙CQC大师\",[^}]*\"need_Count\": 0,\\s*\"Is_Get\": true", Save_File(data, "Achievement"));
+        // The got one shows no lock mask, the others do.
+        Assert.Contains("Text Name: \"宇宙CQC大师\"\n      Text Desc: \"近战击杀100只僵尸\"\n      Text Name:", output);
+        Assert.Contains("Text Desc: \"远程击杀100只僵尸\"\n      Text Text: \"未解锁\"", output);
+        Directory.Delete(data, true);
+    }
+
+    [Fact]
+    public void Debug_panel_sets_the_speed_skips_the_wave_and_shows_stats_and_zombies()
+    {
+        var (data, output) = Host("wait 1\nclick Btn_Start\nwait 6\nshow\nslide Test_control 0.5\nclick Test_Skip\nwait 3\nshow\nquit\n");
+        var shows = output.Split("UI:");
+        Assert.Matches("Text Enemy_Count_Text: \"僵尸数:[1-9]", shows[1]);
+        Assert.Contains("Text Info_Text: \"最大生命值200", shows[1]);
+        Assert.Contains("第1波", shows[1]);
+        Assert.Contains("Text Speed_Text: \"游戏速度X 2.5\"", shows[2]);
+        Assert.Contains("第2波", shows[2]);
+        Directory.Delete(data, true);
+    }
+
+    [Fact]
+    public void Audio_plays_the_BGM_list_with_fades_and_SFX_on_pooled_sources_at_the_set_volume()
+    {
+        // The boot prefab's audio node (global data table and mixer), started as GameManager starts it.
+        var go = Object.Instantiate(Resources.Load<GameObject>("Prefabs/GameManager").transform.Find("Audio_Mgr").gameObject);
+        var mgr = go.GetComponent<Audio_Mgr>();
+        mgr.Init();
+        var bgm = go.GetComponentsInChildren<AudioSource>()[0];
+        Stand_In.Run_Seconds(0.3f);
+        Assert.True(bgm.volume < 1);                      // fading out before the first clip
+        Stand_In.Run_Seconds(0.5f);
+        Assert.True(bgm.volume > 0 && !bgm.isPlaying);    // the next clip fades in, then plays
+        Stand_In.Run_Seconds(0.3f);
+        Assert.True(bgm.isPlaying);
+        Assert.StartsWith("BGM_", bgm.clip.name);
+
+        mgr.Play_Audio("Get_Card");
+        Assert.Single(go.GetComponentsInChildren<AudioSource>().Skip(1), s => s.isPlaying);
+
+        mgr.Set_Audio_Volume_BGM(0.5f);
+        mgr.Audio_Mixer.GetFloat("BGM", out float db);
+        Assert.Equal((0.5f, -30f), (Game.Settings.data.Audio_Volume_BGM, db));
+        Game.Settings.data = new Game.Setting_Data();
+        Object.DestroyImmediate(go);
+    }
+
+    [Fact]
+    public void Rank_runs_are_kept_sorted_by_score_and_cleared()
+    {
+        Rank_Data.Save_List(new List<Rank_Data>());
+        foreach (var (score, wave) in new[] { (5, 1), (20, 2), (5, 3) }) Rank_Data.Add(new Rank_Data { score = score, wave = wave });
+        Assert.Equal(new[] { (20, 2), (5, 3), (5, 1) }, Rank_Data.Load().Select(r => (r.score, r.wave)));
+        Rank_Data.Save_List(new List<Rank_Data>());
+        Assert.Empty(Rank_Data.Load());
+    }
+
+    [Fact]
+    public void Achievement_counts_down_unlocks_at_zero_and_saves_the_progress()
+    {
+        var rows = new List<ACM_Data> { new ACM_Data { name = "T_计数", need_Count = 3 }, new ACM_Data { name = "T_直接", need_Count = 1 } };
+        Save_Manager.Instance.acm_save_data = new ACM_Save_Data { acm_list = rows };
+        var acm = new GameObject("T_ACM").AddComponent<Achievement_Manager>();
+        acm.Init_achievement();
+
+        acm.Add_Achievement("T_计数", 2);
+        Assert.Equal((1, false), (rows[0].need_Count, rows[0].Is_Get));
+        acm.Add_Achievement("T_计数", 5);
+        acm.Get_Achievement("T_直接");
+        Assert.Equal((0, true, true), (rows[0].need_Count, rows[0].Is_Get, rows[1].Is_Get));
+
+        var saved = new ACM_Save_Data();
+        Save_Module.Try_Load(Save_Manager.file_Name, ref saved);
+        Assert.True(saved.acm_list.All(a => a.Is_Get));
+        Object.DestroyImmediate(acm.gameObject);
+    }
+}

@@ -1,0 +1,165 @@
+// J5 zombie waves (host), then the rules it rests on: wave arithmetic, the pool, the dancer and the gargantuar.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using Game;
+using Game.Character;
+using Game.Health;
+using Game.Spawn;
+using UnityEngine;
+using Xunit;
+
+[Collection("Engine")]
+public class Wave_Tests
+{
+    static Vector3 At(Match m) => new Vector3(float.Parse(m.Groups[1].Value), 0, float.Parse(m.Groups[3].Value));
+    const string xyz = @" \((-?[\d.]+), (-?[\d.]+), (-?[\d.]+)\)";
+
+    [Fact]
+    public void Wave_spawns_zombies_that_chase_and_hit_the_player_kills_count_down_and_the_end_rewards_and_clears()
+    {
+        var data = Boot_Tests.New_Data_Folder();
+        var (code, output) = Boot_Tests.Run_Host(data, "wait 2\nclick Btn_Start\nwait 7\nshow\nwait 8\nshow\nwait 25\nshow\nquit\n");
+        Directory.Delete(data, true);
+        Assert.Equal(0, code);
+        var shows = output.Split("UI:\n").Skip(1).ToArray();
+        Assert.Equal(3, shows.Length);
+        float Nearest(string show)
+        {
+            var player = At(Regex.Match(show, "玩家\\(Clone\\)" + xyz));
+            return Regex.Matches(show, "僵尸_普通" + xyz).Select(m => Vector3.Distance(At(m), player)).DefaultIfEmpty(99).Min();
+        }
+        // Spawned around the "Enemy" spawner, then at the player, hitting it; the player's kills count the wave down.
+        Assert.Contains("第1波 ", shows[0]);
+        Assert.Matches("僵尸_普通" + xyz, shows[0]);
+        Assert.True(System.Math.Min(Nearest(shows[0]), Nearest(shows[1])) < 5); // spawned 6.5 or more away
+        Assert.Matches("Health_Fill fill 0\\.", shows[1]);
+        Assert.Matches("第1波 [0-5]/6", shows[1]);
+        // Wave end: brains, no zombies left, the Grow panel, the next wave's count.
+        Assert.Contains("第2波 10/10", shows[2]);
+        Assert.True(float.Parse(Regex.Match(shows[2], "Brain_Text: \"([\\d.]+)\"").Groups[1].Value) >= 3);
+        Assert.DoesNotContain("僵尸_", shows[2].Split("World:")[1]);
+        Assert.Contains("[UI_Panel_Grow]", shows[2]);
+        Assert.DoesNotContain("[Exception]", output);
+    }
+
+    [Fact]
+    public void Room_Gap_loads_the_played_entry_and_kills_count_down_to_zero_only()
+    {
+        var go = new GameObject("Wave_Mgr");
+        var wave = go.AddComponent<Wave_Mgr>();
+        wave.Max_Cur = 3;
+        typeof(Wave_Mgr).GetField("list_Wave_List_Data", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(wave, new List<Wave_List_Data>
+        {
+            new Wave_List_Data { rate = 30, kill_Count = 2, list_Wave = new List<Wave_Data>() },
+            new Wave_List_Data { rate = 40, kill_Count = 3, list_Wave = new List<Wave_Data>() },
+        });
+        string text = null;
+        UnityEngine.Events.UnityAction<string> on_Text = t => text = t;
+        Event_Module.Add("Set_Kill_text", on_Text);
+        try
+        {
+            wave.StartCoroutine(wave.Room_Gap()); // the first wave: table entry 0, straight to action
+            Assert.Equal(1, wave.wave_Cur);
+            Assert.Equal(Wave_state.Wave_action, wave.cur_state);
+            Assert.Equal("第1波 2/2", text);
+            wave.Updata_Kill_data(-1);
+            wave.Updata_Kill_data(-1);
+            wave.Updata_Kill_data(-1); // past zero: no change
+            Assert.Equal(0, wave.Kill_Count);
+            Assert.Equal("第1波 0/2", text);
+            // Waves past the table replay its last entry.
+            wave.wave_Cur = 5;
+            typeof(Wave_Mgr).GetMethod("Re_Wave_Rate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wave, null);
+            Assert.Equal(3, wave.Kill_Count);
+            var rate = (FloatRange)typeof(Wave_Mgr).GetField("wave_Rate", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wave);
+            Assert.Equal(40, rate.x);
+        }
+        finally
+        {
+            Event_Module.Del("Set_Kill_text", on_Text);
+            Object.DestroyImmediate(go);
+        }
+    }
+
+    [Fact]
+    public void Pool_hands_out_refills_below_two_and_takes_back_only_its_own()
+    {
+        var holder = new GameObject("池_父");
+        var template = new GameObject("池_测试");
+        template.SetActive(false);
+        Spawn_Module.Add_Pool(new Spawn_Data_Base { prefab = template, name = "池_测试", count_Pool = 1 }, holder.transform);
+        Assert.Equal(3, Spawn_Module.Get_Pool_Count("池_测试"));
+
+        var a = Spawn_Module.Get_Pool("池_测试(Clone)");
+        Assert.True(a.activeSelf);
+        Assert.Equal(2, Spawn_Module.Get_Pool_Count("池_测试"));
+        Spawn_Module.Get_Pool("池_测试"); // one left: two more are made
+        Assert.Equal(3, Spawn_Module.Get_Pool_Count("池_测试"));
+
+        Spawn_Module.Return_Pool(a, Attack_Type.other);
+        Assert.False(a.activeSelf);
+        Assert.Equal("POOL_池_测试", a.transform.parent.name);
+        Assert.Equal(4, Spawn_Module.Get_Pool_Count("池_测试"));
+        var stranger = new GameObject("外人");
+        Spawn_Module.Return_Pool(stranger, Attack_Type.other);
+        Stand_In.Run_Frames(1);
+        Assert.True(stranger == null);
+        Object.DestroyImmediate(holder);
+        Object.DestroyImmediate(template);
+    }
+
+    [Fact]
+    public void Dancer_summons_four_dancers_and_the_gargantuar_throws_one_imp_below_half_health()
+    {
+        Stand_In.Reset();
+        Run_Tests.Reset_Game_Statics();
+        Application.persistentDataPath = Boot_Tests.New_Data_Folder();
+        try
+        {
+            Object.Instantiate(Resources.Load<GameObject>("Prefabs/GameManager"));
+            Stand_In.Run_Seconds(2);
+            Assert.True(Stand_In.Click("Btn_Start"));
+            var chars = Singleton_Mono<Character_Mgr>.Singleton;
+            Assert.True(Stand_In.Run_Until(() => chars.Player != null, 20));
+            var spawn = Singleton_Mono<Spawn_Mgr>.Singleton;
+            spawn.Set_Spawn_Time_Scale(0);
+            Singleton_Mono<Wave_Mgr>.Singleton.Time_Rate = 0;
+            var player = chars.Player.transform;
+
+            var kun = spawn.Get("僵尸_坤坤", null).transform;
+            kun.position = new Vector3(30, 0, 30);
+            Stand_In.Run_Seconds(10.6f); // its skill every 10 s; the Skill clip's event at 0.5 s
+            var dancers = chars.Get_Character_Group("僵尸_伴舞").ToList();
+            Assert.Equal(4, dancers.Count);
+            Assert.All(dancers, d => Assert.InRange(Vector3.Distance(d.transform.position, kun.position), 0.5f, 1.5f));
+            Assert.All(dancers, d => Assert.Equal(E_Team.Enemy, d.data.normal.team));
+            float far = dancers.Max(d => Vector3.Distance(d.transform.position, player.position));
+            Stand_In.Run_Seconds(2);
+            Assert.True(dancers.Max(d => Vector3.Distance(d.transform.position, player.position)) < far - 1); // they chase
+
+            var gar = spawn.Get("僵尸_巨人", null).GetComponent<Character_Base>();
+            gar.transform.position = new Vector3(-30, 0, -30);
+            gar.Take_Hurt(90, null, Attack_Type.other);
+            Stand_In.Run_Seconds(1);
+            Assert.Empty(chars.Get_Character_Group("僵尸_小鬼"));
+            gar.Take_Hurt(20, null, Attack_Type.other); // 45 %
+            Stand_In.Run_Seconds(0.7f);
+            var imp = Assert.Single(chars.Get_Character_Group("僵尸_小鬼"));
+            Assert.False(imp.input_Cur.enabled);
+            Assert.InRange(Vector3.Distance(imp.transform.position, gar.transform.position), 1.2f, 5);
+            Stand_In.Run_Seconds(1.5f);
+            Assert.True(imp.input_Cur.enabled);
+            gar.Take_Hurt(20, null, Attack_Type.other);
+            Stand_In.Run_Seconds(1);
+            Assert.Single(chars.Get_Character_Group("僵尸_小鬼"));
+        }
+        finally
+        {
+            Stand_In.Reset();
+            Run_Tests.Reset_Game_Statics();
+        }
+    }
+}
