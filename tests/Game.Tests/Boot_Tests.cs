@@ -27,6 +27,17 @@ public class Boot_Tests
 
     internal static string New_Data_Folder() => Path.Combine(Path.GetTempPath(), "boot_test_" + Guid.NewGuid().ToString("N"));
 
+    /// <summary>Plays the commands (then quit) on a fresh data folder: the output of a clean run that exits 0.</summary>
+    internal static string Play(string commands)
+    {
+        var data = New_Data_Folder();
+        var (code, output) = Run_Host(data, commands + "quit\n");
+        Directory.Delete(data, true);
+        Assert.Equal(0, code);
+        Assert.DoesNotContain("[Exception]", output);
+        return output;
+    }
+
     [Fact]
     public void Boot_shows_the_title_panel_with_its_buttons()
     {

@@ -19,16 +19,6 @@ public class Run_Tests
 {
     const string Start = "wait 2\nclick Btn_Start\nwait 4\n";
 
-    static string Host(string commands)
-    {
-        var data = Boot_Tests.New_Data_Folder();
-        var (code, output) = Boot_Tests.Run_Host(data, commands + "quit\n");
-        Directory.Delete(data, true);
-        Assert.Equal(0, code);
-        Assert.DoesNotContain("[Exception]", output);
-        return output;
-    }
-
     static Vector3 Player_Pos(string show)
     {
         var m = Regex.Matches(show, @"玩家\(Clone\) \(([-\d.]+), ([-\d.]+), ([-\d.]+)\)").Last();
@@ -38,7 +28,7 @@ public class Run_Tests
     [Fact]
     public void New_run_puts_the_player_at_the_map_centre_with_melee_and_shows_the_HUD()
     {
-        var output = Host(Start + "show\n");
+        var output = Boot_Tests.Play(Start + "show\n");
         Assert.Contains("GAME_ORDER_START", output);
         Assert.Contains("set_al_2", output); // the map was generated and its nav mesh built
         Assert.Contains("玩家(Clone) (0.5, 0.2, 0.5)", output);
@@ -53,7 +43,7 @@ public class Run_Tests
     [Fact]
     public void Move_keys_walk_the_player_and_the_dig_marker_follows()
     {
-        var output = Host(Start + "key d down\nwait 1\nkey d up\nwait 0.2\nshow\nkey w down\nwait 0.5\nkey w up\nwait 0.2\nshow\n");
+        var output = Boot_Tests.Play(Start + "key d down\nwait 1\nkey d up\nwait 0.2\nshow\nkey w down\nwait 0.5\nkey w up\nwait 0.2\nshow\n");
         var shows = output.Split("UI:");
         Vector3 a = Player_Pos(shows[1]), b = Player_Pos(shows[2]);
         Assert.InRange(a.x, 2.5f, 4f);        // 3 units a second to the right
@@ -65,7 +55,7 @@ public class Run_Tests
     [Fact]
     public void Melee_kills_zombies_in_reach_and_the_mode_button_switches_to_the_gun()
     {
-        var output = Host(Start + "wait 15\nshow\nclick Weapon_Mode_Btn\nwait 8\nshow\n");
+        var output = Boot_Tests.Play(Start + "wait 15\nshow\nclick Weapon_Mode_Btn\nwait 8\nshow\n");
         var shows = output.Split("UI:");
         Assert.Matches("Score_Text: \"[1-9]\\d*\"", shows[1]); // zombies killed by the melee swings
         Assert.Contains("Equip_装备_武器_近战_0", shows[1]);

@@ -23,13 +23,9 @@ public class Skill_Tests
     [Fact]
     public void Grow_at_wave_end_sells_for_brains_refreshes_and_closes_to_the_gap_or_the_store()
     {
-        var data = Boot_Tests.New_Data_Folder();
-        var (code, output) = Boot_Tests.Run_Host(data, "wait 2\nclick Btn_Start\nwait 5\nclick Test_Skip\nwait 6\nshow\nclick Btn_Buy\nshow\n" +
+        var output = Boot_Tests.Play("wait 2\nclick Btn_Start\nwait 5\nclick Test_Skip\nwait 6\nshow\nclick Btn_Buy\nshow\n" +
             "click Item_Refresh_Btn\nshow\nclick Btn_Close\nwait 1\nshow\nclick Btn_Skip\nwait 1\nshow\n" +
-            "click Test_Skip\nwait 6\nclick Btn_Close\nwait 1\nshow\nquit\n"); // the debug skip ends waves 1 and 2
-        Directory.Delete(data, true);
-        Assert.Equal(0, code);
-        Assert.DoesNotContain("[Exception]", output);
+            "click Test_Skip\nwait 6\nclick Btn_Close\nwait 1\nshow\n"); // the debug skip ends waves 1 and 2
         var shows = output.Split("UI:\n").Skip(1).ToArray();
         Assert.Equal(6, shows.Length);
 

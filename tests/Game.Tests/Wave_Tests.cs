@@ -20,10 +20,7 @@ public class Wave_Tests
     [Fact]
     public void Wave_spawns_zombies_that_chase_and_hit_the_player_kills_count_down_and_the_end_rewards_and_clears()
     {
-        var data = Boot_Tests.New_Data_Folder();
-        var (code, output) = Boot_Tests.Run_Host(data, "wait 2\nclick Btn_Start\nwait 7\nshow\nwait 8\nshow\nwait 25\nshow\nquit\n");
-        Directory.Delete(data, true);
-        Assert.Equal(0, code);
+        var output = Boot_Tests.Play("wait 2\nclick Btn_Start\nwait 7\nshow\nwait 8\nshow\nwait 25\nshow\n");
         var shows = output.Split("UI:\n").Skip(1).ToArray();
         Assert.Equal(3, shows.Length);
         float Nearest(string show)
