@@ -175,6 +175,26 @@ public class Run_Tests
     }
 
     [Fact]
+    public void Walking_onto_a_potion_heals_the_player()
+    {
+        try
+        {
+            var chars = Run();
+            Quiet(chars);
+            var health = chars.Player.Health;
+            health.Hurt(100, Attack_Type.zombie);
+            float hurt = health.Get_Health_Cur();
+            var potion = Singleton_Mono<Spawn_Mgr>.Singleton.Get("道具_血药", null);
+            potion.transform.position = chars.Player.transform.position;
+            potion.SetActive(true);
+            Stand_In.Run_Frames(3);
+            Assert.True(health.Get_Health_Cur() >= hurt + 0.3f * health.Get_Health_Max() - 1);
+            Assert.True(potion == null || !potion.activeInHierarchy);
+        }
+        finally { Stand_In.Reset(); Reset_Game_Statics(); }
+    }
+
+    [Fact]
     public void Death_shows_the_over_panel_after_4_s_and_its_buttons_restart_or_go_to_the_title()
     {
         try
