@@ -41,8 +41,8 @@ public class Skill_UI_Show : MonoBehaviour
 
     private void On_Game_New()
     {
-        skill_UI_Slot_Group_Active.Get_Childrens_Component<Transform>(true);
-        skill_UI_Slot_Group_Passive.Get_Childrens_Component<Transform>(true);
+        skill_UI_Slot_Group_Active.Get_Childrens_Component<Transform>(true, true);
+        skill_UI_Slot_Group_Passive.Get_Childrens_Component<Transform>(true, true);
         list_Skill_UI_Slot.Clear();
     }
 

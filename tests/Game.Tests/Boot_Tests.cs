@@ -27,6 +27,10 @@ public class Boot_Tests
 
     internal static string New_Data_Folder() => Path.Combine(Path.GetTempPath(), "boot_test_" + Guid.NewGuid().ToString("N"));
 
+    /// <summary>In-process tests save into a fresh folder, not into what an earlier test run left.</summary>
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void Fresh_Data_Folder() => UnityEngine.Application.persistentDataPath = New_Data_Folder();
+
     /// <summary>Plays the commands (then quit) on a fresh data folder: the output of a clean run that exits 0.</summary>
     internal static string Play(string commands)
     {

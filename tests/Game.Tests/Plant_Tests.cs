@@ -1,7 +1,13 @@
 // J7 plant store, J8 cards and planting, J9 pickups: through the host (Boot_Tests.Play) with the shipped data
 // (150 sun at the start; the sunflower's unlock tab is the last one in the store).
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
+using Game.Character;
+using Game.Health;
+using Game.Item;
+using Game.Skill;
+using UnityEngine;
 using Xunit;
 
 public class Plant_Tests
@@ -41,5 +47,87 @@ public class Plant_Tests
         Assert.Contains("道具_阳光 (", s[2]);                             // on its way to the HUD
         Assert.Contains("Text Sun_Text: \"75\"", s[3]);
         Assert.DoesNotContain("道具_阳光 (", s[3]);                       // back in POOL_道具_阳光
+    }
+}
+
+/// <summary>The rules J7/J8 rest on, in-process on a quiet run: tiles, the sun price, the active cooldown.</summary>
+[Collection("Engine")]
+public class Plant_Rule_Tests
+{
+    static Map_Mgr Map => Singleton_Mono<Map_Mgr>.Singleton;
+    static float Sun => Singleton_Mono<Item_Mgr>.Singleton.Get_Item_Data(E_Item_Name.阳光).cost;
+    static Character_Base[] Plants => Object.FindObjectsOfType<Character_Base>().Where(c => c.name.StartsWith("植物_")).ToArray();
+
+    /// <summary>A quiet run; the item got as a paid store or Grow offer gets it (onGet); its card.</summary>
+    static Skill_UI_Slot Card(string item)
+    {
+        Run_Tests.Quiet(Run_Tests.Run());
+        Singleton_Mono<Item_Mgr>.Singleton.Get_Item(item);
+        Stand_In.Run_Frames(2);
+        return Object.FindObjectsOfType<Skill_UI_Slot>().Single();
+    }
+
+    /// <summary>Clicks the card, then the plant button if it shows; whether it showed.</summary>
+    static bool Plant()
+    {
+        Stand_In.Click("Skill_UI_Slot(Clone)");
+        Stand_In.Run_Frames(2);
+        bool shown = Stand_In.Click("Plat_Btn");
+        Stand_In.Run_Frames(2);
+        return shown;
+    }
+
+    [Fact]
+    public void A_plant_that_dies_frees_its_tile_for_the_next_plant()
+    {
+        try
+        {
+            var card = Card("解锁_植物_太阳花");
+            Assert.True(Plant());
+            var plant = Plants.Single();
+            var tile = plant.transform.position;
+            Assert.False(Map.get_Tile_info(tile, out _));
+            plant.Take_Dead(null, Attack_Type.zombie);
+            Stand_In.Run_Frames(3);
+            Assert.Empty(Plants);
+            Assert.True(Map.get_Tile_info(tile, out _));
+            Assert.True(Stand_In.Run_Until(() => card.Skill.Ready, 10));
+            Assert.True(Plant());
+            Assert.Equal(tile, Plants.Single().transform.position);
+        }
+        finally { Stand_In.Reset(); Run_Tests.Reset_Game_Statics(); }
+    }
+
+    [Fact]
+    public void A_card_short_of_sun_plants_nothing_and_charges_nothing()
+    {
+        try
+        {
+            Card("解锁_植物_太阳花"); // 50 sun a plant
+            Singleton_Mono<Item_Mgr>.Singleton.Try_Add_Item_Cost(E_Item_Name.阳光.ToString(), 49 - Sun);
+            Assert.False(Plant());
+            Assert.Equal(49, Sun);
+            Assert.Empty(Plants);
+            Assert.True(Map.get_Tile_info(Singleton_Mono<Character_Mgr>.Singleton.Player.transform.position, out _));
+        }
+        finally { Stand_In.Reset(); Run_Tests.Reset_Game_Statics(); }
+    }
+
+    [Fact]
+    public void An_active_skill_card_fires_when_clicked_and_refuses_until_its_cooldown_has_run()
+    {
+        try
+        {
+            Card("滑铲"); // 8 s cooldown, a 0.7 s slide
+            var player = Singleton_Mono<Character_Mgr>.Singleton.Player;
+            string Click() { Stand_In.Click("Skill_UI_Slot(Clone)"); Stand_In.Run_Frames(1); return player.State.State_Cur_Name; }
+            Assert.Equal("Slide", Click());
+            Stand_In.Run_Seconds(1);
+            Click(); // deselects the card (a click on an active card toggles it)
+            Assert.NotEqual("Slide", Click());
+            Stand_In.Run_Seconds(7.2f);
+            Assert.Equal("Slide", Click());
+        }
+        finally { Stand_In.Reset(); Run_Tests.Reset_Game_Statics(); }
     }
 }

@@ -87,7 +87,7 @@ public class Run_Tests
         Clear(typeof(GameManager), "game_Time_Pause_List");
     }
 
-    static Character_Mgr Run()
+    internal static Character_Mgr Run()
     {
         Stand_In.Reset();
         Reset_Game_Statics();
@@ -103,7 +103,7 @@ public class Run_Tests
     }
 
     /// <summary>Spawning stopped, no zombies left.</summary>
-    static void Quiet(Character_Mgr chars)
+    internal static void Quiet(Character_Mgr chars)
     {
         Singleton_Mono<Spawn_Mgr>.Singleton.Set_Spawn_Time_Scale(0);
         if (chars.Get_All_Zombie(out var zombies)) foreach (var z in zombies.SelectMany(g => g).ToList()) z.Take_Dead(null, Attack_Type.system);
@@ -201,6 +201,8 @@ public class Run_Tests
         {
             var chars = Run();
             var first = chars.Player;
+            Assert.True(Stand_In.Click("Btn_Store") && Stand_In.Click("Item_Tab(Clone)#6") && Stand_In.Click("Btn_Close"));
+            Assert.Contains("Skill_UI_Slot", Stand_In.Show()); // the unlocked plant's card
             first.Take_Dead(null, Attack_Type.zombie);
             Stand_In.Run_Seconds(3.5f);
             Assert.DoesNotContain("[UI_Panel_Over]", Stand_In.Show());
@@ -214,7 +216,8 @@ public class Run_Tests
             Assert.True(Stand_In.Click("Btn_ReStart"));
             Assert.True(Stand_In.Run_Until(() => chars.Player != null && chars.Player != first && chars.Player_Equip != null, 20));
             Stand_In.Run_Seconds(3);
-            Assert.DoesNotContain("[UI_Panel_Over]", Stand_In.Show());
+            Assert.DoesNotContain("[UI_Panel_Over]", show = Stand_In.Show());
+            Assert.DoesNotContain("Skill_UI_Slot", show); // the last run's cards are gone
             chars.Player.Take_Dead(null, Attack_Type.zombie);
             Stand_In.Run_Seconds(4.5f);
             show = Stand_In.Show();

@@ -97,7 +97,7 @@ namespace Game.UI.Panel
             Event_Module.Cal<string>("Set_text","shop_init");
             item_Shop_Panel.gameObject.SetActive(false);
             Main_Item_Groip = new List<Item_UI_Slot>();
-            item_Group_Tab.gameObject.Get_Childrens_Component<Transform>(true, false);
+            item_Group_Tab.gameObject.Get_Childrens_Component<Transform>(true, true);
             foreach(Item_Data_Base item_data in Singleton_Mono<Item_Mgr>.Singleton.Get_List_Item_Pool_Data()) {
                 // Only items whose name holds "解锁" and whose tag holds "植物" get an unlock tab; the
                 // rest appear only inside a plant's upgrade list.
