@@ -34,11 +34,6 @@ public class Save_Manager : Singleton_Static<Save_Manager>
     {
         acm_save_data = new ACM_Save_Data();
         Achievement_Table table = Resources.Load<Achievement_Table>(path_Table);
-        if (table == null || table.Acm_data_List == null)
-        {
-            Debug.Log("SAVE_ACM_TABLE_NULL_" + path_Table);
-            return;
-        }
         foreach (ACM_Data data in table.Acm_data_List)
         {
             ACM_Data row = Copy(data);
@@ -55,16 +50,7 @@ public class Save_Manager : Singleton_Static<Save_Manager>
     public void Load_Data()
     {
         ACM_Save_Data saved = null;
-        try
-        {
-            if (!Save_Module.Try_Load(file_Name, ref saved) || saved?.acm_list == null) return;
-        }
-        catch (Exception e)
-        {
-            // 存档损坏时保留默认数据
-            Debug.LogWarning("SAVE_LOAD_FAIL_" + file_Name + " " + e.Message);
-            return;
-        }
+        if (!Save_Module.Try_Load(file_Name, ref saved)) return;
 
         foreach (ACM_Data data in saved.acm_list)
         {
