@@ -6,14 +6,9 @@ namespace Cinemachine
 {
     public abstract class CinemachineVirtualCameraBase : MonoBehaviour
     {
-        public int m_Priority = 10;
         public Transform m_Follow, m_LookAt;
-        public int Priority { get => m_Priority; set => m_Priority = value; }
         public virtual Transform Follow { get => m_Follow; set => m_Follow = value; }
-        public virtual Transform LookAt { get => m_LookAt; set => m_LookAt = value; }
     }
-
-    public class CinemachineVirtualCamera : CinemachineVirtualCameraBase { }
 
     public class CinemachineFreeLook : CinemachineVirtualCameraBase { }
 
@@ -35,20 +30,6 @@ namespace Cinemachine
 
         /// <summary>Index of the member with this transform, or -1.</summary>
         public int FindMember(Transform t) => Array.FindIndex(m_Targets, m => m.target == t);
-
-        public void AddMember(Transform t, float weight, float radius)
-        {
-            Array.Resize(ref m_Targets, m_Targets.Length + 1);
-            m_Targets[m_Targets.Length - 1] = new Target { target = t, weight = weight, radius = radius };
-        }
-
-        public void RemoveMember(Transform t)
-        {
-            int i = FindMember(t);
-            if (i >= 0) m_Targets = Array.FindAll(m_Targets, m => m.target != t);
-        }
-
-        public bool IsEmpty => Array.TrueForAll(m_Targets, m => m.target == null || m.weight <= 0);
     }
 
     /// <summary>Records each impulse (stand-in fields Impulse_Count and Impulse_Last); nothing shakes.</summary>
@@ -60,7 +41,6 @@ namespace Cinemachine
         [NonSerialized] public Vector3 Impulse_Last;
 
         public void GenerateImpulse() => GenerateImpulse(m_DefaultVelocity);
-        public void GenerateImpulse(float force) => GenerateImpulse(m_DefaultVelocity * force);
         public void GenerateImpulse(Vector3 velocity) { Impulse_Count++; Impulse_Last = velocity; }
     }
 }

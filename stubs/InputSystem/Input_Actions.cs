@@ -10,7 +10,7 @@ using UnityEngine.InputSystem.Utilities;
 
 namespace UnityEngine.InputSystem
 {
-    public enum InputActionType { Value, Button, PassThrough }
+    public enum InputActionType { Value, Button }
     public enum InputActionPhase { Disabled, Waiting, Started, Performed, Canceled }
 
     public struct InputBinding
@@ -26,7 +26,6 @@ namespace UnityEngine.InputSystem
         public bool isPartOfComposite { get; set; }
         public Guid id { get; set; }
         public string effectivePath => overridePath ?? path;
-        public bool hasOverrides => overridePath != null;
 
         public InputBinding(string path, string action = null, string groups = null, string processors = null,
             string interactions = null, string name = null) : this()
@@ -49,7 +48,6 @@ namespace UnityEngine.InputSystem
     public struct InputControlScheme
     {
         public string name { get; set; }
-        public string bindingGroup { get; set; }
     }
 
     public interface IInputActionCollection : IEnumerable<InputAction>
@@ -105,44 +103,13 @@ namespace UnityEngine.InputSystem
         public BindingSyntax AddBinding(string path, string interactions = null, string processors = null, string groups = null)
             => new BindingSyntax(this, Add_Binding(new InputBinding(path, name, groups, processors, interactions)));
 
-        public BindingSyntax AddBinding(InputBinding binding) => new BindingSyntax(this, Add_Binding(binding));
-
-        /// <summary>A composite ("2DVector", "1DAxis", ...); add its parts with With(part, path).</summary>
-        public CompositeSyntax AddCompositeBinding(string composite, string interactions = null, string processors = null)
-        {
-            var b = new InputBinding(composite, name, null, processors, interactions, composite) { isComposite = true };
-            return new CompositeSyntax(this, Add_Binding(b));
-        }
-
         public struct BindingSyntax
         {
             readonly InputAction action;
             public int bindingIndex { get; }
             internal BindingSyntax(InputAction action, int index) { this.action = action; bindingIndex = index; }
-            BindingSyntax Set(Func<InputBinding, InputBinding> f)
-            {
-                action.binding_List[bindingIndex] = f(action.binding_List[bindingIndex]);
-                return this;
-            }
-            public BindingSyntax WithName(string name) => Set(b => { b.name = name; return b; });
-            public BindingSyntax WithGroup(string group) => Set(b => { b.groups = b.groups == null ? group : b.groups + ";" + group; return b; });
-            public BindingSyntax WithGroups(string groups) => Set(b => { b.groups = groups; return b; });
-            public BindingSyntax WithInteraction(string interaction) => Set(b => { b.interactions = interaction; return b; });
-            public BindingSyntax WithProcessor(string processor) => Set(b => { b.processors = processor; return b; });
-            public BindingSyntax To(InputBinding binding) => Set(b => { binding.id = b.id; binding.action = b.action; return binding; });
         }
 
-        public struct CompositeSyntax
-        {
-            readonly InputAction action;
-            public int bindingIndex { get; }
-            internal CompositeSyntax(InputAction action, int index) { this.action = action; bindingIndex = index; }
-            public CompositeSyntax With(string name, string binding, string groups = null, string processors = null)
-            {
-                action.Add_Binding(new InputBinding(binding, action.name, groups, processors, null, name) { isPartOfComposite = true });
-                return this;
-            }
-        }
         #endregion
 
         #region State
@@ -154,7 +121,6 @@ namespace UnityEngine.InputSystem
         public bool enabled { get; private set; }
         public InputActionPhase phase { get; private set; }
         public InputControl activeControl { get; private set; }
-        public bool triggered => performed_Frame == InputSystem.frame;
 
         public event Action<CallbackContext> started, performed, canceled;
 
@@ -187,11 +153,6 @@ namespace UnityEngine.InputSystem
         }
 
         public TValue ReadValue<TValue>() where TValue : struct => value is TValue v ? v : default;
-        public object ReadValueAsObject() => value;
-        public bool IsPressed() => actuated && Magnitude(value) >= 0.5f;
-        public bool WasPressedThisFrame() => press_Frame == InputSystem.frame;
-        public bool WasReleasedThisFrame() => release_Frame == InputSystem.frame;
-        public bool WasPerformedThisFrame() => performed_Frame == InputSystem.frame;
 
         bool Is_Vector => expectedControlType == "Vector2" || binding_List.Exists(b => b.isComposite && Composite_Kind(b.path) == "2dvector");
         object Zero => Is_Vector ? (object)Vector2.zero : 0f;
@@ -319,12 +280,7 @@ namespace UnityEngine.InputSystem
                 this.action = action; this.control = control; this.phase = phase;
             }
             public bool started => phase == InputActionPhase.Started;
-            public bool performed => phase == InputActionPhase.Performed;
-            public bool canceled => phase == InputActionPhase.Canceled;
             public double time => Time.time;
-            public TValue ReadValue<TValue>() where TValue : struct => action != null ? action.ReadValue<TValue>() : default;
-            public object ReadValueAsObject() => action?.ReadValueAsObject();
-            public bool ReadValueAsButton() => action != null && action.IsPressed();
         }
     }
 
@@ -378,8 +334,6 @@ namespace UnityEngine.InputSystem
             return a;
         }
 
-        public InputAction this[string actionNameOrId] => FindAction(actionNameOrId, true);
-
         public int FindBinding(InputBinding bindingMask, out InputAction action)
         {
             foreach (var a in action_List)
@@ -404,11 +358,9 @@ namespace UnityEngine.InputSystem
         public InputBinding? bindingMask { get; set; }
         public ReadOnlyArray<InputDevice>? devices { get; set; }
         public ReadOnlyArray<InputControlScheme> controlSchemes => new InputControlScheme[0];
-        public ReadOnlyArray<InputActionMap> actionMaps => map_List.ToArray();
         public IEnumerable<InputBinding> bindings => map_List.SelectMany(m => m.bindings);
         public bool enabled => map_List.Exists(m => m.enabled);
 
-        public InputActionMap AddActionMap(string name) => AddActionMap(new InputActionMap(name));
         public InputActionMap AddActionMap(InputActionMap map)
         {
             if (map.asset != null) throw new InvalidOperationException($"Action map '{map.name}' already belongs to an asset");
@@ -435,8 +387,6 @@ namespace UnityEngine.InputSystem
             if (a == null && throwIfNotFound) throw new ArgumentException($"No action '{actionNameOrId}' in '{name}'", nameof(actionNameOrId));
             return a;
         }
-
-        public InputAction this[string actionNameOrId] => FindAction(actionNameOrId, true);
 
         public int FindBinding(InputBinding bindingMask, out InputAction action)
         {

@@ -15,7 +15,6 @@ namespace UnityEngine.InputSystem.Utilities
         public ReadOnlyArray(TValue[] array) { this.array = array; }
         public int Count => array?.Length ?? 0;
         public TValue this[int index] => array != null ? array[index] : throw new IndexOutOfRangeException();
-        public TValue[] ToArray() => array == null ? new TValue[0] : (TValue[])array.Clone();
         public IEnumerator<TValue> GetEnumerator() => ((IEnumerable<TValue>)(array ?? new TValue[0])).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
         public static implicit operator ReadOnlyArray<TValue>(TValue[] array) => new ReadOnlyArray<TValue>(array);
@@ -34,12 +33,10 @@ namespace UnityEngine.InputSystem
         internal readonly List<InputControl> child_List = new List<InputControl>();
         public ReadOnlyArray<InputControl> children => child_List.ToArray();
         public string path => parent == null ? "/" + name : parent.path + "/" + name;
-        public string layout => GetType().Name;
 
         /// <summary>Child control by name (case-insensitive); null when none.</summary>
         public InputControl TryGetChildControl(string childName)
             => child_List.FirstOrDefault(c => string.Equals(c.name, childName, StringComparison.OrdinalIgnoreCase));
-        public InputControl this[string childName] => TryGetChildControl(childName) ?? throw new KeyNotFoundException(childName);
 
         /// <summary>Current value (float for buttons, Vector2 for vectors).</summary>
         public virtual object ReadValueAsObject() => null;
@@ -50,7 +47,6 @@ namespace UnityEngine.InputSystem
 
     public class InputDevice : InputControl
     {
-        public bool added => true;
         public int deviceId { get; internal set; }
 
         internal T Add<T>(string controlName, string display, string shortDisplay = null) where T : InputControl, new()
@@ -113,18 +109,6 @@ namespace UnityEngine.InputSystem
         }
 
         public KeyControl Key(string keyName) => TryGetChildControl(keyName) as KeyControl;
-        public KeyControl wKey => Key("w");
-        public KeyControl aKey => Key("a");
-        public KeyControl sKey => Key("s");
-        public KeyControl dKey => Key("d");
-        public KeyControl tKey => Key("t");
-        public KeyControl spaceKey => Key("space");
-        public KeyControl enterKey => Key("enter");
-        public KeyControl escapeKey => Key("escape");
-        public KeyControl upArrowKey => Key("upArrow");
-        public KeyControl downArrowKey => Key("downArrow");
-        public KeyControl leftArrowKey => Key("leftArrow");
-        public KeyControl rightArrowKey => Key("rightArrow");
 
         internal static void Make() { current = new Keyboard { deviceId = 1 }; }
     }
@@ -224,7 +208,6 @@ namespace UnityEngine.InputSystem.Controls
 
         public bool isPressed => cur;
         public bool wasPressedThisFrame => press_Frame == InputSystem.frame;
-        public bool wasReleasedThisFrame => release_Frame == InputSystem.frame;
         public float ReadValue() => cur ? 1 : 0;
         public override object ReadValueAsObject() => ReadValue();
         internal override float Magnitude => ReadValue();

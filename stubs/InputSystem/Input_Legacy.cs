@@ -7,16 +7,13 @@ using UnityEngine.InputSystem.Controls;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 rawPosition { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -29,17 +26,9 @@ namespace UnityEngine
         /// <summary>Stand-in only: the touches the host or a test feeds (none by default).</summary>
         public static Touch[] Stand_In_Touches = new Touch[0];
         public static int touchCount => Stand_In_Touches.Length;
-        public static Touch[] touches => (Touch[])Stand_In_Touches.Clone();
         public static Touch GetTouch(int index) => index >= 0 && index < touchCount ? Stand_In_Touches[index] : throw new ArgumentException("Index out of bounds.");
 
         public static bool anyKey => Keyboard.current.anyKey.isPressed;
-        public static bool anyKeyDown => Keyboard.current.anyKey.wasPressedThisFrame;
-        public static bool GetKey(KeyCode key) => Control(key)?.isPressed ?? false;
-        public static bool GetKeyDown(KeyCode key) => Control(key)?.wasPressedThisFrame ?? false;
-        public static bool GetKeyUp(KeyCode key) => Control(key)?.wasReleasedThisFrame ?? false;
-        public static bool GetMouseButton(int button) => Mouse_Button(button)?.isPressed ?? false;
-        public static bool GetMouseButtonDown(int button) => Mouse_Button(button)?.wasPressedThisFrame ?? false;
-        public static bool GetMouseButtonUp(int button) => Mouse_Button(button)?.wasReleasedThisFrame ?? false;
 
         static ButtonControl Mouse_Button(int b)
             => b == 0 ? Mouse.current.leftButton : b == 1 ? Mouse.current.rightButton : b == 2 ? Mouse.current.middleButton : null;

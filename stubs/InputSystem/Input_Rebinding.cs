@@ -19,27 +19,11 @@ namespace UnityEngine.InputSystem
             return -1;
         }
 
-        public static int GetBindingIndex(this InputAction action, string group = null, string path = null)
-        {
-            for (int i = 0; i < action.binding_List.Count; i++)
-            {
-                var b = action.binding_List[i];
-                if ((group == null || (b.groups ?? "").Split(';').Contains(group)) && (path == null || b.path == path)) return i;
-            }
-            return -1;
-        }
-
         public static void ApplyBindingOverride(this InputAction action, int bindingIndex, string path)
         {
             var b = action.binding_List[bindingIndex];
             b.overridePath = path;
             action.binding_List[bindingIndex] = b;
-        }
-
-        public static void ApplyBindingOverride(this InputAction action, string newPath, string group = null, string path = null)
-        {
-            int i = action.GetBindingIndex(group, path);
-            if (i >= 0) action.ApplyBindingOverride(i, newPath);
         }
 
         public static void RemoveBindingOverride(this InputAction action, int bindingIndex) => action.ApplyBindingOverride(bindingIndex, (string)null);
@@ -111,11 +95,9 @@ namespace UnityEngine.InputSystem
             public RebindingOperation WithAction(InputAction action) { this.action = action; return this; }
             public RebindingOperation WithTargetBinding(int bindingIndex) { this.bindingIndex = bindingIndex; return this; }
             public RebindingOperation WithControlsExcluding(string path) { excluded.Add(path); return this; }
-            public RebindingOperation WithCancelingThrough(string binding) { cancel_Path = binding; return this; }
             /// <summary>Here the operation completes on the frame the key goes down.</summary>
             public RebindingOperation OnMatchWaitForAnother(float seconds) { timeout = seconds; return this; }
             public RebindingOperation OnComplete(Action<RebindingOperation> callback) { on_Complete = callback; return this; }
-            public RebindingOperation OnCancel(Action<RebindingOperation> callback) { on_Cancel = callback; return this; }
 
             public RebindingOperation Start()
             {

@@ -166,14 +166,6 @@ namespace PrimeTween
             t.Fire_Complete();
         }
 
-        internal static void Complete(Tween_Base t)
-        {
-            if (t == null || !t.alive || t.parent != null) return;
-            float len = t.Cycle_Length;
-            float end = t.cycles >= 0 ? t.Total : (len <= 0 ? 0 : ((int)(t.time / len) + 1) * len);
-            Finish(t, end);
-        }
-
         internal static void Stop(Tween_Base t)
         {
             if (t == null || !t.alive || t.parent != null) return;
@@ -196,15 +188,12 @@ namespace PrimeTween
 
         public bool isAlive => core != null && core.alive;
         public float duration => core?.duration ?? 0;
-        public float elapsedTime => core?.time ?? 0;
         public void Stop() => Tween_Runner.Stop(core);
-        public void Complete() => Tween_Runner.Complete(core);
         public Tween OnComplete(Action onComplete, bool warnIfTargetDestroyed = true)
         {
             if (isAlive) core.on_Complete += onComplete;
             return this;
         }
-        public IEnumerator ToYieldInstruction() => Tween_Runner.Wait(core);
 
         #region Factories
         static Tween Make(Object target, float duration, Func<Action<float>> begin, Ease ease, int cycles,
@@ -234,45 +223,11 @@ namespace PrimeTween
                     startValue.b + (endValue.b - startValue.b) * v, startValue.a + (endValue.a - startValue.a) * v)),
                 ease, cycles, cycleMode, startDelay, endDelay, useUnscaledTime);
 
-        public static Tween Custom(Vector3 startValue, Vector3 endValue, float duration, Action<Vector3> onValueChange,
-            Ease ease = Ease.Default, int cycles = 1, CycleMode cycleMode = CycleMode.Restart, float startDelay = 0,
-            float endDelay = 0, bool useUnscaledTime = false)
-            => Make(null, duration, () => v => onValueChange(Lerp(startValue, endValue, v)),
-                ease, cycles, cycleMode, startDelay, endDelay, useUnscaledTime);
-
-        public static Tween Delay(float duration, Action onComplete = null, bool useUnscaledTime = false)
-            => Make(null, duration, null, Ease.Linear, 1, CycleMode.Restart, 0, 0, useUnscaledTime).OnComplete(onComplete);
-
         /// <summary>World position; the start value is read when the tween starts.</summary>
         public static Tween Position(Transform target, Vector3 endValue, float duration, Ease ease = Ease.Default,
             int cycles = 1, CycleMode cycleMode = CycleMode.Restart, float startDelay = 0, float endDelay = 0,
             bool useUnscaledTime = false)
             => Make(target, duration, () => { var s = target.position; return v => target.position = Lerp(s, endValue, v); },
-                ease, cycles, cycleMode, startDelay, endDelay, useUnscaledTime);
-
-        public static Tween LocalPosition(Transform target, Vector3 endValue, float duration, Ease ease = Ease.Default,
-            int cycles = 1, CycleMode cycleMode = CycleMode.Restart, float startDelay = 0, float endDelay = 0,
-            bool useUnscaledTime = false)
-            => Make(target, duration, () => { var s = target.localPosition; return v => target.localPosition = Lerp(s, endValue, v); },
-                ease, cycles, cycleMode, startDelay, endDelay, useUnscaledTime);
-
-        /// <summary>Local scale.</summary>
-        public static Tween Scale(Transform target, Vector3 endValue, float duration, Ease ease = Ease.Default,
-            int cycles = 1, CycleMode cycleMode = CycleMode.Restart, float startDelay = 0, float endDelay = 0,
-            bool useUnscaledTime = false)
-            => Make(target, duration, () => { var s = target.localScale; return v => target.localScale = Lerp(s, endValue, v); },
-                ease, cycles, cycleMode, startDelay, endDelay, useUnscaledTime);
-
-        public static Tween Scale(Transform target, float endValue, float duration, Ease ease = Ease.Default,
-            int cycles = 1, CycleMode cycleMode = CycleMode.Restart, float startDelay = 0, float endDelay = 0,
-            bool useUnscaledTime = false)
-            => Scale(target, new Vector3(endValue, endValue, endValue), duration, ease, cycles, cycleMode, startDelay, endDelay, useUnscaledTime);
-
-        /// <summary>Local euler angles.</summary>
-        public static Tween LocalRotation(Transform target, Vector3 endValue, float duration, Ease ease = Ease.Default,
-            int cycles = 1, CycleMode cycleMode = CycleMode.Restart, float startDelay = 0, float endDelay = 0,
-            bool useUnscaledTime = false)
-            => Make(target, duration, () => { var s = target.localEulerAngles; return v => target.localEulerAngles = Lerp(s, endValue, v); },
                 ease, cycles, cycleMode, startDelay, endDelay, useUnscaledTime);
 
         public static Tween ShakeLocalPosition(Transform target, Vector3 strength, float duration, float frequency = 10,
@@ -301,14 +256,6 @@ namespace PrimeTween
             }, Ease.Linear, cycles, CycleMode.Restart, startDelay, endDelay, unscaled);
         }
 
-        /// <summary>Stops every running tween (or those on the given target); returns how many.</summary>
-        public static int StopAll(object onTarget = null)
-        {
-            int n = 0;
-            foreach (var t in Tween_Runner.running.ToArray())
-                if (onTarget == null || (t is Tween_Core c && ReferenceEquals(c.target, onTarget))) { Tween_Runner.Stop(t); n++; }
-            return n;
-        }
         #endregion
     }
 
@@ -322,27 +269,11 @@ namespace PrimeTween
             bool useUnscaledTime = false)
             => new Sequence(Tween_Runner.Start(new Sequence_Core { cycles = cycles, mode = cycleMode, ease = sequenceEase, unscaled = useUnscaledTime }));
 
-        public bool isAlive => core != null && core.alive;
         public float duration => core?.duration ?? 0;
 
         /// <summary>Plays the tween in parallel with the previous Chain (or from the start).</summary>
         public Sequence Group(Tween tween) { core?.Add(tween.core, core.group_Start, false); return this; }
-        public Sequence Group(Sequence sequence) { core?.Add(sequence.core, core.group_Start, false); return this; }
-        /// <summary>Plays the tween after everything added so far.</summary>
-        public Sequence Chain(Tween tween) { core?.Add(tween.core, core.duration, true); return this; }
-        public Sequence Chain(Sequence sequence) { core?.Add(sequence.core, core.duration, true); return this; }
-        public Sequence Insert(float atTime, Tween tween) { core?.Add(tween.core, atTime, false); return this; }
-        public Sequence ChainDelay(float duration) => Chain(Tween.Delay(duration));
-        public Sequence ChainCallback(Action callback) => Chain(Tween.Delay(0, callback));
-        public Sequence InsertCallback(float atTime, Action callback) => Insert(atTime, Tween.Delay(0, callback));
 
-        public Sequence OnComplete(Action onComplete, bool warnIfTargetDestroyed = true)
-        {
-            if (isAlive) core.on_Complete += onComplete;
-            return this;
-        }
-        public void Stop() => Tween_Runner.Stop(core);
-        public void Complete() => Tween_Runner.Complete(core);
         public IEnumerator ToYieldInstruction() => Tween_Runner.Wait(core);
     }
 }

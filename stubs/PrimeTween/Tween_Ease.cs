@@ -5,7 +5,7 @@ namespace PrimeTween
 {
     public enum Ease
     {
-        Custom = -1, Default = 0, Linear,
+        Default = 0, Linear,
         InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
         InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo,
         InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack,

@@ -50,13 +50,6 @@ namespace Sirenix.OdinInspector
 
     public class ValueDropdownList<T> : List<ValueDropdownItem<T>>
     {
-        public void Add(string text, T value) => Add(new ValueDropdownItem<T>(text, value));
         public void Add(T value) => Add(new ValueDropdownItem<T>(value?.ToString(), value));
     }
-}
-
-namespace Sirenix.Utilities
-{
-    // Placeholder so that the namespace exists (Odin's utility extensions; none is called).
-    public static class Stand_In_Placeholder { }
 }

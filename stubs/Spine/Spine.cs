@@ -1,4 +1,4 @@
-// Stands in for the Spine runtime (Spine.Skeleton) and Spine-Unity components SkeletonRenderer, SkeletonAnimation and
+// Stands in for the Spine runtime (Spine.Skeleton) and Spine-Unity components SkeletonRenderer and
 // BoneFollower (plain holders: the skin name is kept; nothing is drawn or animated).
 using UnityEngine;
 
@@ -16,8 +16,6 @@ namespace Spine
         public float ScaleX { get; set; } = 1;
         public float ScaleY { get; set; } = 1;
         public void SetSkin(string skinName) => Skin = string.IsNullOrEmpty(skinName) ? null : new Skin(skinName);
-        public void SetSkin(Skin newSkin) => Skin = newSkin;
-        public void SetSlotsToSetupPose() { }
     }
 }
 
@@ -31,7 +29,6 @@ namespace Spine.Unity
         Skeleton skeleton;
         /// <summary>Built on first use with the initial skin.</summary>
         public Skeleton Skeleton { get { if (skeleton == null) Initialize(false); return skeleton; } }
-        public bool valid => skeleton != null;
 
         /// <summary>Builds the skeleton with initialSkinName (again when overwrite is set).</summary>
         public virtual void Initialize(bool overwrite, bool quiet = false)
@@ -42,12 +39,7 @@ namespace Spine.Unity
         }
     }
 
-    public class SkeletonAnimation : SkeletonRenderer { }
-
     public class BoneFollower : MonoBehaviour
     {
-        public SkeletonRenderer skeletonRenderer;
-        public string boneName;
-        public bool followXYPosition = true, followZPosition = true, followBoneRotation = true;
     }
 }

@@ -11,14 +11,8 @@ namespace TMPro
     public abstract class TMP_Text : MaskableGraphic
     {
         [SerializeField] protected string m_text = "";
-        [SerializeField] protected float m_fontSize = 36;
-        [SerializeField] protected bool m_enableAutoSizing;
 
         public virtual string text { get => m_text; set => m_text = value; }
-        public float fontSize { get => m_fontSize; set => m_fontSize = value; }
-        public bool enableAutoSizing { get => m_enableAutoSizing; set => m_enableAutoSizing = value; }
-        public void SetText(string sourceText) => text = sourceText;
-        public void SetText(string sourceText, float arg0) => text = sourceText.Replace("{0}", arg0.ToString());
     }
 
     public class TextMeshProUGUI : TMP_Text { }
@@ -31,11 +25,9 @@ namespace TMPro
             [SerializeField] string m_Text;
             [SerializeField] Sprite m_Image;
             public string text { get => m_Text; set => m_Text = value; }
-            public Sprite image { get => m_Image; set => m_Image = value; }
+            public Sprite image { get => m_Image; }
             public OptionData() { }
             public OptionData(string text) { m_Text = text; }
-            public OptionData(Sprite image) { m_Image = image; }
-            public OptionData(string text, Sprite image) { m_Text = text; m_Image = image; }
         }
 
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
@@ -47,12 +39,10 @@ namespace TMPro
         [SerializeField] DropdownEvent m_OnValueChanged = new DropdownEvent();
 
         public TMP_Text captionText { get => m_CaptionText; set { m_CaptionText = value; RefreshShownValue(); } }
-        public Image captionImage { get => m_CaptionImage; set { m_CaptionImage = value; RefreshShownValue(); } }
-        public List<OptionData> options { get => m_Options; set { m_Options = value; RefreshShownValue(); } }
-        public DropdownEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
+        public List<OptionData> options { get => m_Options; }
+        public DropdownEvent onValueChanged { get => m_OnValueChanged; }
         /// <summary>Setting clamps into the options and notifies unless it is already the value (or there are no options).</summary>
         public int value { get => m_Value; set => SetValue(value); }
-        public void SetValueWithoutNotify(int input) => SetValue(input, false);
 
         void SetValue(int v, bool sendCallback = true)
         {
@@ -69,19 +59,10 @@ namespace TMPro
             if (m_CaptionImage != null) m_CaptionImage.sprite = data?.image;
         }
 
-        public void AddOptions(List<OptionData> options) { m_Options.AddRange(options); RefreshShownValue(); }
         public void AddOptions(List<string> options)
         {
             foreach (var o in options) m_Options.Add(new OptionData(o));
             RefreshShownValue();
         }
-        public void AddOptions(List<Sprite> options)
-        {
-            foreach (var o in options) m_Options.Add(new OptionData(o));
-            RefreshShownValue();
-        }
-        public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
-        public void Show() { }
-        public void Hide() { }
     }
 }

@@ -10,11 +10,8 @@ namespace UnityEngine.UI
         ISelectHandler, IDeselectHandler
     {
         [SerializeField] bool m_Interactable = true;
-        [SerializeField] Graphic m_TargetGraphic;
 
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
-        public Image image { get => m_TargetGraphic as Image; set => m_TargetGraphic = value; }
 
         /// <summary>Interactable and not blocked by a non-interactable CanvasGroup above it.</summary>
         public virtual bool IsInteractable() => m_Interactable && CanvasGroup.All(this, g => g.interactable);
@@ -38,7 +35,7 @@ namespace UnityEngine.UI
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
 
         [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-        public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
+        public ButtonClickedEvent onClick { get => m_OnClick; }
 
         /// <summary>Invokes onClick when active and interactable; returns whether it did.</summary>
         internal bool Press()
@@ -57,30 +54,20 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
         [Serializable] public class SliderEvent : UnityEvent<float> { }
 
-        [SerializeField] Direction m_Direction;
         [SerializeField] float m_MinValue;
         [SerializeField] float m_MaxValue = 1;
         [SerializeField] bool m_WholeNumbers;
         [SerializeField] protected float m_Value;
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public Direction direction { get => m_Direction; set => m_Direction = value; }
         /// <summary>Changing the range or wholeNumbers re-clamps the value (and notifies if it moves).</summary>
         public float minValue { get => m_MinValue; set { if (m_MinValue == value) return; m_MinValue = value; Set(m_Value); } }
         public float maxValue { get => m_MaxValue; set { if (m_MaxValue == value) return; m_MaxValue = value; Set(m_Value); } }
         public bool wholeNumbers { get => m_WholeNumbers; set { if (m_WholeNumbers == value) return; m_WholeNumbers = value; Set(m_Value); } }
         public virtual float value { get => m_WholeNumbers ? MathF.Round(m_Value) : m_Value; set => Set(value); }
-        public float normalizedValue
-        {
-            get => m_MaxValue == m_MinValue ? 0 : Math.Clamp((value - m_MinValue) / (m_MaxValue - m_MinValue), 0, 1);
-            set => this.value = m_MinValue + (m_MaxValue - m_MinValue) * value;
-        }
-        public SliderEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-
-        public virtual void SetValueWithoutNotify(float input) => Set(input, false);
+        public SliderEvent onValueChanged { get => m_OnValueChanged; }
 
         protected virtual void Set(float input, bool sendCallback = true)
         {

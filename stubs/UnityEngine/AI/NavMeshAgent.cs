@@ -7,29 +7,18 @@ namespace UnityEngine.AI
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
-        public float angularSpeed = 120;
-        public float acceleration = 8;
         public float stoppingDistance;
-        public bool autoBraking = true;
         public float radius = 0.5f;
         public float height = 2;
-        public float baseOffset;
         public bool updatePosition = true;
-        public bool updateRotation = true;
 
         Vector3 dest;
         bool has_Path;
 
         public NavMeshAgent() { World_Registry<NavMeshAgent>.Add(this); }
 
-        public Vector3 destination { get => has_Path ? dest : transform.position; set => SetDestination(value); }
-        public bool isStopped { get; set; }
+        public bool isStopped { get; }
         public Vector3 velocity { get; set; }
-        public bool hasPath => has_Path;
-        public bool pathPending => false;
-        public bool isOnNavMesh => (enabled && gameObject.activeInHierarchy);
-        public Vector3 nextPosition { get => transform.position; set => transform.position = value; }
-        public float remainingDistance { get { if (!has_Path) return 0; var d = dest - transform.position; return (float)Math.Sqrt(d.x * d.x + d.z * d.z); } }
 
         public bool SetDestination(Vector3 target)
         {
@@ -38,8 +27,6 @@ namespace UnityEngine.AI
             return true;
         }
 
-        public bool Warp(Vector3 newPosition) { transform.position = newPosition; ResetPath(); return true; }
-        public void ResetPath() { has_Path = false; velocity = default; }
         public void Move(Vector3 offset) => transform.position = transform.position + new Vector3(offset.x, 0, offset.z);
 
         [System.Runtime.CompilerServices.ModuleInitializer]
@@ -66,9 +53,7 @@ namespace Unity.AI.Navigation
 {
     public class NavMeshSurface : UnityEngine.MonoBehaviour
     {
-        public int agentTypeID;
         /// <summary>Plain: agents need no nav mesh, so there is nothing to build.</summary>
         public void BuildNavMesh() { }
-        public void RemoveData() { }
     }
 }

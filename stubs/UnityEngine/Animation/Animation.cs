@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Loop = 2, PingPong = 4, ClampForever = 8 }
 
     public class AnimationState
     {
@@ -16,7 +16,6 @@ namespace UnityEngine
         public float time { get; set; }
         public float speed { get; set; } = 1;
         public bool enabled { get; set; }
-        public float weight { get; set; } = 1;
         public WrapMode wrapMode { get; set; }
         public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
     }
@@ -45,8 +44,6 @@ namespace UnityEngine
 
         public AnimationState this[string name] => States().Find(s => s.name == name);
         public IEnumerator GetEnumerator() => States().GetEnumerator();
-        public int GetClipCount() => States().Count;
-        public bool isPlaying => States().Exists(s => s.enabled);
         public bool IsPlaying(string name) => this[name]?.enabled == true;
 
         public bool Play() => clip != null && Play(clip.name);
@@ -58,8 +55,6 @@ namespace UnityEngine
             s.enabled = true; s.time = 0;
             return true;
         }
-        public void Stop() { foreach (var s in States()) { s.enabled = false; s.time = 0; } }
-        public void Stop(string name) { var s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
         public void Sample() { }
 
         [System.Runtime.CompilerServices.ModuleInitializer]

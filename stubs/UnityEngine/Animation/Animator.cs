@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
+    public enum AnimatorUpdateMode { UnscaledTime = 2 }
 
     public struct AnimatorStateInfo
     {
@@ -15,8 +15,6 @@ namespace UnityEngine
         public float normalizedTime { get; internal set; }
         public float speed { get; internal set; }
         public bool loop { get; internal set; }
-        public int shortNameHash => Animator.StringToHash(name ?? "");
-        public int fullPathHash => Animator.StringToHash("Base Layer." + name);
         public bool IsName(string n) => n == name || n == "Base Layer." + name;
     }
 
@@ -31,7 +29,6 @@ namespace UnityEngine
         [SerializeField] RuntimeAnimatorController controller;
         public float speed = 1;
         public AnimatorUpdateMode updateMode;
-        public bool applyRootMotion;
 
         RuntimeAnimatorController state_Owner;
         Animator_State state_Cur, state_Next;
@@ -61,10 +58,7 @@ namespace UnityEngine
         #region States
         public void Play(string stateName) => Play(stateName, 0, float.NegativeInfinity);
         public void Play(string stateName, int layer, float normalizedTime = float.NegativeInfinity) => Go(stateName, normalizedTime);
-        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) { Sync(); Go(controller?.Find(stateNameHash)?.name, normalizedTime); }
         public void CrossFade(string stateName, float normalizedTransitionDuration) => Go(stateName, float.NegativeInfinity);
-        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer, float normalizedTimeOffset = float.NegativeInfinity) => Go(stateName, normalizedTimeOffset);
-        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration) => Go(stateName, float.NegativeInfinity);
 
         void Go(string stateName, float normalizedTime)
         {
@@ -97,7 +91,6 @@ namespace UnityEngine
             return state_Cur == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = state_Cur.Clip, weight = 1 } };
         }
 
-        public bool IsInTransition(int layerIndex) => false;
         #endregion
 
         #region Parameters
@@ -115,21 +108,9 @@ namespace UnityEngine
 
         T Get<T>(int id) => parameters.TryGetValue(id, out var v) && v is T t ? t : default;
         public void SetBool(string name, bool value) => parameters[StringToHash(name)] = value;
-        public void SetBool(int id, bool value) => parameters[id] = value;
-        public bool GetBool(string name) => Get<bool>(StringToHash(name));
-        public bool GetBool(int id) => Get<bool>(id);
         public void SetInteger(string name, int value) => parameters[StringToHash(name)] = value;
-        public void SetInteger(int id, int value) => parameters[id] = value;
         public int GetInteger(string name) => Get<int>(StringToHash(name));
-        public int GetInteger(int id) => Get<int>(id);
-        public void SetFloat(string name, float value) => parameters[StringToHash(name)] = value;
-        public void SetFloat(int id, float value) => parameters[id] = value;
-        public float GetFloat(string name) => Get<float>(StringToHash(name));
-        public float GetFloat(int id) => Get<float>(id);
         public void SetTrigger(string name) => parameters[StringToHash(name)] = true;
-        public void SetTrigger(int id) => parameters[id] = true;
-        public void ResetTrigger(string name) => parameters.Remove(StringToHash(name));
-        public void ResetTrigger(int id) => parameters.Remove(id);
         #endregion
 
         #region Update

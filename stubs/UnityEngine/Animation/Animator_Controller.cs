@@ -12,8 +12,6 @@ namespace UnityEngine
         /// <summary>The state entered first (the first listed when empty).</summary>
         public string @default;
 
-        public AnimationClip[] animationClips => Get_States().ConvertAll(s => s.Clip).ToArray();
-
         internal virtual List<Animator_State> Get_States() => states ?? new List<Animator_State>();
 
         internal Animator_State Find(string name) => Get_States().Find(s => s.name == name);

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.AudioSource and AudioListener (plain: no sound; a clip "plays" for its length,
+// Stands in for UnityEngine.AudioSource (plain: no sound; a clip "plays" for its length,
 // scaled by pitch, in unscaled time; one-shots count as playing too).
 using System;
 using System.Collections.Generic;
@@ -13,9 +13,7 @@ namespace UnityEngine
         public float volume = 1;
         public float pitch = 1;
         public bool loop;
-        public bool mute;
         public bool playOnAwake = true;
-        public float spatialBlend;
 
         bool playing, paused;
         float play_Time;
@@ -29,8 +27,6 @@ namespace UnityEngine
 
         public void Play() { if (clip == null || !enabled) return; start_Frame = Time.frameCount; playing = true; paused = false; play_Time = 0; }
         public void Stop() { playing = false; paused = false; play_Time = 0; one_Shots.Clear(); }
-        public void Pause() => paused = true;
-        public void UnPause() => paused = false;
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1);
         public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip == null) return; start_Frame = Time.frameCount; one_Shots.Add(clip.length / Math.Max(Math.Abs(pitch), 0.01f)); }
 
@@ -57,11 +53,5 @@ namespace UnityEngine
             if (play_Time < clip.length) return;
             if (loop && clip.length > 0) play_Time %= clip.length; else { playing = false; play_Time = 0; }
         }
-    }
-
-    public class AudioListener : Behaviour
-    {
-        public static float volume = 1;
-        public static bool pause;
     }
 }

@@ -1,6 +1,5 @@
 // Stands in for UnityEngine.Component, Behaviour and MonoBehaviour (coroutines; the messages are found by
 // reflection in Life).
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -14,22 +13,14 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go?.tf;
         public string tag { get => go.tag; set => go.tag = value; }
-        public bool CompareTag(string t) => go.tag == t;
 
-        public Component GetComponent(Type t) => go.GetComponent(t);
         public T GetComponent<T>() => go.GetComponent<T>();
         public bool TryGetComponent<T>(out T component) => go.TryGetComponent(out component);
-        public bool TryGetComponent(Type t, out Component component) => go.TryGetComponent(t, out component);
         public T[] GetComponents<T>() => go.GetComponents<T>();
-        public void GetComponents<T>(List<T> results) => go.GetComponents(results);
-        public Component[] GetComponents(Type t) => go.GetComponents(t);
-        public Component GetComponentInChildren(Type t, bool includeInactive = false) => go.GetComponentInChildren(t, includeInactive);
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public void GetComponentsInChildren<T>(List<T> results) => go.GetComponentsInChildren(results);
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) => go.GetComponentsInChildren(includeInactive, results);
         public T GetComponentInParent<T>(bool includeInactive = false) => go.GetComponentInParent<T>(includeInactive);
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => go.GetComponentsInParent<T>(includeInactive);
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
     }
 
@@ -41,7 +32,6 @@ namespace UnityEngine
             get => enabled_value;
             set { if (enabled_value == value) return; enabled_value = value; if (go != null) Life.Sync(this); }
         }
-        public bool isActiveAndEnabled => on;
     }
 
     public class MonoBehaviour : Behaviour
@@ -61,7 +51,6 @@ namespace UnityEngine
             return Coroutines.Start(this, e, methodName);
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null) Coroutines.Stop(this, c => c == routine); }
-        public void StopCoroutine(IEnumerator routine) { if (routine != null) Coroutines.Stop(this, c => c.root == routine); }
         public void StopCoroutine(string methodName) => Coroutines.Stop(this, c => c.by_name == methodName);
         public void StopAllCoroutines() => Coroutines.Stop(this, c => true);
         #endregion

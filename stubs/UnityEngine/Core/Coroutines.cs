@@ -60,7 +60,7 @@ namespace UnityEngine
     // Stand-in only: the running coroutines, stepped by the frame loop.
     internal static class Coroutines
     {
-        internal enum Wait { Frame, Seconds, Realtime, End_Of_Frame, Fixed, Operation, Other }
+        internal enum Wait { Frame, Seconds, End_Of_Frame = 3, Fixed = 4, Operation = 5, Other = 6 }
         static readonly List<Coroutine> running = new List<Coroutine>();
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string by_name)

@@ -46,7 +46,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public Transform transform => tf;
         public Scene scene => new Scene(tf.root.gameObject.scene_handle);
-        public bool CompareTag(string t) => tag == t;
 
         #region active state
         public bool activeSelf => active_self;
@@ -111,7 +110,6 @@ namespace UnityEngine
             component = GetComponent<T>();
             return component != null;
         }
-        public bool TryGetComponent(Type t, out Component component) => (component = GetComponent(t)) != null;
 
         public T[] GetComponents<T>() { var l = new List<T>(); GetComponents(l); return l.ToArray(); }
         public void GetComponents<T>(List<T> results)
@@ -119,7 +117,6 @@ namespace UnityEngine
             results.Clear();
             foreach (var c in components) if (Is(c, typeof(T))) results.Add((T)(object)c);
         }
-        public Component[] GetComponents(Type t) => components.FindAll(c => Is(c, t)).ToArray();
 
         // Depth first in sibling order, the object itself first; inactive objects skipped unless asked.
         void Collect_Children(Type t, bool include_inactive, List<Component> into, bool first_only)
@@ -149,12 +146,6 @@ namespace UnityEngine
             results.Clear();
             foreach (var c in l) results.Add((T)(object)c);
         }
-        public Component[] GetComponentsInChildren(Type t, bool includeInactive = false)
-        {
-            var l = new List<Component>();
-            Collect_Children(t, includeInactive, l, false);
-            return l.ToArray();
-        }
 
         public T GetComponentInParent<T>(bool includeInactive = false)
         {
@@ -165,14 +156,6 @@ namespace UnityEngine
                     if (c != null) return (T)(object)c;
                 }
             return default;
-        }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var l = new List<T>();
-            for (var t = tf; t != null; t = t.parent)
-                if (includeInactive || t.gameObject.activeInHierarchy)
-                    foreach (var c in t.gameObject.components) if (Is(c, typeof(T))) l.Add((T)(object)c);
-            return l.ToArray();
         }
         #endregion
 
@@ -189,21 +172,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         #endregion
 
-        /// <summary>Finds an active object by name; "Root/Child/..." walks down from a root.</summary>
-        public static GameObject Find(string name)
-        {
-            int slash = name.IndexOf('/');
-            foreach (var go in Scenes.All_Objects())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (slash < 0) { if (go.name == name) return go; continue; }
-                if (go.tf.parent != null || go.name != name.Substring(0, slash)) continue;
-                var t = go.tf.Find(name.Substring(slash + 1));
-                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-            }
-            return null;
-        }
-
         public static void Run_Awake_Tree(GameObject root)
         {
             foreach (var t in root.tf.Subtree()) t.gameObject.held = false;
@@ -212,5 +180,5 @@ namespace UnityEngine
         }
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { RequireReceiver }
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
             get => this is Component c && c.go != null ? c.go.name_value : name_value;
             set { if (this is Component c && c.go != null) c.go.name_value = value; else name_value = value; }
         }
-        public int GetInstanceID() => instance_id;
         public override string ToString() => (destroyed ? "null" : name) + " (" + GetType().FullName + ")";
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
         public override int GetHashCode() => instance_id;
@@ -75,7 +74,6 @@ namespace UnityEngine
             return l;
         }
         public static T FindFirstObjectByType<T>() where T : Object { var l = Find_All<T>(false); return l.Count > 0 ? l[0] : null; }
-        public static T FindObjectOfType<T>() where T : Object => FindFirstObjectByType<T>();
         public static T[] FindObjectsOfType<T>() where T : Object => Find_All<T>(false).ToArray();
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => Find_All<T>(includeInactive).ToArray();
         #endregion
@@ -83,11 +81,6 @@ namespace UnityEngine
         #region instantiate
         public static T Instantiate<T>(T original) where T : Object => (T)Clone_And_Activate(original, null, true, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone_And_Activate(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone_And_Activate(original, parent, worldPositionStays, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone_And_Activate(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone_And_Activate(original, parent, true, position, rotation);
-        public static Object Instantiate(Object original) => Clone_And_Activate(original, null, true, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Clone_And_Activate(original, parent, false, null, null);
 
         static Object Clone_And_Activate(Object original, Transform parent, bool world_stays, Vector3? pos, Quaternion? rot)
         {

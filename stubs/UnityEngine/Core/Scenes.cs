@@ -12,14 +12,7 @@ namespace UnityEngine
         Action<AsyncOperation> on_completed;
         internal Action<AsyncOperation> finish;   // the work done when the operation completes
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : allowSceneActivation ? 0f : 0.9f;
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed
-        {
-            add { if (isDone) value?.Invoke(this); else on_completed += value; }
-            remove => on_completed -= value;
-        }
         internal void Complete()
         {
             isDone = true;
@@ -70,7 +63,6 @@ namespace UnityEngine
         }
         internal static bool Is_Root(GameObject go) => Find(go.scene_handle)?.roots.Exists(x => ReferenceEquals(x, go)) ?? false;
         internal static int Handle_Of(Transform t) => t.root.go.scene_handle;
-        internal static int Root_Index(GameObject go) => Find(go.scene_handle)?.roots.FindIndex(x => ReferenceEquals(x, go)) ?? 0;
         internal static void Set_Root_Index(GameObject go, int index)
         {
             var l = Find(go.scene_handle)?.roots;
@@ -165,30 +157,20 @@ namespace UnityEngine.SceneManagement
         internal int Handle => handle;
         public string name => Scenes.Find(handle)?.name;
         public string path => name;
-        public bool isLoaded => Scenes.Find(handle)?.loaded ?? false;
-        public int buildIndex => -1;
-        public int rootCount => Scenes.Find(handle)?.roots.Count ?? 0;
-        public bool IsValid() => Scenes.Find(handle) != null;
-        public GameObject[] GetRootGameObjects() => Scenes.Find(handle)?.roots.ToArray() ?? new GameObject[0];
         public bool Equals(Scene other) => handle == other.handle;
         public override bool Equals(object o) => o is Scene s && Equals(s);
         public override int GetHashCode() => handle;
-        public static bool operator ==(Scene a, Scene b) => a.handle == b.handle;
-        public static bool operator !=(Scene a, Scene b) => a.handle != b.handle;
     }
 
     public class SceneManager
     {
         public static int sceneCount => Scenes.Loaded.Count;
-        public static int loadedSceneCount => Scenes.Loaded.Count;
         public static Scene GetSceneAt(int index)
         {
             if (index < 0 || index >= Scenes.Loaded.Count) throw new ArgumentException("Invalid scene index " + index);
             return new Scene(Scenes.Loaded[index].handle);
         }
-        public static Scene GetActiveScene() => new Scene(Scenes.Active_Handle);
         public static bool SetActiveScene(Scene scene) => Scenes.Set_Active(scene.Handle);
-        public static Scene GetSceneByName(string name) => new Scene(Scenes.Loaded.Find(r => r.name == name)?.handle ?? 0);
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => Scenes.Load(sceneName, mode);
         public static AsyncOperation UnloadSceneAsync(string sceneName) => Scenes.Unload(Scenes.Loaded.Find(r => r.name == sceneName));

@@ -14,13 +14,10 @@ namespace UnityEngine
         static float scale = 1f;
 
         public static float time => in_fixed ? fixed_time : time_now;
-        public static float fixedTime => fixed_time;
         public static float deltaTime => in_fixed ? fixedDeltaTime : delta;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float unscaledTime => unscaled_time;
         public static float unscaledDeltaTime => unscaled_delta;
         public static float realtimeSinceStartup => unscaled_time;
-        public static float timeSinceLevelLoad => time_now;
         public static float maximumDeltaTime { get; set; } = 1f / 3f;
         public static int frameCount { get; internal set; }
         public static float timeScale
@@ -39,12 +36,8 @@ namespace UnityEngine
     public class Debug
     {
         public static void Log(object message) => Stand_In.Write(Text(message));
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Stand_In.Write("[Warning] " + Text(message));
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) { Stand_In.Error_Count++; Stand_In.Write("[Error] " + Text(message)); }
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception exception)
         {
             Stand_In.Error_Count++;
@@ -58,8 +51,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17,
+        WindowsPlayer = 2, Android = 11,
     }
 
     public class Application
@@ -76,12 +68,9 @@ namespace UnityEngine
             }
             set => data_path = value == null ? null : Path.GetFullPath(value);
         }
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
-        public static string version { get; set; } = "1.0";
-        public static string productName { get; set; } = "Game";
+        public static RuntimePlatform platform { get; } = RuntimePlatform.WindowsPlayer;
+        public static string version { get; } = "1.0";
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying => true;
-        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
         public static void OpenURL(string url) { }
 
         /// <summary>OnApplicationQuit on every behaviour, then the host stops (Stand_In.Quit_Requested).</summary>
@@ -92,7 +81,6 @@ namespace UnityEngine
             PlayerPrefs.Save();
             Stand_In.Quit_Requested = true;
         }
-        public static void Quit(int exitCode) => Quit();
     }
 
     public struct Resolution
@@ -103,15 +91,11 @@ namespace UnityEngine
         public override string ToString() => width + " x " + height + " @ " + refreshRate + "Hz";
     }
 
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
-
     public class Screen
     {
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
         public static bool fullScreen { get; set; } = true;
-        public static float dpi => 96f;
-        public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
         public static Resolution[] resolutions { get; } =
         {
             new Resolution { width = 1280, height = 720, refreshRate = 60 },
@@ -122,10 +106,9 @@ namespace UnityEngine
         {
             Screen.width = width; Screen.height = height; fullScreen = fullscreen;
         }
-        public static void SetResolution(int width, int height, FullScreenMode mode) => SetResolution(width, height, mode != FullScreenMode.Windowed);
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
     public class Cursor
     {
         public static CursorLockMode lockState { get; set; }
@@ -159,14 +142,7 @@ namespace UnityEngine
         }
 
         public static void SetString(string key, string value) => Set(key, value);
-        public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
-        public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save()
         {
             if (values == null) return;

@@ -63,11 +63,8 @@ namespace UnityEngine
             }
             if (was_active != go.activeInHierarchy) Life.Sync_Tree(go);
         }
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parent_tf) if (t == p) return true; return false; }
 
         List<Transform> Siblings => parent_tf != null ? parent_tf.children : null;
-        public int GetSiblingIndex() => Siblings?.IndexOf(this) ?? Scenes.Root_Index(go);
         public void SetSiblingIndex(int index)
         {
             var s = Siblings;
@@ -76,7 +73,6 @@ namespace UnityEngine
             s.Insert(Math.Clamp(index, 0, s.Count), this);
         }
         public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         /// <summary>A direct-child name path ("A/B/C"), inactive children included.</summary>
         public Transform Find(string n)
@@ -120,12 +116,12 @@ namespace UnityEngine
             get => parent_tf == null ? local_rot : parent_tf.rotation * local_rot;
             set => local_rot = parent_tf == null ? value : Quaternion.Inverse(parent_tf.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles { get => rotation.eulerAngles; }
         public Vector3 lossyScale => parent_tf == null ? local_scale : Vector3.Scale(parent_tf.lossyScale, local_scale);
 
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
         public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
+        public Vector3 up { get => rotation * Vector3.up; }
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -134,44 +130,22 @@ namespace UnityEngine
             var s = lossyScale;
             return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-        public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
-        public void Translate(Vector3 v, Space relativeTo = Space.Self) => position += relativeTo == Space.Self ? TransformDirection(v) : v;
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) => Rotate_By(Quaternion.Euler(eulers), relativeTo);
-        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
         public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) => Rotate_By(Quaternion.AngleAxis(angle, axis), relativeTo);
         void Rotate_By(Quaternion q, Space s)
         {
             if (s == Space.Self) local_rot = local_rot * q;
             else rotation = q * rotation;
         }
-        public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 worldPosition)
-        {
-            var d = worldPosition - position;
-            if (d != Vector3.zero) rotation = Quaternion.LookRotation(d);
-        }
         #endregion
     }
 
     public class RectTransform : Transform
     {
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
+        public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 anchoredPosition
-        {
-            get => new Vector2(localPosition.x, localPosition.y);
-            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
-        }
         // anchors are taken as joined, so the size is sizeDelta
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            if (axis == Axis.Horizontal) sizeDelta = new Vector2(size, sizeDelta.y); else sizeDelta = new Vector2(sizeDelta.x, size);
-        }
-        public enum Axis { Horizontal, Vertical }
     }
 
     public class UnityException : Exception

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Events: UnityAction delegates, UnityEvent (0..3 args) and UnityEventBase.
+// Stands in for UnityEngine.Events: UnityAction delegates, UnityEvent (0..2 args) and UnityEventBase.
 // Persistent calls (the ones a prefab wires) run first, then listeners added in code; an exception in
 // one listener is logged and the others still run. RemoveAllListeners removes code listeners only.
 // Stand-in only: Add_Persistent_Call (used by the asset loader) and Clone_Persistent (used by Instantiate).
@@ -13,8 +13,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
     /// <summary>Stand-in only: one call wired in the asset (target object, method name, optional fixed argument).</summary>
     public sealed class Persistent_Call
@@ -30,9 +28,6 @@ namespace UnityEngine.Events
     {
         readonly List<Delegate> calls = new List<Delegate>();
         readonly List<Persistent_Call> persistent = new List<Persistent_Call>();
-
-        public IReadOnlyList<Persistent_Call> Persistent_Calls => persistent;
-        public int GetPersistentEventCount() => persistent.Count;
 
         protected void Add_Call(Delegate d) { if (d != null) calls.Add(d); }
         protected void Remove_Call(Delegate d) { if (d != null) calls.RemoveAll(c => c.Equals(d)); }
@@ -146,9 +141,5 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent<T0, T1, T2> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0, T1, T2> call) => Add_Call(call);
-        public void RemoveListener(UnityAction<T0, T1, T2> call) => Remove_Call(call);
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2) =>
-            Invoke_All(new object[] { arg0, arg1, arg2 }, d => ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2));
     }
 }

@@ -4,23 +4,18 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-        RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
-        Mouse0 = 323, Mouse1, Mouse2,
+        Return = 13,
+        Alpha0 = 48, Alpha9 = 57,
+        A = 97, L = 108, N = 110, S = 115, T = 116, X = 120, Z = 122,
+        F1 = 282, F2, F3, F5 = 286, F12 = 293,
+        RightControl = 305, LeftControl = 306,
+        Mouse0 = 323, Mouse2 = 325,
     }
 
     public static class Gizmos
     {
         public static Color color { get; set; } = Color.white;
-        public static void DrawLine(Vector3 from, Vector3 to) { }
         public static void DrawWireCube(Vector3 center, Vector3 size) { }
-        public static void DrawCube(Vector3 center, Vector3 size) { }
         public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawSphere(Vector3 center, float radius) { }
     }
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
         public static implicit operator int(LayerMask mask) => mask.m_Mask;
         public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
 
-        public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? layer_Names[layer] ?? "" : "";
         public static int NameToLayer(string layerName)
         {
             for (int i = 0; i < 32; i++) if (layer_Names[i] != null && layer_Names[i] == layerName) return i;

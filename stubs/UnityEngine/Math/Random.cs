@@ -1,6 +1,5 @@
 // Stands in for UnityEngine.Random: one seedable generator (InitState) behind every call.
 // Range(float, float) includes its max; Range(int, int) excludes it.
-using System;
 
 namespace UnityEngine
 {
@@ -25,16 +24,5 @@ namespace UnityEngine
                 return maxExclusive + 1 + rng.Next(minInclusive - maxExclusive);
             }
         }
-
-        public static Vector2 insideUnitCircle
-        {
-            get { float a = Range(0f, 2f * MathF.PI), r = MathF.Sqrt(value); return new Vector2(MathF.Cos(a) * r, MathF.Sin(a) * r); }
-        }
-        public static Vector3 onUnitSphere
-        {
-            get { float zc = Range(-1f, 1f), a = Range(0f, 2f * MathF.PI), r = MathF.Sqrt(1f - zc * zc); return new Vector3(MathF.Cos(a) * r, MathF.Sin(a) * r, zc); }
-        }
-        public static Vector3 insideUnitSphere => onUnitSphere * MathF.Cbrt(value);
-        public static Quaternion rotation => Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f));
     }
 }

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Collider, BoxCollider, SphereCollider, and CapsuleCollider (plain:
+// Stands in for UnityEngine.Collider, BoxCollider and SphereCollider (plain:
 // world shapes are axis-aligned, from the transform position and lossy scale; rotation is ignored).
 using System;
 
@@ -43,22 +43,6 @@ namespace UnityEngine
     {
         public Vector3 center;
         public float radius = 0.5f;
-
-        internal override void World_Shape(out Vector3 c, out Vector3 half, out float r)
-        {
-            c = World_Center(center, out var s);
-            half = default;
-            r = radius * Max_Abs(s);
-        }
-    }
-
-    /// <summary>Treated as a sphere of its radius (height is kept but not used).</summary>
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-        public float height = 2f;
-        public int direction = 1;
 
         internal override void World_Shape(out Vector3 c, out Vector3 half, out float r)
         {

@@ -28,8 +28,6 @@ namespace UnityEngine
             return hits.ToArray();
         }
 
-        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents) => OverlapBox(center, halfExtents, default, AllLayers);
-
         /// <summary>The orientation is ignored: the box is axis-aligned.</summary>
         public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask = AllLayers)
         {
@@ -134,7 +132,6 @@ namespace UnityEngine
         public float distance { get; set; }
         public Collider collider { get; set; }
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     /// <summary>What OnCollisionEnter/Stay/Exit receive: the other collider and its body.</summary>

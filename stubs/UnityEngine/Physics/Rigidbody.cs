@@ -6,14 +6,13 @@ namespace UnityEngine
 {
     public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
 
-    [Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+    [Flags] public enum RigidbodyConstraints { FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotation = 112 }
 
     public class Rigidbody : Component
     {
         [NonSerialized] public Vector3 velocity;
         public float mass = 1;
         public float drag;
-        public float angularDrag = 0.05f;
         public bool useGravity = true;
         public bool isKinematic;
         /// <summary>Frozen position axes keep no velocity (rotation is not simulated).</summary>
@@ -38,8 +37,6 @@ namespace UnityEngine
                 default: pending_Dv += force; break;
             }
         }
-
-        public void MovePosition(Vector3 position) => transform.position = position;
 
         internal void Step(float dt)
         {

@@ -5,14 +5,7 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public bool orthographic;
         public float orthographicSize = 5;
-        public float fieldOfView = 60;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000;
-        public float depth;
-        public Color backgroundColor;
-        public int cullingMask = -1;
 
         public Camera() { World_Registry<Camera>.Add(this); }
 
@@ -26,11 +19,8 @@ namespace UnityEngine
             }
         }
 
-        public static Camera[] allCameras => World_Registry<Camera>.Live().FindAll(c => c.enabled).ToArray();
-
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
-        public float aspect => pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1;
 
         // Pixels per world unit, and the camera's right/up/forward axes from its rotation.
         float Scale => orthographicSize > 0 && pixelHeight > 0 ? pixelHeight * 0.5f / orthographicSize : 1;

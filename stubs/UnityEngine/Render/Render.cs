@@ -2,7 +2,7 @@
 // plain 2D physics (Collider2D, BoxCollider2D, Physics2D point queries) (plain holders: nothing is drawn).
 namespace UnityEngine
 {
-    public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
+    public enum LightType { Directional = 1 }
 
     public class Light : Behaviour
     {
@@ -16,10 +16,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material sharedMaterial;
-        public int sortingOrder;
-        /// <summary>Plain: the same material as sharedMaterial (no per-renderer copy).</summary>
-        public Material material { get => sharedMaterial; set => sharedMaterial = value; }
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
     }
 
     public class MeshRenderer : Renderer { }
@@ -39,8 +35,6 @@ namespace UnityEngine
     public static class RenderSettings
     {
         public static Material skybox;
-        public static Color ambientLight;
-        public static float ambientIntensity = 1;
     }
 
     public class Collider2D : Behaviour

@@ -37,18 +37,12 @@ namespace UnityEngine
         readonly byte[] data;
         public TextAsset() : this("") { }
         public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
-        internal TextAsset(byte[] bytes) { data = bytes ?? Array.Empty<byte>(); }
         public string text => Encoding.UTF8.GetString(data);
-        public byte[] bytes => (byte[])data.Clone();
-        public long dataSize => data.Length;
         public override string ToString() => text;
     }
 
     public class Sprite : Object
     {
-        public Rect rect { get; set; } = new Rect(0, 0, 100, 100);
-        public float pixelsPerUnit { get; set; } = 100;
-        public Texture2D texture { get; set; }
     }
 
     public class Texture : Object
@@ -60,7 +54,6 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         public Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
     public class Material : Object
@@ -74,7 +67,6 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
         public void SetFloat(string name, float value) => floats[name] = value;
-        public bool HasProperty(string name) => floats.ContainsKey(name);
     }
 
     public class AudioClip : Object

@@ -1,6 +1,5 @@
 // Stands in for UnityEngine.Resources: loads the game's assets from <AppContext.BaseDirectory>/Resources
 // (JSON prefabs and assets, .txt/.csv text assets; see Stand_In_Asset_Loader.cs), each loaded once.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,8 +7,6 @@ namespace UnityEngine
     public static class Resources
     {
         public static T Load<T>(string path) where T : Object => (T)Stand_In_Serializer.Load_As(path, typeof(T));
-        public static Object Load(string path) => Stand_In_Serializer.Load_Main(path);
-        public static Object Load(string path, Type systemTypeInstance) => Stand_In_Serializer.Load_As(path, systemTypeInstance);
 
         /// <summary>Every object of the type in memory: loaded assets and prefabs (with their parts), created
         /// ScriptableObjects, and live objects including inactive ones. Asset types are loaded from the

@@ -7,13 +7,11 @@ namespace UnityEngine
 {
     public class GridLayout : Behaviour
     {
-        public enum CellLayout { Rectangle = 0, Hexagon = 1, Isometric = 2, IsometricZAsY = 3 }
         /// <summary>How cell axes map to world axes: XZY lays the grid's x/y on world X/Z.</summary>
-        public enum CellSwizzle { XYZ = 0, XZY = 1, YXZ = 2, YZX = 3, ZXY = 4, ZYX = 5 }
+        public enum CellSwizzle { XZY = 1 }
 
         public Vector3 cellSize = new Vector3(1, 1, 0);
         public Vector3 cellGap;
-        public CellLayout cellLayout;
         public CellSwizzle cellSwizzle;
 
         // World axis index of each cell axis.
@@ -38,8 +36,6 @@ namespace UnityEngine
 
         public Vector3 CellToWorld(Vector3Int cellPosition) => transform.position + CellToLocal(cellPosition);
         public Vector3Int WorldToCell(Vector3 worldPosition) => LocalToCell(worldPosition - transform.position);
-        public Vector3 GetCellCenterWorld(Vector3Int position) =>
-            CellToWorld(position) + CellToLocal(new Vector3Int(1, 1, 1)) * 0.5f;
     }
 
     public class Grid : GridLayout { }
@@ -53,19 +49,14 @@ namespace UnityEngine.Tilemaps
     {
         public Sprite sprite;
         public Color color = new Color(1, 1, 1, 1);
-        public GameObject gameObject;
     }
 
     public class Tilemap : GridLayout
     {
         readonly Dictionary<Vector3Int, TileBase> tiles = new Dictionary<Vector3Int, TileBase>();
 
-        public Grid layoutGrid => GetComponentInParent<Grid>();
         public void SetTile(Vector3Int position, TileBase tile) { if (tile == null) tiles.Remove(position); else tiles[position] = tile; }
         public TileBase GetTile(Vector3Int position) => tiles.TryGetValue(position, out var t) ? t : null;
-        public T GetTile<T>(Vector3Int position) where T : TileBase => GetTile(position) as T;
-        public bool HasTile(Vector3Int position) => tiles.ContainsKey(position);
         public void ClearAllTiles() => tiles.Clear();
-        public int GetUsedTilesCount() => tiles.Count;
     }
 }
