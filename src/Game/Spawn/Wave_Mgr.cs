@@ -81,8 +81,6 @@ namespace Game.Spawn
             active = true;
             wave_Cur = 0;
             Time_Rate = 1f;
-            // A run left during an end of wave (or won) leaves the spawners frozen.
-            Singleton_Mono<Spawn_Mgr>.Singleton?.Set_Spawn_Time_Scale(1);
 
             wave_Rate.x = 1;
             Kill_Count = 1;
