@@ -108,8 +108,10 @@ namespace Game.Tests
             UI_Module.Hide_Panel_Other(b.gameObject);
             Assert.Equal(new UI_Panel_Base[] { b }, UI_Module.panel_List);
 
-            // The last shown goes first.
+            // The last shown goes first; the base screen stays.
             UI_Module.Show_Panel(E_UI_Panel_Name.UI_Panel_State, E_UI_Panel_Layer.Bot);
+            UI_Module.Hide_Panel_Cur();
+            Assert.Equal(new UI_Panel_Base[] { b }, UI_Module.panel_List);
             UI_Module.Hide_Panel_Cur();
             Assert.Equal(new UI_Panel_Base[] { b }, UI_Module.panel_List);
         }

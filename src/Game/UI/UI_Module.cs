@@ -94,12 +94,12 @@ namespace Game.UI
         }
 
         /// <summary>
-        /// Hides the last shown panel.
+        /// Hides the panel on top of the others; the base screen (the only one left) stays.
         /// </summary>
         public static void Hide_Panel_Cur()
         {
             var shown = Shown();
-            if (shown.Count > 0) Hide_Panel(shown[shown.Count - 1]);
+            if (shown.Count > 1) Hide_Panel(shown[shown.Count - 1]);
         }
 
         /// <summary>
