@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -97,26 +96,17 @@ public class Skill_Tests
     [Fact]
     public void Every_skill_row_applies_its_effect_when_gained_and_levelled()
     {
-        Stand_In.Reset();
-        Run_Tests.Reset_Game_Statics();
-        var data = Application.persistentDataPath = Boot_Tests.New_Data_Folder();
-        UnityEngine.Random.InitState(1);
         var failures = new List<string>();
         var log = new List<string>();
         Stand_In.Log_Sink = log.Add;
         try
         {
-            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/GameManager"));
-            Stand_In.Run_Seconds(2);
-            Assert.True(Stand_In.Click("Btn_Start"));
-            var chars = Singleton_Mono<Character_Mgr>.Singleton;
-            Assert.True(Stand_In.Run_Until(() => chars.Player != null && chars.Player_Equip != null, 20));
-            Stand_In.Run_Seconds(2);
+            var chars = Run_Tests.Run();
+            Stand_In.Run_Seconds(0.5f);
             // A quiet field: no spawns, no wave end, no zombies.
             var waves = Singleton_Mono<Wave_Mgr>.Singleton;
-            Singleton_Mono<Spawn_Mgr>.Singleton.Set_Spawn_Time_Scale(0);
             waves.Time_Rate = 0;
-            if (chars.Get_All_Zombie(out var zombies)) foreach (var z in zombies.SelectMany(g => g).ToList()) z.Take_Dead(null, Attack_Type.system);
+            Run_Tests.Quiet(chars);
 
             var skills = Singleton_Mono<Skill_Mgr>.Singleton;
             var items = Singleton_Mono<Item_Mgr>.Singleton;
@@ -180,7 +170,6 @@ public class Skill_Tests
             Stand_In.Log_Sink = Console.Out.WriteLine;
             Stand_In.Reset();
             Run_Tests.Reset_Game_Statics();
-            if (Directory.Exists(data)) Directory.Delete(data, true);
         }
     }
     #endregion

@@ -111,16 +111,9 @@ public class Wave_Tests
     [Fact]
     public void Dancer_summons_four_dancers_and_the_gargantuar_throws_one_imp_below_half_health()
     {
-        Stand_In.Reset();
-        Run_Tests.Reset_Game_Statics();
-        Application.persistentDataPath = Boot_Tests.New_Data_Folder();
         try
         {
-            Object.Instantiate(Resources.Load<GameObject>("Prefabs/GameManager"));
-            Stand_In.Run_Seconds(2);
-            Assert.True(Stand_In.Click("Btn_Start"));
-            var chars = Singleton_Mono<Character_Mgr>.Singleton;
-            Assert.True(Stand_In.Run_Until(() => chars.Player != null, 20));
+            var chars = Run_Tests.Run();
             var spawn = Singleton_Mono<Spawn_Mgr>.Singleton;
             spawn.Set_Spawn_Time_Scale(0);
             Singleton_Mono<Wave_Mgr>.Singleton.Time_Rate = 0;
