@@ -32,6 +32,7 @@ public class Achievement_Count : MonoBehaviour
     Event_Module.Add<string, Collider[]>("Boom_Count", Boom_Count);
     Event_Module.Add<string>("Plant_Count", Plant_Count);
     Event_Module.Add<float>("Damage_Count", Damage_Count);
+    Event_Module.Add(E_Event_Name.Game_Lose.ToString(), Game_Over);
     
   }
   private void OnDestroy()
@@ -42,6 +43,7 @@ public class Achievement_Count : MonoBehaviour
     Event_Module.Del<string, Collider[]>("Boom_Count", Boom_Count);
     Event_Module.Del<string>("Plant_Count", Plant_Count);
     Event_Module.Del<float>("Damage_Count", Damage_Count);
+    Event_Module.Del(E_Event_Name.Game_Lose.ToString(), Game_Over);
   }
   //太阳花
   public void sumer_acm()

@@ -189,7 +189,7 @@ public class GameManager : Singleton_Mono<GameManager>
     {
         game_Score += score;
 
-        Event_Module.Cal(E_Event_Name.Game_Score_Change.ToString(), score);
+        Event_Module.Cal(E_Event_Name.Game_Score_Change.ToString(), game_Score);
     }
 
     void Game_New()

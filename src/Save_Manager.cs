@@ -45,7 +45,7 @@ public class Save_Manager : Singleton_Static<Save_Manager>
     }
 
     /// <summary>
-    /// 读取存档：同名成就取存档的进度，表里没有的存档行追加；图标由 Icon_ID 还原
+    /// 读取存档：同名成就取存档的进度；图标由 Icon_ID 还原
     /// </summary>
     public void Load_Data()
     {
@@ -55,11 +55,7 @@ public class Save_Manager : Singleton_Static<Save_Manager>
         foreach (ACM_Data data in saved.acm_list)
         {
             ACM_Data row = acm_save_data.acm_list.Find(a => a.name == data.name);
-            if (row == null)
-            {
-                acm_save_data.acm_list.Add(data);
-                continue;
-            }
+            if (row == null) continue;
             row.need_Count = data.need_Count;
             row.Is_Get = data.Is_Get;
         }

@@ -19,16 +19,17 @@ public class Skill_Base_12 : Skill_Base
     }
 
     /// <summary>
-    /// Each tick, opposing characters on layer 6 within the owner's damage_Distance get a
+    /// Each tick, opposing characters on layer 6 within a live plant's damage_Distance get a
     /// damage_Rate modifier.
     /// </summary>
     protected override void On_Skill_Time()
     {
-        foreach (var item in Physics.OverlapSphere(owner.transform.position, owner.data.final.damage_Distance, 1<<6))
+        foreach (var plant in Character_Mgr.Singleton.Get_Character_Group(info.tag))   //挨个设置
+        foreach (var item in Physics.OverlapSphere(plant.transform.position, plant.data.final.damage_Distance, 1<<6))
         {
-            // Excludes the owner and same-team characters.
-            if(item.TryGetComponent(out Character_Base character) && character.data.normal.team!=owner.data.normal.team
-            && character !=owner){
+            // Excludes the plant and same-team characters.
+            if(item.TryGetComponent(out Character_Base character) && character.data.normal.team!=plant.data.normal.team
+            && character !=plant){
                 character?.data.Add_Data_Modify(new Character_Data_Base(){name=Skill_Name(),
                     damage_Rate=(int)data.Set_Data_Final().value
                 },false);

@@ -7,10 +7,10 @@ using UnityEngine;
 public class Skill_Base_13 : Skill_Base
 {
     /// <summary>
-    /// Unlike skill 10, this applies at init rather than on level change. It sets the weapon model
-    /// by quality-1 and adds a flat damage bonus.
+    /// Like skill 10, this applies on each level change. It sets the weapon model by quality-1 and
+    /// adds a flat damage bonus.
     /// </summary>
-    protected override void On_Skill_Init() {
+    protected override void On_Skill_Lv_Change_Re_Data() {
         //攻击变成烈性土豆
         Character_Base character;
         Spawn_Mgr.Singleton.Get_Prefab_Real(info.tag).TryGetComponent(out character);   //检测预制体
@@ -38,7 +38,7 @@ public class Skill_Base_13 : Skill_Base
         return true;
     }
 
-    protected override void On_Skill_Lv_Change_Re_Data() {
+    protected override void On_Skill_Init() {
         
     }
 

@@ -5,7 +5,7 @@ using UnityEngine;
 using Game.Spawn;
 
 /// <summary>
-/// When a unit of this type is hurt, it may halve the attacker's damage rate for 5 seconds.
+/// When a unit of this type is hurt, it may lengthen the attacker's attack interval by half for 5 seconds.
 /// </summary>
 public class Skill_Base_30 : Skill_Base
 {
@@ -37,12 +37,12 @@ public class Skill_Base_30 : Skill_Base
 
     IEnumerator C_Skill(Character_Base target)
     {
-        // The halving is taken from the final rate at the moment of the hit. For a rate of 10 the
-        // modifier is -5.
+        // The half is taken from the final rate at the moment of the hit. For a rate of 10 the
+        // modifier is +5.
         target.data.Add_Data_Modify(new Character_Data_Base()
         {
             name = Skill_Name(),
-            damage_Rate = -target.data.final.damage_Rate / 2
+            damage_Rate = target.data.final.damage_Rate / 2
         });
 
         yield return new WaitForSeconds(5);

@@ -3,7 +3,7 @@ using Game.Skill;
 using UnityEngine;
 
 /// <summary>
-/// Each skill tick lowers the damage of enemies within radius 2 of the owner.
+/// Each skill tick lowers the damage of enemies within radius 2 of each live plant of this type.
 /// </summary>
 public class Skill_Base_31 : Skill_Base
 {
@@ -22,14 +22,13 @@ public class Skill_Base_31 : Skill_Base
 
     protected override void On_Skill_Time()
     {
-        var cols = Physics.OverlapSphere(owner.transform.position, 2, 1 << 6);
-
-        foreach (var target in cols)
+        foreach (var plant in Character_Mgr.Singleton.Get_Character_Group(info.tag))
+        foreach (var target in Physics.OverlapSphere(plant.transform.position, 2, 1 << 6))
         {
             if (!target.TryGetComponent(out Character_Base target_cha))
                 continue;
 
-            if (target_cha.data.normal.team == owner.data.normal.team || target_cha == owner)
+            if (target_cha.data.normal.team == plant.data.normal.team || target_cha == plant)
                 continue;
 
             target_cha.data.Add_Data_Modify(new Character_Data_Base()

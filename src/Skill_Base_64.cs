@@ -68,7 +68,7 @@ public class Skill_Base_64 : Skill_Base
                     audio_Duration_Cur = audio_Duration;
 
                     //播放音效
-                    if (lv_Cur < 3)
+                    if (lv_Cur < 2)
                         owner.Sound?.Play_Audio("Car",out audio_Duration);
                     else
                         owner.Sound?.Play_Audio("Rider",out audio_Duration);

@@ -27,14 +27,14 @@ public class Skill_Base_75 : Skill_Base
     /// <param name="bullet"></param>
     public void Skill(Weapon_Bullet bullet)
     {
-        // First percent roll, made when the bullet is created.
+        // The percent roll, made when the bullet is created.
         if (Random.Range(0, 100) < data.Set_Data_Final().value)
         {
             if (bullet != null)
             {
                 bullet.Set_Model(1);
             }
-            // The hit handler is attached only to bullets that won the first roll.
+            // The hit handler is attached only to bullets that won the roll.
             bullet.onHit += Boom_damage;
         }
     }
@@ -45,9 +45,6 @@ public class Skill_Base_75 : Skill_Base
     /// <param name="health"></param>
     public void Boom_damage(I_Health health)
     {
-        // Second roll on hit, so the total chance is the value squared over 10000; a value of 50
-        // gives 25%.
-        if(Random.Range(0,100)<data.Set_Data_Final().value)
         {
             // The explosion reaches enemies on layer 6 within radius 1 of the hit target.
             Collider[] colliders = Physics.OverlapSphere(health.Owner.transform.position,1, 1<<6);

@@ -53,11 +53,11 @@ public class Test_control : MonoBehaviour
   }
   public void UPdata_rate()
   {
-    // The text refreshes at most every 0.2 s and uses a single frame's deltaTime.
+    // The text refreshes at most every 0.2 s and uses a single frame's unscaled deltaTime.
     if (Time.time > last_frame_rate + Updta_frame)
     {
       last_frame_rate = Time.time;
-      frame_text.text = "帧率:" + (1 / Time.deltaTime).ToString("0.00");
+      frame_text.text = "帧率:" + (1 / Time.unscaledDeltaTime).ToString("0.00");
     }
   }
   public void Show_Zombie_Count()
@@ -79,6 +79,7 @@ public class Test_control : MonoBehaviour
   {
     UPdata_rate();
     // UPdata_rate has already run, so the frame rate still updates when there is no player.
+    if (Player == null) Player = Singleton_Mono<Character_Mgr>.Singleton.Player; // the stored one is gone after a restart
     if(Player ==null)
     {
       return;

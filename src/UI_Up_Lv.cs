@@ -51,11 +51,11 @@ public class UI_Up_Lv : MonoBehaviour
             return;
         }
 
-        
-        change_icon.Invoke(plant_data);
-        Singleton_Mono<Item_Mgr>.Singleton.Get_Skill(plant_data);
+        // Hidden before the store rebuild, which may show it again for the next grade.
         gameObject.SetActive(false);
         Up_Plant_tag = "";
+        change_icon.Invoke(plant_data);
+        Singleton_Mono<Item_Mgr>.Singleton.Get_Skill(plant_data);
 
     }
 }

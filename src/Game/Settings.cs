@@ -16,13 +16,13 @@ namespace Game
         {
 
             //? 数据文件载入
-            Game.Save.Save_Module.Try_Load("Settings", ref data);
+            bool loaded = Game.Save.Save_Module.Try_Load("Settings", ref data);
 
             //? 设置音频
             Set_Audio();
 
-            //? 设置最大帧数
-            Set_FPS(data.FPS_Range.y);
+            //? 设置最大帧数(首次启动取上限)
+            Set_FPS(loaded ? data.FPS_Cur : data.FPS_Range.y);
 
             //? 设置分辨率
             Set_Resolution(data.Device_Resolution_Cur);
@@ -57,6 +57,7 @@ namespace Game
         /// </summary>
         public static void Set_Resolution(Vector2Int resolution, bool fullScreen = true)
         {
+            data.Device_Resolution_Cur = resolution;
             Screen.SetResolution(resolution.x, resolution.y, fullScreen);
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity Input System package: bindings, actions, action maps and assets (built in
 // code or from .inputactions JSON). Enabled actions read the devices through their bindings at
-// Frame_Begin and fire started/performed/canceled.
+// Frame_Begin and fire performed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,60 +11,22 @@ using UnityEngine.InputSystem.Utilities;
 namespace UnityEngine.InputSystem
 {
     public enum InputActionType { Value, Button }
-    public enum InputActionPhase { Disabled, Waiting, Started, Performed, Canceled }
 
     public struct InputBinding
     {
         public string name { get; set; }
         public string path { get; set; }
         public string overridePath { get; set; }
-        public string interactions { get; set; }
-        public string processors { get; set; }
-        public string groups { get; set; }
-        public string action { get; set; }
         public bool isComposite { get; set; }
         public bool isPartOfComposite { get; set; }
         public Guid id { get; set; }
         public string effectivePath => overridePath ?? path;
-
-        public InputBinding(string path, string action = null, string groups = null, string processors = null,
-            string interactions = null, string name = null) : this()
-        {
-            this.path = path; this.action = action; this.groups = groups; this.processors = processors;
-            this.interactions = interactions; this.name = name;
-        }
-
-        /// <summary>True when every field set in the mask equals this binding's.</summary>
-        internal bool Matches(InputBinding mask)
-        {
-            bool Eq(string m, string v) => m == null || string.Equals(m, v, StringComparison.OrdinalIgnoreCase);
-            return (mask.id == Guid.Empty || mask.id == id) && Eq(mask.name, name) && Eq(mask.path, path)
-                && Eq(mask.action, action) && Eq(mask.groups, groups);
-        }
-
-        public override string ToString() => (action != null ? action + ":" : "") + effectivePath;
     }
 
-    public struct InputControlScheme
-    {
-        public string name { get; set; }
-    }
-
-    public interface IInputActionCollection : IEnumerable<InputAction>
-    {
-        InputBinding? bindingMask { get; set; }
-        ReadOnlyArray<InputDevice>? devices { get; set; }
-        ReadOnlyArray<InputControlScheme> controlSchemes { get; }
-        bool Contains(InputAction action);
-        void Enable();
-        void Disable();
-    }
-
-    public interface IInputActionCollection2 : IInputActionCollection
+    public interface IInputActionCollection2 : IEnumerable<InputAction>
     {
         IEnumerable<InputBinding> bindings { get; }
         InputAction FindAction(string actionNameOrId, bool throwIfNotFound = false);
-        int FindBinding(InputBinding bindingMask, out InputAction action);
     }
 
     public sealed class InputAction
@@ -77,12 +39,10 @@ namespace UnityEngine.InputSystem
         public InputActionMap actionMap { get; internal set; }
         internal readonly List<InputBinding> binding_List = new List<InputBinding>();
 
-        public InputAction(string name = null, InputActionType type = default, string binding = null,
-            string interactions = null, string processors = null, string expectedControlType = null)
+        public InputAction(string name = null, InputActionType type = default, string expectedControlType = null)
         {
             this.name = name; this.type = type; this.expectedControlType = expectedControlType;
             id = Input_Ids.Make("action/" + name);
-            if (binding != null) AddBinding(binding, interactions, processors);
         }
 
         public ReadOnlyArray<InputBinding> bindings => binding_List.ToArray();
@@ -92,22 +52,10 @@ namespace UnityEngine.InputSystem
             => binding_List.Where(b => !b.isComposite).Select(b => InputSystem.FindControl(b.effectivePath))
                 .Where(c => c != null).Distinct().ToArray();
 
-        internal int Add_Binding(InputBinding b)
+        internal void Add_Binding(InputBinding b)
         {
-            b.action = b.action ?? name;
             if (b.id == Guid.Empty) b.id = Input_Ids.Make(name + "/" + binding_List.Count + "/" + b.path);
             binding_List.Add(b);
-            return binding_List.Count - 1;
-        }
-
-        public BindingSyntax AddBinding(string path, string interactions = null, string processors = null, string groups = null)
-            => new BindingSyntax(this, Add_Binding(new InputBinding(path, name, groups, processors, interactions)));
-
-        public struct BindingSyntax
-        {
-            readonly InputAction action;
-            public int bindingIndex { get; }
-            internal BindingSyntax(InputAction action, int index) { this.action = action; bindingIndex = index; }
         }
 
         #endregion
@@ -116,26 +64,22 @@ namespace UnityEngine.InputSystem
         internal static readonly List<InputAction> enabled_List = new List<InputAction>();
         object value;
         bool actuated;
-        int performed_Frame = -1, press_Frame = -1, release_Frame = -1;
 
         public bool enabled { get; private set; }
-        public InputActionPhase phase { get; private set; }
-        public InputControl activeControl { get; private set; }
 
-        public event Action<CallbackContext> started, performed, canceled;
+        public event Action<CallbackContext> performed;
 
         public void Enable()
         {
             if (enabled) return;
             enabled = true;
-            phase = InputActionPhase.Waiting;
             enabled_List.Add(this);
             value = Zero;
             actuated = false;
             // Buttons do not fire for a key already held when enabled; value actions do (initial state check).
             if (type != InputActionType.Value)
             {
-                value = Compute(out var c, out float m);
+                value = Compute(out float m);
                 actuated = m >= Press_Point;
             }
         }
@@ -145,11 +89,8 @@ namespace UnityEngine.InputSystem
             if (!enabled) return;
             enabled = false;
             enabled_List.Remove(this);
-            bool was = actuated;
             value = Zero;
             actuated = false;
-            if (was) Fire(InputActionPhase.Canceled, ref canceled);
-            phase = InputActionPhase.Disabled;
         }
 
         public TValue ReadValue<TValue>() where TValue : struct => value is TValue v ? v : default;
@@ -166,29 +107,24 @@ namespace UnityEngine.InputSystem
         }
 
         /// <summary>Value from the bindings: the strongest binding or composite wins.</summary>
-        object Compute(out InputControl control, out float magnitude)
+        object Compute(out float magnitude)
         {
             object best = Zero;
-            control = null;
             magnitude = 0;
             for (int i = 0; i < binding_List.Count; i++)
             {
                 var b = binding_List[i];
                 if (b.isPartOfComposite) continue;
                 object v;
-                InputControl c;
                 if (b.isComposite)
                 {
                     var parts = new Dictionary<string, float>(StringComparer.OrdinalIgnoreCase);
-                    c = null;
-                    float top = 0;
                     for (int j = i + 1; j < binding_List.Count && binding_List[j].isPartOfComposite; j++)
                     {
                         var pc = InputSystem.FindControl(binding_List[j].effectivePath);
                         float m = pc?.Magnitude ?? 0;
                         string part = binding_List[j].name ?? "";
                         parts[part] = Math.Max(parts.TryGetValue(part, out var o) ? o : 0, m);
-                        if (m > top) { top = m; c = pc; }
                     }
                     float P(string n) => parts.TryGetValue(n, out var f) ? f : 0;
                     string kind = Composite_Kind(b.path);
@@ -203,54 +139,33 @@ namespace UnityEngine.InputSystem
                 }
                 else
                 {
-                    c = InputSystem.FindControl(b.effectivePath);
+                    var c = InputSystem.FindControl(b.effectivePath);
                     if (c == null || c is InputDevice) continue;
                     v = c.ReadValueAsObject();
                 }
                 float mag = Magnitude(v);
-                if (mag > magnitude) { magnitude = mag; best = v; control = c; }
+                if (mag > magnitude) { magnitude = mag; best = v; }
             }
             if (Is_Vector && best is float) best = Vector2.zero;
             return best;
         }
 
-        /// <summary>One frame: read the bindings and fire the phase changes.</summary>
+        /// <summary>One frame: read the bindings and fire performed.</summary>
         internal void Step()
         {
-            var v = Compute(out var c, out float mag);
+            var v = Compute(out float mag);
             bool act = mag >= Press_Point, was = actuated, changed = !Equals(v, value);
-            bool pressed = mag >= 0.5f, was_Pressed = Magnitude(value) >= 0.5f;
             value = v;
             actuated = act;
-            if (c != null) activeControl = c;
-            if (pressed && !was_Pressed) press_Frame = InputSystem.frame;
-            if (!pressed && was_Pressed) release_Frame = InputSystem.frame;
-            switch (type)
-            {
-                case InputActionType.Button:
-                    if (act && !was) { Fire(InputActionPhase.Started, ref started); Fire(InputActionPhase.Performed, ref performed); }
-                    else if (!act && was) Fire(InputActionPhase.Canceled, ref canceled);
-                    break;
-                case InputActionType.Value:
-                    if (!changed) break;
-                    if (act && !was) Fire(InputActionPhase.Started, ref started);
-                    if (act) Fire(InputActionPhase.Performed, ref performed);
-                    else if (was) Fire(InputActionPhase.Canceled, ref canceled);
-                    break;
-                default:
-                    if (changed) Fire(InputActionPhase.Performed, ref performed);
-                    break;
-            }
-            if (enabled) phase = act ? InputActionPhase.Performed : InputActionPhase.Waiting;
+            // A button performs when it goes down, a value each time it changes while actuated.
+            if (act && (type == InputActionType.Button ? !was : changed)) Fire();
         }
 
-        void Fire(InputActionPhase p, ref Action<CallbackContext> handlers)
+        void Fire()
         {
-            phase = p;
-            if (p == InputActionPhase.Performed) performed_Frame = InputSystem.frame;
-            if (handlers == null) return;
-            var ctx = new CallbackContext(this, activeControl, p);
-            foreach (Action<CallbackContext> h in handlers.GetInvocationList())
+            if (performed == null) return;
+            var ctx = new CallbackContext(this);
+            foreach (Action<CallbackContext> h in performed.GetInvocationList())
             {
                 try { h(ctx); }
                 catch (Exception e) { Debug.LogException(e); }
@@ -259,7 +174,7 @@ namespace UnityEngine.InputSystem
 
         internal static void Reset_All()
         {
-            foreach (var a in enabled_List.ToArray()) { a.started = a.performed = a.canceled = null; a.Disable(); }
+            foreach (var a in enabled_List.ToArray()) { a.performed = null; a.Disable(); }
         }
 
         internal static void Update_All()
@@ -273,14 +188,7 @@ namespace UnityEngine.InputSystem
         public struct CallbackContext
         {
             public InputAction action { get; }
-            public InputControl control { get; }
-            public InputActionPhase phase { get; }
-            internal CallbackContext(InputAction action, InputControl control, InputActionPhase phase)
-            {
-                this.action = action; this.control = control; this.phase = phase;
-            }
-            public bool started => phase == InputActionPhase.Started;
-            public double time => Time.time;
+            internal CallbackContext(InputAction action) { this.action = action; }
         }
     }
 
@@ -296,33 +204,15 @@ namespace UnityEngine.InputSystem
         internal static Guid Parse(string s) => Guid.TryParse(s, out var g) ? g : Guid.Empty;
     }
 
-    public sealed class InputActionMap : IInputActionCollection2, IDisposable
+    public sealed class InputActionMap
     {
         internal readonly List<InputAction> action_List = new List<InputAction>();
         public string name { get; }
         public Guid id { get; internal set; }
-        public InputActionAsset asset { get; internal set; }
-        public InputBinding? bindingMask { get; set; }
-        public ReadOnlyArray<InputDevice>? devices { get; set; }
-        public ReadOnlyArray<InputControlScheme> controlSchemes => asset != null ? asset.controlSchemes : new InputControlScheme[0];
 
         public InputActionMap(string name = null) { this.name = name; id = Input_Ids.Make("map/" + name); }
 
-        public ReadOnlyArray<InputAction> actions => action_List.ToArray();
-        public ReadOnlyArray<InputBinding> bindings => action_List.SelectMany(a => a.binding_List).ToArray();
-        IEnumerable<InputBinding> IInputActionCollection2.bindings => bindings;
-        public bool enabled => action_List.Exists(a => a.enabled);
-
-        public InputAction AddAction(string name, InputActionType type = default, string binding = null, string interactions = null,
-            string processors = null, string groups = null, string expectedControlType = null)
-        {
-            if (FindAction(name) != null) throw new InvalidOperationException($"Cannot add action with duplicate name '{name}' to set '{this.name}'");
-            var a = new InputAction(name, type, null, interactions, processors, expectedControlType) { actionMap = this };
-            a.id = Input_Ids.Make("action/" + this.name + "/" + name);
-            if (binding != null) a.AddBinding(binding, interactions, processors, groups);
-            action_List.Add(a);
-            return a;
-        }
+        public IEnumerable<InputBinding> bindings => action_List.SelectMany(a => a.binding_List);
 
         public InputAction FindAction(string actionNameOrId, bool throwIfNotFound = false)
         {
@@ -334,41 +224,14 @@ namespace UnityEngine.InputSystem
             return a;
         }
 
-        public int FindBinding(InputBinding bindingMask, out InputAction action)
-        {
-            foreach (var a in action_List)
-                for (int i = 0; i < a.binding_List.Count; i++)
-                    if (a.binding_List[i].Matches(bindingMask)) { action = a; return i; }
-            action = null;
-            return -1;
-        }
-
         public void Enable() { foreach (var a in action_List) a.Enable(); }
         public void Disable() { foreach (var a in action_List) a.Disable(); }
-        public bool Contains(InputAction action) => action != null && action.actionMap == this;
-        public IEnumerator<InputAction> GetEnumerator() => action_List.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-        public void Dispose() => Disable();
-        public override string ToString() => (asset != null ? asset.name + ":" : "") + name;
     }
 
     public class InputActionAsset : ScriptableObject, IInputActionCollection2
     {
         internal readonly List<InputActionMap> map_List = new List<InputActionMap>();
-        public InputBinding? bindingMask { get; set; }
-        public ReadOnlyArray<InputDevice>? devices { get; set; }
-        public ReadOnlyArray<InputControlScheme> controlSchemes => new InputControlScheme[0];
         public IEnumerable<InputBinding> bindings => map_List.SelectMany(m => m.bindings);
-        public bool enabled => map_List.Exists(m => m.enabled);
-
-        public InputActionMap AddActionMap(InputActionMap map)
-        {
-            if (map.asset != null) throw new InvalidOperationException($"Action map '{map.name}' already belongs to an asset");
-            if (FindActionMap(map.name) != null) throw new InvalidOperationException($"An action map called '{map.name}' already exists");
-            map.asset = this;
-            map_List.Add(map);
-            return map;
-        }
 
         public InputActionMap FindActionMap(string nameOrId, bool throwIfNotFound = false)
         {
@@ -388,16 +251,7 @@ namespace UnityEngine.InputSystem
             return a;
         }
 
-        public int FindBinding(InputBinding bindingMask, out InputAction action)
-        {
-            foreach (var m in map_List) { int i = m.FindBinding(bindingMask, out action); if (i >= 0) return i; }
-            action = null;
-            return -1;
-        }
-
-        public void Enable() { foreach (var m in map_List) m.Enable(); }
         public void Disable() { foreach (var m in map_List) m.Disable(); }
-        public bool Contains(InputAction action) => action?.actionMap?.asset == this;
         public IEnumerator<InputAction> GetEnumerator() => map_List.SelectMany(m => m.action_List).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 
@@ -410,7 +264,7 @@ namespace UnityEngine.InputSystem
         }
 
         /// <summary>Reads the .inputactions format: name, maps[{name, id, actions[{name, type, id,
-        /// expectedControlType}], bindings[{name, id, path, groups, action, isComposite, isPartOfComposite}]}].</summary>
+        /// expectedControlType}], bindings[{name, id, path, action, isComposite, isPartOfComposite}]}].</summary>
         public void LoadFromJson(string json)
         {
             var root = JObject.Parse(json);
@@ -422,22 +276,24 @@ namespace UnityEngine.InputSystem
                 foreach (var aj in mj["actions"] ?? new JArray())
                 {
                     Enum.TryParse((string)aj["type"] ?? "Value", out InputActionType type);
-                    var a = map.AddAction((string)aj["name"], type, expectedControlType: (string)aj["expectedControlType"]);
+                    var a = new InputAction((string)aj["name"], type, (string)aj["expectedControlType"]) { actionMap = map };
                     if (Input_Ids.Parse((string)aj["id"]) is var aid && aid != Guid.Empty) a.id = aid;
+                    map.action_List.Add(a);
                 }
                 foreach (var bj in mj["bindings"] ?? new JArray())
                 {
                     string S(string k) { var s = (string)bj[k]; return string.IsNullOrEmpty(s) ? null : s; }
                     var a = map.FindAction(S("action"));
                     if (a == null) continue;
-                    a.Add_Binding(new InputBinding(S("path"), a.name, S("groups"), S("processors"), S("interactions"), S("name"))
+                    a.Add_Binding(new InputBinding
                     {
+                        path = S("path"), name = S("name"),
                         isComposite = (bool?)bj["isComposite"] ?? false,
                         isPartOfComposite = (bool?)bj["isPartOfComposite"] ?? false,
                         id = Input_Ids.Parse(S("id")),
                     });
                 }
-                AddActionMap(map);
+                map_List.Add(map);
             }
         }
         #endregion

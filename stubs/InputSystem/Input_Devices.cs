@@ -26,13 +26,10 @@ namespace UnityEngine.InputSystem
     public class InputControl
     {
         public string name { get; internal set; }
-        public string displayName { get; internal set; }
         public string shortDisplayName { get; internal set; }
         public InputDevice device { get; internal set; }
-        public InputControl parent { get; internal set; }
         internal readonly List<InputControl> child_List = new List<InputControl>();
         public ReadOnlyArray<InputControl> children => child_List.ToArray();
-        public string path => parent == null ? "/" + name : parent.path + "/" + name;
 
         /// <summary>Child control by name (case-insensitive); null when none.</summary>
         public InputControl TryGetChildControl(string childName)
@@ -42,16 +39,13 @@ namespace UnityEngine.InputSystem
         public virtual object ReadValueAsObject() => null;
         internal virtual float Magnitude => 0;
         internal virtual void Latch() { foreach (var c in child_List) c.Latch(); }
-        public override string ToString() => path;
     }
 
     public class InputDevice : InputControl
     {
-        public int deviceId { get; internal set; }
-
-        internal T Add<T>(string controlName, string display, string shortDisplay = null) where T : InputControl, new()
+        internal T Add<T>(string controlName, string shortDisplay) where T : InputControl, new()
         {
-            var c = new T { name = controlName, displayName = display, shortDisplayName = shortDisplay ?? display, device = this, parent = this };
+            var c = new T { name = controlName, shortDisplayName = shortDisplay, device = this };
             child_List.Add(c);
             return c;
         }
@@ -88,49 +82,35 @@ namespace UnityEngine.InputSystem
             ["leftAlt"] = "LAlt", ["rightAlt"] = "RAlt", ["backquote"] = "`",
         };
 
-        public KeyControl anyKey { get; }
-
         internal Keyboard()
         {
-            name = "Keyboard"; displayName = shortDisplayName = "Keyboard";
+            name = "Keyboard";
             var names = new List<string>();
             for (char c = 'a'; c <= 'z'; c++) names.Add(c.ToString());
             for (char c = '0'; c <= '9'; c++) names.Add(c.ToString());
             names.AddRange(key_Names);
             for (int i = 1; i <= 12; i++) names.Add("f" + i);
             for (int i = 0; i <= 9; i++) names.Add("numpad" + i);
-            foreach (var n in names)
-            {
-                string d = Display(n);
-                Add<KeyControl>(n, d, short_Names.TryGetValue(n, out var sd) ? sd : d);
-            }
-            anyKey = Add<KeyControl>("anyKey", "Any Key");
-            anyKey.any = true;
+            foreach (var n in names) Add<KeyControl>(n, short_Names.TryGetValue(n, out var sd) ? sd : Display(n));
         }
 
-        public KeyControl Key(string keyName) => TryGetChildControl(keyName) as KeyControl;
-
-        internal static void Make() { current = new Keyboard { deviceId = 1 }; }
+        internal static void Make() { current = new Keyboard(); }
     }
 
     public class Mouse : InputDevice
     {
         public static Mouse current { get; private set; }
         public ButtonControl leftButton { get; }
-        public ButtonControl rightButton { get; }
-        public ButtonControl middleButton { get; }
         public Vector2Control position { get; }
 
         internal Mouse()
         {
-            name = "Mouse"; displayName = shortDisplayName = "Mouse";
-            leftButton = Add<ButtonControl>("leftButton", "Left Button", "LMB");
-            rightButton = Add<ButtonControl>("rightButton", "Right Button", "RMB");
-            middleButton = Add<ButtonControl>("middleButton", "Middle Button", "MMB");
+            name = "Mouse";
+            leftButton = Add<ButtonControl>("leftButton", "LMB");
             position = Add<Vector2Control>("position", "Position");
         }
 
-        internal static void Make() { current = new Mouse { deviceId = 2 }; }
+        internal static void Make() { current = new Mouse(); }
     }
 
     /// <summary>The devices and path resolution.</summary>
@@ -148,10 +128,7 @@ namespace UnityEngine.InputSystem
             string p = path.Trim().TrimStart('/');
             int slash = p.IndexOf('/');
             string dev = (slash < 0 ? p : p.Substring(0, slash)).Trim('<', '>');
-            int brace = dev.IndexOf('{');
-            if (brace >= 0) dev = dev.Substring(0, brace);
-            var device = devices.FirstOrDefault(d => string.Equals(d.name, dev, StringComparison.OrdinalIgnoreCase)
-                || dev == "Pointer" && d is Mouse);
+            var device = devices.FirstOrDefault(d => string.Equals(d.name, dev, StringComparison.OrdinalIgnoreCase));
             if (device == null) return null;
             if (slash < 0) return device;
             InputControl c = device;
@@ -171,11 +148,10 @@ namespace UnityEngine.InputSystem
     public static class InputControlPath
     {
         [Flags]
-        public enum HumanReadableStringOptions { None = 0, OmitDevice = 2, UseShortNames = 4 }
+        public enum HumanReadableStringOptions { None = 0, UseShortNames = 4 }
 
-        /// <summary>E.g. "&lt;Keyboard&gt;/w" -> "W [Keyboard]", or "W" with OmitDevice.</summary>
-        public static string ToHumanReadableString(string path, HumanReadableStringOptions options = HumanReadableStringOptions.None,
-            InputControl control = null)
+        /// <summary>E.g. "&lt;Keyboard&gt;/w" -> "W [Keyboard]" (short control names only).</summary>
+        public static string ToHumanReadableString(string path, HumanReadableStringOptions options = HumanReadableStringOptions.None)
         {
             if (string.IsNullOrEmpty(path)) return string.Empty;
             string p = path.TrimStart('/');
@@ -183,10 +159,8 @@ namespace UnityEngine.InputSystem
             if (slash < 0) return p;
             string dev = p.Substring(0, slash).Trim('<', '>');
             string ctl = p.Substring(slash + 1);
-            var c = control ?? InputSystem.FindControl(path);
-            bool shorts = (options & HumanReadableStringOptions.UseShortNames) != 0;
-            string text = c != null ? (shorts ? c.shortDisplayName : c.displayName) : InputDevice.Display(ctl.Replace("/", " "));
-            return (options & HumanReadableStringOptions.OmitDevice) != 0 ? text : text + " [" + dev + "]";
+            var c = InputSystem.FindControl(path);
+            return (c != null ? c.shortDisplayName : InputDevice.Display(ctl.Replace("/", " "))) + " [" + dev + "]";
         }
 
         /// <summary>True when the path names this control (or, as a prefix, its device).</summary>
@@ -203,8 +177,8 @@ namespace UnityEngine.InputSystem.Controls
 {
     public class ButtonControl : InputControl
     {
-        internal bool raw, cur, prev, any;
-        internal int press_Frame = -1, release_Frame = -1;
+        internal bool raw, cur, prev;
+        internal int press_Frame = -1;
 
         public bool isPressed => cur;
         public bool wasPressedThisFrame => press_Frame == InputSystem.frame;
@@ -214,11 +188,9 @@ namespace UnityEngine.InputSystem.Controls
 
         internal override void Latch()
         {
-            if (any) raw = device.child_List.Exists(c => c != this && c is ButtonControl b && b.raw);
             prev = cur;
             cur = raw;
             if (cur && !prev) press_Frame = InputSystem.frame;
-            if (!cur && prev) release_Frame = InputSystem.frame;
         }
     }
 

@@ -1,9 +1,8 @@
 // Stand-in for UnityEngine's legacy Input class (Input, Touch, TouchPhase; KeyCode is in Math): reads the same
-// keyboard and mouse as the Input System stand-in; touches are fed through Input.Stand_In_Touches. Also Unity's
+// mouse as the Input System stand-in; touches are fed through Input.Stand_In_Touches. Also Unity's
 // OnMouseDown/OnMouseDrag/OnMouseUp/OnMouseUpAsButton messages to the collider under the mouse (left button).
 using System;
 using UnityEngine.InputSystem;
-using UnityEngine.InputSystem.Controls;
 
 namespace UnityEngine
 {
@@ -12,7 +11,6 @@ namespace UnityEngine
     public struct Touch
     {
         public int fingerId { get; set; }
-        public Vector2 position { get; set; }
         public Vector2 rawPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
@@ -27,30 +25,6 @@ namespace UnityEngine
         public static Touch[] Stand_In_Touches = new Touch[0];
         public static int touchCount => Stand_In_Touches.Length;
         public static Touch GetTouch(int index) => index >= 0 && index < touchCount ? Stand_In_Touches[index] : throw new ArgumentException("Index out of bounds.");
-
-        public static bool anyKey => Keyboard.current.anyKey.isPressed;
-
-        static ButtonControl Mouse_Button(int b)
-            => b == 0 ? Mouse.current.leftButton : b == 1 ? Mouse.current.rightButton : b == 2 ? Mouse.current.middleButton : null;
-
-        /// <summary>The Input System control of a key code (e.g. KeyCode.W -> "w", Alpha1 -> "1").</summary>
-        static ButtonControl Control(KeyCode k)
-        {
-            if (k >= KeyCode.Mouse0 && k <= KeyCode.Mouse2) return Mouse_Button(k - KeyCode.Mouse0);
-            string n;
-            if (k >= KeyCode.A && k <= KeyCode.Z) n = ((char)k).ToString();
-            else if (k >= KeyCode.Alpha0 && k <= KeyCode.Alpha9) n = ((char)('0' + (k - KeyCode.Alpha0))).ToString();
-            else if (k >= KeyCode.F1 && k <= KeyCode.F12) n = "f" + (k - KeyCode.F1 + 1);
-            else
-                switch (k)
-                {
-                    case KeyCode.Return: n = "enter"; break;
-                    case KeyCode.RightControl: n = "rightCtrl"; break;
-                    case KeyCode.LeftControl: n = "leftCtrl"; break;
-                    default: n = k.ToString(); n = char.ToLowerInvariant(n[0]) + n.Substring(1); break;
-                }
-            return Keyboard.current.Key(n);
-        }
     }
 
     /// <summary>The collider hit by a ray from Camera.main through the mouse, else a 2D collider at that point,

@@ -26,29 +26,19 @@ namespace UnityEngine.InputSystem
             action.binding_List[bindingIndex] = b;
         }
 
-        public static void RemoveBindingOverride(this InputAction action, int bindingIndex) => action.ApplyBindingOverride(bindingIndex, (string)null);
-
-        public static void RemoveAllBindingOverrides(this InputAction action)
-        {
-            for (int i = 0; i < action.binding_List.Count; i++) action.RemoveBindingOverride(i);
-        }
-
         public static void RemoveAllBindingOverrides(this IInputActionCollection2 actions)
         {
-            foreach (var a in actions) a.RemoveAllBindingOverrides();
+            foreach (var a in actions)
+                for (int i = 0; i < a.binding_List.Count; i++) a.ApplyBindingOverride(i, null);
         }
 
-        /// <summary>{"bindings":[{"action":"Map/Action","id":"...","path":"&lt;Keyboard&gt;/i","interactions":"","processors":""}]}</summary>
+        /// <summary>{"bindings":[{"action":"Map/Action","id":"...","path":"&lt;Keyboard&gt;/i"}]}</summary>
         public static string SaveBindingOverridesAsJson(this IInputActionCollection2 actions)
         {
             var list = new JArray();
             foreach (var a in actions)
                 foreach (var b in a.binding_List.Where(b => b.overridePath != null))
-                    list.Add(new JObject
-                    {
-                        ["action"] = a.ToString(), ["id"] = b.id.ToString(), ["path"] = b.overridePath,
-                        ["interactions"] = "", ["processors"] = "",
-                    });
+                    list.Add(new JObject { ["action"] = a.ToString(), ["id"] = b.id.ToString(), ["path"] = b.overridePath });
             return new JObject { ["bindings"] = list }.ToString(Newtonsoft.Json.Formatting.None);
         }
 
@@ -72,59 +62,33 @@ namespace UnityEngine.InputSystem
         #region Interactive rebinding
         public static RebindingOperation PerformInteractiveRebinding(this InputAction action, int bindingIndex = -1)
         {
-            var op = new RebindingOperation().WithAction(action);
             if (bindingIndex < 0) bindingIndex = action.binding_List.FindIndex(b => !b.isComposite);
-            return op.WithTargetBinding(bindingIndex);
+            return new RebindingOperation { action = action, bindingIndex = bindingIndex };
         }
 
         public sealed class RebindingOperation : IDisposable
         {
             internal static readonly List<RebindingOperation> active = new List<RebindingOperation>();
             readonly List<string> excluded = new List<string>();
-            string cancel_Path;
-            Action<RebindingOperation> on_Complete, on_Cancel;
+            Action<RebindingOperation> on_Complete;
+            internal InputAction action;
+            internal int bindingIndex;
 
-            public InputAction action { get; private set; }
-            public int bindingIndex { get; private set; } = -1;
-            public InputControl selectedControl { get; private set; }
-            public bool started { get; private set; }
-            public bool completed { get; private set; }
-            public bool canceled { get; private set; }
-            public float timeout { get; private set; }
-
-            public RebindingOperation WithAction(InputAction action) { this.action = action; return this; }
-            public RebindingOperation WithTargetBinding(int bindingIndex) { this.bindingIndex = bindingIndex; return this; }
             public RebindingOperation WithControlsExcluding(string path) { excluded.Add(path); return this; }
             /// <summary>Here the operation completes on the frame the key goes down.</summary>
-            public RebindingOperation OnMatchWaitForAnother(float seconds) { timeout = seconds; return this; }
+            public RebindingOperation OnMatchWaitForAnother(float seconds) => this;
             public RebindingOperation OnComplete(Action<RebindingOperation> callback) { on_Complete = callback; return this; }
 
             public RebindingOperation Start()
             {
-                if (action == null) throw new InvalidOperationException("Must set action to rebind");
                 if (action.enabled) throw new InvalidOperationException($"Cannot rebind action '{action}' while it is enabled");
                 if (bindingIndex < 0 || bindingIndex >= action.binding_List.Count)
                     throw new ArgumentOutOfRangeException(nameof(bindingIndex), $"Binding index {bindingIndex} out of range for '{action}'");
-                started = true;
-                completed = canceled = false;
                 if (!active.Contains(this)) active.Add(this);
                 return this;
             }
 
-            public void Cancel()
-            {
-                if (!started || completed || canceled) return;
-                canceled = true;
-                active.Remove(this);
-                Call(on_Cancel);
-            }
-
             public void Dispose() => active.Remove(this);
-
-            void Call(Action<RebindingOperation> cb)
-            {
-                try { cb?.Invoke(this); } catch (Exception e) { Debug.LogException(e); }
-            }
 
             /// <summary>Checks the keys pressed this frame (called at Frame_Begin after the devices).</summary>
             internal static void Step()
@@ -132,20 +96,14 @@ namespace UnityEngine.InputSystem
                 foreach (var op in active.ToArray())
                 {
                     var pressed = InputSystem.devices.SelectMany(d => d.children).OfType<ButtonControl>()
-                        .Where(c => c.wasPressedThisFrame && !c.any).ToList();
-                    if (cancel_Match(op, pressed)) { op.Cancel(); continue; }
+                        .Where(c => c.wasPressedThisFrame);
                     var key = pressed.FirstOrDefault(c => !op.excluded.Any(x => InputControlPath.Matches(x, c)));
                     if (key == null) continue;
-                    op.selectedControl = key;
                     op.action.ApplyBindingOverride(op.bindingIndex, "<" + key.device.name + ">/" + key.name);
-                    op.completed = true;
                     active.Remove(op);
-                    op.Call(op.on_Complete);
+                    try { op.on_Complete?.Invoke(op); } catch (Exception e) { Debug.LogException(e); }
                 }
             }
-
-            static bool cancel_Match(RebindingOperation op, List<ButtonControl> pressed)
-                => op.cancel_Path != null && pressed.Exists(c => InputControlPath.Matches(op.cancel_Path, c) && InputSystem.FindControl(op.cancel_Path) == c);
         }
         #endregion
     }

@@ -1,6 +1,6 @@
 // Stand-in for PrimeTween (package): Tween handles and their runner. Tweens advance in the
-// Stand_In Tweens phase with scaled or unscaled time, support start/end delays, cycles (-1 endless)
-// and cycle modes, and stop silently when their target object is destroyed.
+// Stand_In Tweens phase with scaled or unscaled time, support cycles (-1 endless) and cycle modes,
+// and stop silently when their target object is destroyed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -49,58 +49,46 @@ namespace PrimeTween
 
     internal sealed class Tween_Core : Tween_Base
     {
-        internal float start_Delay, duration, end_Delay;
+        internal float duration;
         internal Ease ease;
         internal Object target;
         internal Func<Action<float>> begin;   // called when the tween first applies a value; returns the setter
         Action<float> apply;
 
-        internal override float Cycle_Length => start_Delay + duration + end_Delay;
+        internal override float Cycle_Length => duration;
         internal override bool Target_Lost => !(target is null) && target == null;
 
         internal override void Set_Time(float t)
         {
             Split(t, out int k, out float local);
-            if (k == 0 && local < start_Delay && apply == null) return;
-            float p = duration <= 0 ? (local >= start_Delay ? 1 : 0) : Math.Clamp((local - start_Delay) / duration, 0, 1);
+            float p = duration <= 0 ? 1 : Math.Clamp(local / duration, 0, 1);
             if (apply == null) apply = begin?.Invoke() ?? (_ => { });
-            bool back = k % 2 == 1;
-            float v = mode switch
-            {
-                CycleMode.Yoyo => back ? 1 - Ease_Curve.Eval(ease, p) : Ease_Curve.Eval(ease, p),
-                CycleMode.Rewind => Ease_Curve.Eval(ease, back ? 1 - p : p),
-                CycleMode.Incremental => k + Ease_Curve.Eval(ease, p),
-                _ => Ease_Curve.Eval(ease, p),
-            };
-            apply(v);
+            float v = Ease_Curve.Eval(ease, p);
+            apply(mode == CycleMode.Yoyo && k % 2 == 1 ? 1 - v : v);
         }
     }
 
     internal sealed class Sequence_Core : Tween_Base
     {
         internal readonly List<(Tween_Base child, float start)> children = new List<(Tween_Base, float)>();
-        internal float duration, group_Start;
-        internal Ease ease = Ease.Linear;
+        internal float duration;
 
         internal override float Cycle_Length => duration;
         internal override bool Target_Lost => children.Exists(c => c.child.Target_Lost);
 
-        internal void Add(Tween_Base child, float at, bool chain)
+        internal void Add(Tween_Base child, float at)
         {
             if (child == null || !child.alive || child.parent != null) return;
             Tween_Runner.running.Remove(child);
             child.parent = this;
             children.Add((child, at));
-            if (chain) group_Start = at;
             duration = Math.Max(duration, at + child.Total);
         }
 
         internal override void Set_Time(float t)
         {
             Split(t, out int k, out float local);
-            bool back = (mode == CycleMode.Yoyo || mode == CycleMode.Rewind) && k % 2 == 1;
-            float st = back ? duration - local : local;
-            if (duration > 0 && ease != Ease.Linear) st = Ease_Curve.Eval(ease, st / duration) * duration;
+            float st = mode == CycleMode.Yoyo && k % 2 == 1 ? duration - local : local;
             foreach (var (child, start) in children.ToArray())
             {
                 if (!child.alive || (st < start && !child.touched)) continue;
@@ -187,7 +175,6 @@ namespace PrimeTween
         internal Tween(Tween_Core core) { this.core = core; }
 
         public bool isAlive => core != null && core.alive;
-        public float duration => core?.duration ?? 0;
         public void Stop() => Tween_Runner.Stop(core);
         public Tween OnComplete(Action onComplete, bool warnIfTargetDestroyed = true)
         {
@@ -196,13 +183,13 @@ namespace PrimeTween
         }
 
         #region Factories
-        static Tween Make(Object target, float duration, Func<Action<float>> begin, Ease ease, int cycles,
-            CycleMode cycleMode, float startDelay, float endDelay, bool useUnscaledTime)
+        static Tween Make(Object target, float duration, Func<Action<float>> begin, Ease ease = Ease.Default, int cycles = 1,
+            CycleMode cycleMode = CycleMode.Restart, bool useUnscaledTime = false)
         {
             var c = new Tween_Core
             {
                 target = target, duration = Math.Max(0, duration), begin = begin, ease = ease, cycles = cycles,
-                mode = cycleMode, start_Delay = startDelay, end_Delay = endDelay, unscaled = useUnscaledTime,
+                mode = cycleMode, unscaled = useUnscaledTime,
             };
             return new Tween(Tween_Runner.Start(c));
         }
@@ -210,39 +197,29 @@ namespace PrimeTween
         static Vector3 Lerp(Vector3 a, Vector3 b, float v) => a + (b - a) * v;
 
         public static Tween Custom(float startValue, float endValue, float duration, Action<float> onValueChange,
-            Ease ease = Ease.Default, int cycles = 1, CycleMode cycleMode = CycleMode.Restart, float startDelay = 0,
-            float endDelay = 0, bool useUnscaledTime = false)
+            Ease ease = Ease.Default, int cycles = 1, CycleMode cycleMode = CycleMode.Restart, bool useUnscaledTime = false)
             => Make(null, duration, () => v => onValueChange(startValue + (endValue - startValue) * v),
-                ease, cycles, cycleMode, startDelay, endDelay, useUnscaledTime);
+                ease, cycles, cycleMode, useUnscaledTime);
 
-        public static Tween Custom(Color startValue, Color endValue, float duration, Action<Color> onValueChange,
-            Ease ease = Ease.Default, int cycles = 1, CycleMode cycleMode = CycleMode.Restart, float startDelay = 0,
-            float endDelay = 0, bool useUnscaledTime = false)
+        public static Tween Custom(Color startValue, Color endValue, float duration, Action<Color> onValueChange)
             => Make(null, duration, () => v => onValueChange(new Color(
                     startValue.r + (endValue.r - startValue.r) * v, startValue.g + (endValue.g - startValue.g) * v,
-                    startValue.b + (endValue.b - startValue.b) * v, startValue.a + (endValue.a - startValue.a) * v)),
-                ease, cycles, cycleMode, startDelay, endDelay, useUnscaledTime);
+                    startValue.b + (endValue.b - startValue.b) * v, startValue.a + (endValue.a - startValue.a) * v)));
 
         /// <summary>World position; the start value is read when the tween starts.</summary>
-        public static Tween Position(Transform target, Vector3 endValue, float duration, Ease ease = Ease.Default,
-            int cycles = 1, CycleMode cycleMode = CycleMode.Restart, float startDelay = 0, float endDelay = 0,
-            bool useUnscaledTime = false)
-            => Make(target, duration, () => { var s = target.position; return v => target.position = Lerp(s, endValue, v); },
-                ease, cycles, cycleMode, startDelay, endDelay, useUnscaledTime);
+        public static Tween Position(Transform target, Vector3 endValue, float duration)
+            => Make(target, duration, () => { var s = target.position; return v => target.position = Lerp(s, endValue, v); });
 
         public static Tween ShakeLocalPosition(Transform target, Vector3 strength, float duration, float frequency = 10,
-            bool enableFalloff = true, Ease easeBetweenShakes = Ease.Default, float asymmetryFactor = 0, int cycles = 1,
-            float startDelay = 0, float endDelay = 0, bool useUnscaledTime = false)
-            => Shake(target, false, strength, duration, frequency, enableFalloff, cycles, startDelay, endDelay, useUnscaledTime);
+            bool enableFalloff = true)
+            => Shake(target, false, strength, duration, frequency, enableFalloff);
 
         public static Tween ShakeLocalRotation(Transform target, Vector3 strength, float duration, float frequency = 10,
-            bool enableFalloff = true, Ease easeBetweenShakes = Ease.Default, float asymmetryFactor = 0, int cycles = 1,
-            float startDelay = 0, float endDelay = 0, bool useUnscaledTime = false)
-            => Shake(target, true, strength, duration, frequency, enableFalloff, cycles, startDelay, endDelay, useUnscaledTime);
+            bool enableFalloff = true)
+            => Shake(target, true, strength, duration, frequency, enableFalloff);
 
         /// <summary>Oscillates around the start value (local position or local euler angles) and ends on it.</summary>
-        static Tween Shake(Transform target, bool rotation, Vector3 strength, float duration, float frequency,
-            bool falloff, int cycles, float startDelay, float endDelay, bool unscaled)
+        static Tween Shake(Transform target, bool rotation, Vector3 strength, float duration, float frequency, bool falloff)
         {
             return Make(target, duration, () =>
             {
@@ -253,7 +230,7 @@ namespace PrimeTween
                     var o = new Vector3(strength.x * MathF.Sin(ph), strength.y * MathF.Sin(ph + 2.09f), strength.z * MathF.Sin(ph + 4.19f)) * w;
                     if (rotation) target.localEulerAngles = s + o; else target.localPosition = s + o;
                 };
-            }, Ease.Linear, cycles, CycleMode.Restart, startDelay, endDelay, unscaled);
+            }, Ease.Linear);
         }
 
         #endregion
@@ -265,14 +242,11 @@ namespace PrimeTween
         internal readonly Sequence_Core core;
         internal Sequence(Sequence_Core core) { this.core = core; }
 
-        public static Sequence Create(int cycles = 1, CycleMode cycleMode = CycleMode.Restart, Ease sequenceEase = Ease.Linear,
-            bool useUnscaledTime = false)
-            => new Sequence(Tween_Runner.Start(new Sequence_Core { cycles = cycles, mode = cycleMode, ease = sequenceEase, unscaled = useUnscaledTime }));
+        public static Sequence Create(int cycles = 1, CycleMode cycleMode = CycleMode.Restart)
+            => new Sequence(Tween_Runner.Start(new Sequence_Core { cycles = cycles, mode = cycleMode }));
 
-        public float duration => core?.duration ?? 0;
-
-        /// <summary>Plays the tween in parallel with the previous Chain (or from the start).</summary>
-        public Sequence Group(Tween tween) { core?.Add(tween.core, core.group_Start, false); return this; }
+        /// <summary>Plays the tween from the start of the sequence.</summary>
+        public Sequence Group(Tween tween) { core?.Add(tween.core, 0); return this; }
 
         public IEnumerator ToYieldInstruction() => Tween_Runner.Wait(core);
     }

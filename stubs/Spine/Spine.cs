@@ -13,8 +13,6 @@ namespace Spine
     public class Skeleton
     {
         public Skin Skin { get; private set; }
-        public float ScaleX { get; set; } = 1;
-        public float ScaleY { get; set; } = 1;
         public void SetSkin(string skinName) => Skin = string.IsNullOrEmpty(skinName) ? null : new Skin(skinName);
     }
 }
@@ -24,7 +22,6 @@ namespace Spine.Unity
     public class SkeletonRenderer : MonoBehaviour
     {
         public string initialSkinName = "default";
-        public bool initialFlipX, initialFlipY;
 
         Skeleton skeleton;
         /// <summary>Built on first use with the initial skin.</summary>
@@ -34,7 +31,7 @@ namespace Spine.Unity
         public virtual void Initialize(bool overwrite, bool quiet = false)
         {
             if (skeleton != null && !overwrite) return;
-            skeleton = new Skeleton { ScaleX = initialFlipX ? -1 : 1, ScaleY = initialFlipY ? -1 : 1 };
+            skeleton = new Skeleton();
             skeleton.SetSkin(initialSkinName);
         }
     }

@@ -23,7 +23,7 @@ namespace UnityEngine
         {
             var c = (InputSystem.InputSystem.FindControl(name.Contains('/') ? name : "<Keyboard>/" + name)
                 ?? InputSystem.InputSystem.FindControl("<Mouse>/" + name)) as ButtonControl;
-            if (c == null || c.any) { Debug.LogWarning("Stand_In.Key: no key named " + name); return false; }
+            if (c == null) { Debug.LogWarning("Stand_In.Key: no key named " + name); return false; }
             c.raw = down;
             return true;
         }

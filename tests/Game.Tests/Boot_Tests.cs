@@ -31,6 +31,15 @@ public class Boot_Tests
     [System.Runtime.CompilerServices.ModuleInitializer]
     internal static void Fresh_Data_Folder() => UnityEngine.Application.persistentDataPath = New_Data_Folder();
 
+    /// <summary>Sets a field of the object or of a base class (an enum from its name).</summary>
+    internal static void Set(object o, string name, object v)
+    {
+        var t = o.GetType();
+        System.Reflection.FieldInfo f;
+        while ((f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)) == null) t = t.BaseType;
+        f.SetValue(o, f.FieldType.IsEnum && v is string s ? Enum.Parse(f.FieldType, s) : v);
+    }
+
     /// <summary>Plays the commands (then quit) on a fresh data folder: the output of a clean run that exits 0.</summary>
     internal static string Play(string commands)
     {

@@ -14,19 +14,12 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
+using static Boot_Tests;
 
 [Collection("Engine")]
 public class Component_Tests
 {
     public Component_Tests() => Stand_In.Reset();
-
-    static void Set(object o, string name, object v)
-    {
-        var t = o.GetType();
-        FieldInfo f;
-        while ((f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)) == null) t = t.BaseType;
-        f.SetValue(o, f.FieldType.IsEnum && v is string s ? System.Enum.Parse(f.FieldType, s) : v);
-    }
 
     static T Add<T>(string name, Vector3 pos = default, Transform parent = null, bool active = true) where T : Component
     {

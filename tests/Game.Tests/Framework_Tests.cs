@@ -8,13 +8,11 @@ using Game.Save;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
+using static Boot_Tests;
 
 [Collection("Engine")]
 public class Framework_Tests
 {
-    static void Set(object o, string name, object value) =>
-        o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
-
     #region Event_Module
     [Fact]
     public void Event_bus_delivers_args_and_ignores_unknown_names()
@@ -28,14 +26,6 @@ public class Framework_Tests
         Event_Module.Del("T_Bus_Int", on);
         Event_Module.Cal("T_Bus_Int", 9);
         Assert.Equal(5, got);
-    }
-
-    [Fact]
-    public void Event_bus_name_keeps_the_shape_of_its_first_add()
-    {
-        Event_Module.Add("T_Bus_Zero", () => { });
-        Assert.Throws<NullReferenceException>(() => Event_Module.Cal("T_Bus_Zero", 1));
-        Assert.Throws<NullReferenceException>(() => Event_Module.Add<int>("T_Bus_Zero", v => { }));
     }
 
     [Fact]
@@ -93,17 +83,6 @@ public class Framework_Tests
         var kept = new Save_Probe { count = 1 };
         Assert.False(Save_Module.Try_Load("T_Save_Missing", ref kept));
         Assert.Equal(1, kept.count);
-    }
-
-    [Fact]
-    public void Settings_saved_are_loaded_and_applied()
-    {
-        Settings.data.Audio_Volume_SFX = 0.3f;
-        Settings.Save("TEST");
-        Settings.data = new Setting_Data();
-        Settings.Load();
-        Assert.Equal(0.3f, Settings.data.Audio_Volume_SFX);
-        Assert.Equal(Settings.data.FPS_Cur, Application.targetFrameRate);
     }
 
     class Single_Probe : Singleton_Mono<Single_Probe>

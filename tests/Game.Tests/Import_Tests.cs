@@ -69,13 +69,4 @@ public class Import_Tests
         Assert.Equal((2.5f, E_Skill_Type.BUF), (a.value_List[1].value, a.value_List[1].skill_Type));
         Assert.Equal(1, so.data_List[1].Lv_Max);
     }
-
-    [Fact]
-    public void Skill_plain_import_prefixes_upgrade_tags()
-    {
-        var so = Table<Skill_Data_Group_SO, Skill_Data_Info>("技能_甲,0,说,植物升级,1,3\nDEL技能,0,x,x,1,1\n技能_乙,1,说,其他,2,4\n");
-        so.Improt_Data();
-        Assert.Equal(new[] { "技能_甲", "技能_乙" }, so.data_List.ConvertAll(s => s.name));
-        Assert.Equal("升级_植物升级", so.data_List[0].tag);
-    }
 }

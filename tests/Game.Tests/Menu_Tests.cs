@@ -25,19 +25,32 @@ public class Menu_Tests
     static string Save_File(string data, string name) => File.ReadAllText(Path.Combine(data, "SAVE", name + ".Dat"));
 
     [Fact]
-    public void Rank_button_lists_the_saved_runs_and_clear_empties_them()
+    public void Lost_runs_saved_from_the_over_panel_are_listed_by_score_and_clear_empties_them()
     {
-        var data = Boot_Tests.New_Data_Folder();
-        Directory.CreateDirectory(Path.Combine(data, "SAVE"));
-        File.WriteAllText(Path.Combine(data, "SAVE", "Rank.Dat"), "[{\"score\":30,\"wave\":3,\"kill\":12},{\"score\":10,\"wave\":1,\"kill\":4}]");
-        var (_, output) = Host("wait 1\nclick Btn_Rank\nshow\nclick Button_Clear\nshow\nquit\n", data);
-
-        var shows = output.Split("UI:");
-        Assert.Contains("1. 分数 30  第3波  击杀 12", shows[1]);
-        Assert.Contains("2. 分数 10  第1波  击杀 4", shows[1]);
-        Assert.DoesNotContain("分数", shows[2]);
-        Assert.EndsWith("[]", Save_File(data, "Rank"));
-        Directory.Delete(data, true);
+        try
+        {
+            var chars = Run_Tests.Run();
+            foreach (var score in new[] { 0, 10 }) // the better run is saved last
+            {
+                GameManager.Add_Game_Score(score);
+                GameManager.Add_Game_Score(score);
+                if (score > 0) Assert.Contains("Score_Text: \"20\"", Stand_In.Show()); // the HUD shows the total
+                chars.Player.Take_Dead(null, Game.Health.Attack_Type.zombie);
+                Stand_In.Run_Seconds(4.5f);
+                Assert.True(Stand_In.Click("Btn_Save_Rank") && Stand_In.Click("Button_Save"));
+                Assert.DoesNotContain("[UI_Panel_Rank_Save]", Stand_In.Show());
+                if (score == 0) Assert.True(Stand_In.Click("Btn_ReStart") && Stand_In.Run_Until(() => !chars.player_dead && chars.Player_Equip != null, 20));
+            }
+            Assert.True(Stand_In.Click("Btn_Main"));
+            Stand_In.Run_Seconds(4);
+            Assert.True(Stand_In.Click("Btn_Rank"));
+            var show = Stand_In.Show();
+            Assert.Matches("1. 分数 20 .*\\n.*2. 分数 0 ", show);
+            Assert.True(Stand_In.Click("Button_Clear"));
+            Assert.DoesNotContain("分数", Stand_In.Show());
+            Assert.Empty(Rank_Data.Load());
+        }
+        finally { Stand_In.Reset(); Run_Tests.Reset_Game_Statics(); }
     }
 
     [Fact]
@@ -50,29 +63,37 @@ public class Menu_Tests
         var settings = Save_File(data, "Settings");
         Assert.Contains("\"Audio_Volume_BGM\": 0.3", settings);
         Assert.Contains("\"FPS_Cur\": 60", settings);
+        Assert.Matches("\"Device_Resolution_Cur\": \\{\\s*\"x\": 1280,\\s*\"y\": 720", settings);
 
         var (_, again) = Host("wait 1\nclick Btn_Setting\nshow\nquit\n", data);
         Assert.Contains("Text Key: \"X [Keyboard]\"", again);
         Assert.Contains("Slider Slider_BGM = 0.3", again);
+        Assert.Contains("Slider Slider_FPS = 60", again);
+        Assert.Contains("Dropdown Dropdown_Pixel = 0 \"1280:720\"", again);
         Directory.Delete(data, true);
     }
 
-    static string World(string show) => show.Substring(show.IndexOf("World:"));
+    static string World(string show) => show.Substring(show.IndexOf("World:")).Split("\n\n")[0];
 
     [Fact]
     public void Pause_stops_time_close_resumes_settings_open_and_restart_asks_first()
     {
         var (data, output) = Host("wait 1\nclick Btn_Start\nwait 6\nclick Btn_Pause\nshow\nwait 2\nshow\nclick Btn_Setting\nshow\n" +
-            "click Btn_Close\nclick Btn_Close\nwait 1\nshow\nclick Btn_Pause\nclick Btn_ReStart\nshow\nclick Btn_OK\nwait 3\nquit\n");
+            "click Btn_Close\npress escape\nwait 1\nshow\nclick Test_Skip\nwait 1.5\nclick Btn_Pause\nclick Btn_ReStart\nshow\nclick Btn_Cancel\nwait 2\nshow\n" +
+            "click Btn_ReStart\nclick Btn_OK\nwait 6\nclick Test_Skip\nwait 6\nshow\nquit\n");
         var shows = output.Split("UI:");
         Assert.Contains("[UI_Panel_Pause]", shows[1]);
         Assert.Contains("僵尸_", World(shows[1]));
         Assert.Equal(World(shows[1]), World(shows[2]));      // nothing moves while paused
         Assert.Contains("[UI_Panel_Setting]", shows[3]);
-        Assert.DoesNotContain("[UI_Panel_Pause]", shows[4]);
+        Assert.DoesNotContain("[UI_Panel_Pause]", shows[4]); // Escape closes the pause panel as 继续 does
         Assert.NotEqual(World(shows[2]), World(shows[4]));   // running again
         Assert.Contains("Text Tip_Text: \"重新开始\"", shows[5]);
-        Assert.Contains("GAME_ORDER_NEW", shows[5]);             // after OK
+        Assert.Contains("[UI_Panel_Pause]", shows[6]);       // cancelled: still paused
+        Assert.Equal(World(shows[5]), World(shows[6]));
+        Assert.DoesNotContain("GAME_ORDER_NEW", shows[5]);
+        Assert.Contains("GAME_ORDER_NEW", shows[6]);             // after OK
+        Assert.Contains("[UI_Panel_Grow]", shows[7]);            // a restart in a wave end leaves the next wave end whole
         Directory.Delete(data, true);
     }
 
@@ -101,6 +122,7 @@ public class Menu_Tests
         Assert.Contains("Text Info_Text: \"最大生命值200", shows[1]);
         Assert.Contains("第1波", shows[1]);
         Assert.Contains("Text Speed_Text: \"游戏速度X 2.5\"", shows[2]);
+        Assert.Contains("Text Frame_Text: \"帧率:50.00\"", shows[2]); // frames of real time, whatever the speed
         Assert.Contains("第2波", shows[2]);
         Directory.Delete(data, true);
     }
@@ -120,6 +142,9 @@ public class Menu_Tests
         Stand_In.Run_Seconds(0.3f);
         Assert.True(bgm.isPlaying);
         Assert.StartsWith("BGM_", bgm.clip.name);
+        var heard = new HashSet<string>();
+        for (int i = 0; i < 3; i++) { mgr.Play_Audio_BGM(); Stand_In.Run_Seconds(1); heard.Add(bgm.clip.name); }
+        Assert.Equal(new HashSet<string> { "BGM_Day", "BGM_Night" }, heard); // the list reaches its last clip
 
         mgr.Play_Audio("Get_Card");
         Assert.Single(go.GetComponentsInChildren<AudioSource>().Skip(1), s => s.isPlaying);
@@ -129,16 +154,6 @@ public class Menu_Tests
         Assert.Equal((0.5f, -30f), (Game.Settings.data.Audio_Volume_BGM, db));
         Game.Settings.data = new Game.Setting_Data();
         Object.DestroyImmediate(go);
-    }
-
-    [Fact]
-    public void Rank_runs_are_kept_sorted_by_score_and_cleared()
-    {
-        Rank_Data.Save_List(new List<Rank_Data>());
-        foreach (var (score, wave) in new[] { (5, 1), (20, 2), (5, 3) }) Rank_Data.Add(new Rank_Data { score = score, wave = wave });
-        Assert.Equal(new[] { (20, 2), (5, 3), (5, 1) }, Rank_Data.Load().Select(r => (r.score, r.wave)));
-        Rank_Data.Save_List(new List<Rank_Data>());
-        Assert.Empty(Rank_Data.Load());
     }
 
     [Fact]

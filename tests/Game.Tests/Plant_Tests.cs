@@ -99,6 +99,30 @@ public class Plant_Rule_Tests
     }
 
     [Fact]
+    public void A_grade_up_shows_the_next_grade_at_its_own_cost()
+    {
+        try
+        {
+            Run_Tests.Run();
+            Singleton_Mono<Item_Mgr>.Singleton.Add_Item_Cost(E_Item_Name.阳光.ToString(), 1000);
+            Assert.True(Stand_In.Click("Btn_Store") && Stand_In.Click("Item_Tab(Clone)#1")); // unlocks the pea shooter
+            Stand_In.Run_Seconds(0.5f);
+            Assert.True(Stand_In.Click("Item_Tab(Clone)#1")); // its upgrades
+            Stand_In.Run_Seconds(0.5f);
+            foreach (var (grade, sun, next) in new[] { (2, 850, "300"), (3, 550, null) })
+            {
+                Assert.True(Stand_In.Click("Btn_Up_Lv"));
+                Stand_In.Run_Seconds(0.5f);
+                var show = Stand_In.Show();
+                Assert.Contains($"Text Grade: \"{grade}\"", show);
+                Assert.Contains($"Text Sun: \"{sun}\"", show);
+                if (next != null) Assert.Contains($"Button Btn_Up_Lv \"{next}\"", show); // shown again at once
+            }
+        }
+        finally { Stand_In.Reset(); Run_Tests.Reset_Game_Statics(); }
+    }
+
+    [Fact]
     public void A_card_short_of_sun_plants_nothing_and_charges_nothing()
     {
         try

@@ -140,6 +140,16 @@ public class Run_Tests
             Assert.True(target.Health.Get_Health_Cur() <= 985);
             Assert.True(target.transform.position.x > p.x + 1.3f);
             Object.DestroyImmediate(target.gameObject);
+            // A walking zombie is pushed too, and the swing leaves the player close to it unhurt.
+            var walker = Singleton_Mono<Spawn_Mgr>.Singleton.Get("僵尸_普通", null).GetComponent<Character_Base>();
+            walker.transform.position = p + new Vector3(1.6f, -0.2f, 0);
+            walker.gameObject.SetActive(true);
+            Assert.True(Stand_In.Run_Until(() => walker.Health.Get_Health_Cur() < walker.Health.Get_Health_Max(), 3));
+            float hit = walker.transform.position.x;
+            Stand_In.Run_Seconds(0.25f);
+            Assert.True(walker.transform.position.x > hit + 0.15f);
+            Assert.True(Stand_In.Run_Until(() => walker.Health.Get_Health_Cur() <= 0, 5));
+            Assert.True(player.Health.Get_Health_Cur() > player.Health.Get_Health_Max() - 15); // bites of 5, no swing of 15
 
             // Gun: bullets fly to a target out of melee reach.
             chars.Set_Player_Weapon_Type();
@@ -203,6 +213,8 @@ public class Run_Tests
             var first = chars.Player;
             Assert.True(Stand_In.Click("Btn_Store") && Stand_In.Click("Item_Tab(Clone)#6") && Stand_In.Click("Btn_Close"));
             Assert.Contains("Skill_UI_Slot", Stand_In.Show()); // the unlocked plant's card
+            chars.Set_Player_Weapon_Type();
+            chars.Set_Player_Weapon_Lv(E_Equip_Type.武器_远程, 1);
             first.Take_Dead(null, Attack_Type.zombie);
             Stand_In.Run_Seconds(3.5f);
             Assert.DoesNotContain("[UI_Panel_Over]", Stand_In.Show());
@@ -218,11 +230,16 @@ public class Run_Tests
             Stand_In.Run_Seconds(3);
             Assert.DoesNotContain("[UI_Panel_Over]", show = Stand_In.Show());
             Assert.DoesNotContain("Skill_UI_Slot", show); // the last run's cards are gone
+            Assert.Equal((E_Equip_Type.武器_近战, 0, 0, 0), (chars.Player_Weapon_Type, chars.player_Weapon_Fight_Lv, chars.player_Weapon_Shoot_Lv, chars.player_Weapon_Move_Lv));
+            chars.Player.Health.Hurt(50, Attack_Type.zombie);
+            Stand_In.Run_Frames(2);
+            Assert.Contains("当前生命值150", Stand_In.Show()); // the debug panel follows the new run's player
             chars.Player.Take_Dead(null, Attack_Type.zombie);
             Stand_In.Run_Seconds(4.5f);
             show = Stand_In.Show();
             Assert.Contains("[UI_Panel_Over]", show);
             Assert.DoesNotContain("Game_Time_Text: \"" + time1 + "S\"", show); // this run's time, not the first
+            Assert.Equal(8, Save_Manager.Instance.acm_save_data.acm_list.Find(a => a.name == "菜就多练").need_Count); // 10, once a lost run
 
             Assert.True(Stand_In.Click("Btn_Main"));
             Stand_In.Run_Seconds(4);
@@ -243,7 +260,7 @@ public class Run_Tests
             foreach (var button in new[] { "Button_ReStart", "Button_Main" })
             {
                 Quiet(chars);
-                waves.Max_Cur = waves.wave_Cur; // the wave being played is the last
+                waves.Max_Cur = waves.wave_Cur = 2; // the second wave is being played and is the last
                 waves.Kill_Count = 0;
                 Stand_In.Run_Seconds(3.5f); // 2 s of wave-end clean-up, then a 1 s fade
                 var show = Stand_In.Show();

@@ -1,15 +1,13 @@
 // J6 Grow (host) and J10 skills (in-process, on a running game booted from the GameManager prefab).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using System.Text;
 using System.Text.RegularExpressions;
 using Game.Character;
 using Game.Equip;
 using Game.Health;
 using Game.Item;
+using Game.Item.Description;
 using Game.Skill;
 using Game.Spawn;
 using UnityEngine;
@@ -51,46 +49,43 @@ public class Skill_Tests
     }
 
     #region J10: a running game
-    static string Final(Character_Data_Base d) => d == null ? "" :
-        string.Join(",", typeof(Character_Data_Base).GetFields().Where(f => f.FieldType != typeof(List<string>)).Select(f => f.GetValue(d) is float v ? v.ToString("0.##") : f.GetValue(d)));
-
-    static readonly FieldInfo calls = typeof(UnityEventBase).GetField("calls", BindingFlags.NonPublic | BindingFlags.Instance);
-
-    /// <summary>Listener counts of every event on a component (UnityEvents and delegate fields).</summary>
-    static string Events(object o)
+    /// <summary>What skills change, per field: the player and its weapons, the row's plant (its template and a live one),
+    /// the zombie next to the live one (or the player), the plant's card.</summary>
+    static Dictionary<string, float> Snap(string tag, Character_Base live, Character_Base zombie)
     {
-        var sb = new StringBuilder();
-        for (var t = o.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-            foreach (var f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-            {
-                var v = f.GetValue(o);
-                if (v is UnityEventBase e) sb.Append(f.Name).Append(((IList)calls.GetValue(e)).Count).Append(' ');
-                else if (v is Delegate d) sb.Append(f.Name).Append(d.GetInvocationList().Length).Append(' ');
-            }
-        return sb.ToString();
+        var d = new Dictionary<string, float>();
+        void Add(string key, Character_Data_Base f)
+        {
+            foreach (var x in typeof(Character_Data_Base).GetFields())
+                if (x.GetValue(f) is float v) d[key + "." + x.Name] = v;
+                else if (x.GetValue(f) is Vector2 w) d[key + "." + x.Name] = w.x;
+        }
+        var chars = Singleton_Mono<Character_Mgr>.Singleton;
+        Add("player", chars.Player.data.final);
+        foreach (var t in new[] { E_Equip_Type.武器_近战, E_Equip_Type.武器_远程, E_Equip_Type.武器_移动 })
+            Add(t.ToString()[3..], chars.Get_Player_Weapon(t).Data.final);
+        (d["lv.近战"], d["lv.远程"], d["lv.移动"]) = (chars.player_Weapon_Fight_Lv, chars.player_Weapon_Shoot_Lv, chars.player_Weapon_Move_Lv);
+        var spawn = Singleton_Mono<Spawn_Mgr>.Singleton;
+        if (spawn.Get_Spawn_Data(tag) != null) Add("plant", spawn.Get_Prefab_Real(tag).GetComponent<Character_Base>().data.final);
+        Add("live", live.data.final);
+        Add("zombie", zombie.data.final);
+        var card = Singleton_Mono<Skill_Mgr>.Singleton.Get_Skill_Use("解锁_" + tag);
+        (d["card"], d["card.amount"], d["card.cd"]) = (card ? 1 : 0, card ? card.Data.Data_Final.amount : 0, card ? card.Data.Data_Final.cd : 0);
+        return d;
     }
 
-    /// <summary>What skills change: stats, hooks, weapon levels and models, states, unlock cards, item icons.</summary>
-    static string Snapshot(IEnumerable<GameObject> watched)
+    /// <summary>A zombie that stands still and cannot die of hits; its level 1 makes a chomper bite rather than eat it.</summary>
+    static Character_Base Dummy(Vector3 p)
     {
-        var sb = new StringBuilder();
-        var chars = Singleton_Mono<Character_Mgr>.Singleton;
-        sb.Append($"{chars.Player_Weapon_Type} {chars.player_Weapon_Fight_Lv} {chars.player_Weapon_Shoot_Lv} {chars.player_Weapon_Move_Lv}\n");
-        foreach (var go in watched.Where(g => g != null))
-        {
-            foreach (var c in go.GetComponentsInChildren<Character_Base>(true))
-                sb.Append($"{c.name} {(c == chars.Player ? c.State?.State_Cur_Name : "")} {Final(c.data.final)} {Events(c)} {c.Health?.Get_Health_Max()}\n");
-            foreach (var w in go.GetComponentsInChildren<Weapon_Base>(true))
-                sb.Append($"{w.name} {Final(w.Data?.final)} {Events(w)} {w.GetComponentInChildren<SpriteRenderer>(true)?.sprite?.name}\n");
-        }
-        foreach (var s in Singleton_Mono<Skill_Mgr>.Singleton.Get_Skill_Use_All().OfType<Skill_Base_Spawn>())
-            sb.Append($"{s.SkillName} {s.Spawn_Data?.name} {s.Data.Data_Final.amount} {s.Data.Data_Final.cd}\n");
-        foreach (var row in Singleton_Mono<Skill_Mgr>.Singleton.List_Skill_Data.Where(r => r.name.StartsWith("解锁_")))
-        {
-            var i = Singleton_Mono<Item_Mgr>.Singleton.Get_Item_Data(row.name);
-            sb.Append(i?.icon?.Value?.name).Append(i?.Show_Icon?.name);
-        }
-        return sb.ToString();
+        var go = new GameObject("靶子") { layer = 6 };
+        go.SetActive(false);
+        go.transform.position = p;
+        go.AddComponent<SphereCollider>();
+        go.AddComponent<Health_Base>();
+        var c = go.AddComponent<Character_Base>();
+        c.data.normal = new Character_Data_Base { name = "靶子", team = E_Team.Enemy, health = 1e6f, damage = 10, damage_Rate = 2, move_Speed = 1, lv = 1 };
+        go.SetActive(true);
+        return c;
     }
 
     [Fact]
@@ -104,65 +99,131 @@ public class Skill_Tests
             var chars = Run_Tests.Run();
             Stand_In.Run_Seconds(0.5f);
             // A quiet field: no spawns, no wave end, no zombies.
-            var waves = Singleton_Mono<Wave_Mgr>.Singleton;
-            waves.Time_Rate = 0;
+            Singleton_Mono<Wave_Mgr>.Singleton.Time_Rate = 0;
             Run_Tests.Quiet(chars);
 
             var skills = Singleton_Mono<Skill_Mgr>.Singleton;
             var items = Singleton_Mono<Item_Mgr>.Singleton;
             var spawn = Singleton_Mono<Spawn_Mgr>.Singleton;
-            var rows = skills.List_Skill_Data.OrderBy(r => r.id).ToList();
-            var watched = new List<GameObject> { chars.Player.gameObject };
-            // Each plant: its template, a live one, and an enemy next to the template (for auras).
-            foreach (var tag in rows.Select(r => r.tag).Where(t => spawn.Get_Spawn_Data(t) != null).Distinct())
-            {
-                var real = spawn.Get_Prefab_Real(tag);
-                real.transform.position = new Vector3(watched.Count * 10, 0, 60); // away from the player and the live ones
-                var live = spawn.Get_Prefab_Clone(tag);
-                live.transform.position = new Vector3(watched.Count * 10, 0, -60);
-                var dummy = new GameObject("靶子");
-                dummy.SetActive(false);
-                dummy.layer = 6;
-                dummy.transform.position = real.transform.position;
-                dummy.AddComponent<SphereCollider>();
-                dummy.AddComponent<Health_Base>();
-                dummy.AddComponent<Character_Base>().data.normal = new Character_Data_Base { name = "靶子", team = E_Team.Enemy, health = 1e6f, damage = 10, damage_Rate = 2, move_Speed = 1 };
-                dummy.SetActive(true);
-                watched.AddRange(new[] { real, live, dummy });
-            }
-            Stand_In.Run_Frames(2);
-            var quiet = Snapshot(watched);
-            Stand_In.Run_Frames(20);
-            Assert.Equal(quiet, Snapshot(watched)); // nothing changes by itself
+            var player = chars.Player;
+            var car = chars.Get_Player_Weapon(E_Equip_Type.武器_移动);
+            Character_Base live = null, zombie = null, zombie2 = null; // zombie2 stands behind zombie
+            Skill_Base skill = null;
 
-            foreach (var row in rows.Where(r => r.name != "解锁"))
+            float Hp(Character_Base c) => c.Health.Get_Health_Cur();
+            float Delta(Func<float> probe, Action act) { var b = probe(); act(); return probe() - b; }
+            void Force(float chance) => skill.Data.Add_Data_Modify(new Skill_Data_Base { name = "测", value = chance - skill.Data.Data_Base.value });
+            void Wake() { if (live != player) { live.input_Cur.enabled = live.Weapon.enabled = true; live.Weapon.Clear_Atk_Time(); } }
+            void Shoot() { Wake(); if (live == player && chars.Player_Weapon_Type != E_Equip_Type.武器_远程) chars.Set_Player_Weapon_Type(); Stand_In.Run_Seconds(1.5f); }
+            void Hurt_Live() { live.Take_Hurt(1, zombie.gameObject, Attack_Type.zombie); Stand_In.Run_Frames(1); }
+            void Release() { skill.Release(); Stand_In.Run_Frames(2); }
+            float Healed(Character_Base c, Action act) { c.Health.Hurt(50, Attack_Type.system); return Delta(() => Hp(c), act); }
+            float Triple_Hit() { float m = 0; zombie.Health.onHurt.AddListener(v => m = Mathf.Max(m, v)); Shoot(); return m / live.data.final.damage - 2; }
+            float Ready_After_Atk()
             {
+                float r = -1;
+                UnityAction<Weapon_Base> a = w => r = w.Atk_Ready ? 1 : 0;
+                live.onAtk.AddListener(a);
+                Wake();
+                Stand_In.Run_Until(() => r >= 0, 3);
+                live.onAtk.RemoveListener(a);
+                return r;
+            }
+            float Blast_Behind() // the shell is made explosive at 100%, then hits at 0%: it still explodes
+            {
+                UnityAction<Weapon_Bullet> off = b => Force(0);
+                var gun = chars.Get_Player_Weapon(E_Equip_Type.武器_远程);
+                gun.onBulletInit.AddListener(off);
+                var d = Delta(() => Hp(zombie2), Shoot);
+                gun.onBulletInit.RemoveListener(off);
+                return d;
+            }
+
+            // Each row's own effect, "probe+"/"probe-" when gained, then after "|" what level 2 does when that differs
+            // ("" checks only that level 2 loads). "act" is what the row's act measures; "%" forces the chance to 100.
+            var effects = new (string row, string spec, Func<float> act)[]
+            {
+                ("^解锁_", "card+", null), ("数量$", "card.amount+", null), ("植物冷却$", "card.cd-", null),
+                ("生命值$|^升级坚果墙", "plant.health+ live.health+", null), ("攻击距离$", "plant.damage_Distance+ live.damage_Distance+", null),
+                ("攻击力$", "plant.damage+ live.damage+", null), ("攻击间隔$", "plant.damage_Rate- live.damage_Rate-", null),
+                ("^升级(豌豆射手|太阳花)", "plant.damage_Count+ live.damage_Count+", null),
+                ("社交牛逼症", "zombie.damage_Rate+", null), ("蒜皮坚果", "zombie.damage-", null), ("精神污染", "zombie.move_Speed-", null),
+                ("攻击穿透", "act-", () => Delta(() => Hp(zombie2), Shoot)),
+                ("冰冻子弹", "act-", () => Delta(() => zombie.data.final.move_Speed, Shoot)),
+                ("火焰子弹", "%act+|", Triple_Hit),
+                ("学医救不了中国人", "act-", () => Delta(() => Hp(zombie), () => live.Weapon.shoot_Real.Invoke(live.transform.position))),
+                ("欧皇附体", "%act+|", Ready_After_Atk),
+                ("反弹伤害", "act-", () => Delta(() => Hp(zombie), Hurt_Live)),
+                ("坚果墙死亡时造成伤害", "act-", () => Delta(() => Hp(zombie), () => live.onDead.Invoke(zombie.gameObject, live.transform.position))),
+                ("冰皮坚果", "%act+|", () => Delta(() => zombie.data.final.damage_Rate, Hurt_Live)),
+                ("张开大嘴", "%act-|", () => Delta(() => Hp(zombie), () => live.Weapon.onHit.Invoke(zombie))),
+                ("消化良好", "act+", () => Healed(live, () => { zombie.data.normal.lv = 0; zombie.data.Set_Final(); Wake(); Stand_In.Run_Until(() => !zombie.Health.enabled, 3); })),
+                ("再次爆炸", "%act+|", () => Delta(() => chars.Get_Character_Group("植物_土豆地雷").Count, () => live.Weapon.onHit.Invoke(zombie))),
+                ("炸出花", "act+", () => Delta(() => UnityEngine.Object.FindObjectsOfType<Item_Action_Sun>().Length, () => live.Weapon.onKill.Invoke(zombie, live))),
+                ("横向爆炸|纵向爆炸", "act-", () => Delta(() => Hp(zombie), () => live.Weapon.onAtk_Real.Invoke(zombie, live.transform.position))),
+                ("战斗爽", "player.damage+", null), ("锻炼身体", "player.health+", null), ("V8发动机", "player.move_Speed+", null),
+                ("抢救一下", "player.health_Heal+", null),
+                ("高速运转的机械", "act+|lv.移动+", () => Delta(() => (float)chars.Player_Weapon_Type, Release)), // rides the car
+                ("音响", "act-|", () => Delta(() => player.Health.enabled ? 1 : 0, Release)),                 // dances, unhurt
+                ("滑铲", "act+|", () => Delta(() => player.data.final.move_Speed, Release)),
+                ("一寸长一寸强", "近战.damage_Distance+", null), ("唯快不破", "近战.damage_Rate-", null), ("全垒打", "近战.damage_Bullet_Speed+", null),
+                ("双击666", "%act+|", Ready_After_Atk), ("近战强化", "lv.近战+", null),
+                ("瞄准镜", "远程.damage_Distance+", null), ("快枪手", "远程.damage_Rate-", null), ("开炮", "%act-|", Blast_Behind),
+                ("冰霜子弹", "%act-|", () => Delta(() => zombie.data.final.move_Speed, Shoot)), ("爆头", "%act+|", Triple_Hit),
+                ("枪械强化", "lv.远程+", null), ("惯性漂移", "移动.damage_Distance+", null), ("载具强化", "lv.移动+", null),
+                ("嗜血轮胎", "act+", () => Healed(player, () => car.onKill.Invoke(zombie, player))),
+                ("熟练驾驶", "act+", () => Delta(() => player.data.final.move_Speed, () => car.onKill.Invoke(zombie, player))),
+                ("光合作用", "act+", () => Healed(player, player.take_Sum.Invoke)),
+            };
+
+            foreach (var row in skills.List_Skill_Data.OrderBy(r => r.id).Where(r => r.name != "解锁"))
+            {
+                var e = effects.FirstOrDefault(x => Regex.IsMatch(row.name, x.row));
+                if (e.spec == null) { failures.Add(row.name + ": no effect in the table"); continue; }
+                var item = items.Get_Item_Data(row.name) ?? new Item_Data_Base { name = row.name, tag = row.tag, type = "Skill" };
                 try
                 {
-                    var item = items.Get_Item_Data(row.name) ?? new Item_Data_Base { name = row.name, tag = row.tag, type = "Skill" };
-                    string before = Snapshot(watched);
-                    items.Get_Skill(item);
-                    var skill = skills.Get_Skill_Use(row.name);
-                    if (skill == null) { failures.Add(row.name + ": not gained"); continue; }
-                    Stand_In.Run_Frames(3);
-                    if (!row.passive && !skill.Release()) failures.Add(row.name + ": no release from " + chars.Player.State.State_Cur_Name);
-                    Stand_In.Run_Frames(2);
-                    if (Snapshot(watched) == before) failures.Add(row.name + ": nothing changed");
-                    Stand_In.Run_Seconds(row.passive ? 0.1f : 12);
-                    if (row.Lv_Max < 2) continue;
-                    items.Get_Skill(item);
-                    var lv2 = row.value_List[1];
-                    if (skill.Lv_Cur != 2 || skill.Data.Data_Final.value != lv2.value || skill.Data.Data_Final.cd != lv2.cd)
-                        failures.Add(row.name + ": level 2 not loaded");
-                    Stand_In.Run_Seconds(0.5f); // auras settle
+                    for (int lv = 1; lv <= Math.Min(2, row.Lv_Max); lv++)
+                    {
+                        var spec = (e.spec.Split('|').ElementAtOrDefault(lv - 1) ?? e.spec).TrimStart('%');
+                        // A fresh live plant of the row's tag, still until an act wakes it (or the player); zombies next to it.
+                        foreach (var c in new[] { live, zombie, zombie2 }) if (c && c != player) UnityEngine.Object.DestroyImmediate(c.gameObject);
+                        live = spawn.Get_Spawn_Data(row.tag) != null ? spawn.Get_Prefab_Clone(row.tag).GetComponent<Character_Base>() : player;
+                        if (live != player) live.transform.position = new Vector3(40, 0, 40);
+                        (zombie, zombie2) = (Dummy(live.transform.position + Vector3.right), Dummy(live.transform.position + Vector3.right * 1.6f));
+                        Stand_In.Run_Frames(2);
+                        if (live != player) live.input_Cur.enabled = live.Weapon.enabled = false;
+
+                        var before = Snap(row.tag, live, zombie);
+                        items.Get_Skill(item);
+                        skill = skills.Get_Skill_Use(row.name);
+                        if (skill == null) { failures.Add(row.name + ": not gained"); break; }
+                        var data = row.value_List[lv - 1];
+                        if (skill.Lv_Cur != lv || skill.Data.Data_Final.value != data.value || skill.Data.Data_Final.cd != data.cd)
+                            failures.Add($"{row.name}: level {lv} not loaded");
+                        Stand_In.Run_Seconds(0.5f); // auras tick
+                        float act = 0;
+                        if (spec.Contains("act"))
+                        {
+                            if (e.spec.StartsWith("%")) Force(100);
+                            act = e.act();
+                            skill.Data.Del_Data_Modify("测");
+                        }
+                        var after = Snap(row.tag, live, zombie);
+                        (before["act"], after["act"]) = (0, act);
+                        foreach (var t in spec.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+                            if (!after.TryGetValue(t[..^1], out var a) || (t[^1] == '+' ? a <= before[t[..^1]] : a >= before[t[..^1]]))
+                                failures.Add($"{row.name} Lv{lv}: {t[..^1]} {before.GetValueOrDefault(t[..^1])} → {a}, expected {t[^1]}");
+                        if (!row.passive) Stand_In.Run_Seconds(8); // the ride or the dance ends
+                    }
                 }
-                catch (Exception e) { failures.Add(row.name + ": " + e.GetType().Name + " " + e.Message + string.Join(" ", e.StackTrace.Split("\n").Take(2))); }
+                catch (Exception ex) { failures.Add(row.name + ": " + ex.GetType().Name + " " + ex.Message + string.Join(" ", ex.StackTrace.Split("\n").Take(2))); }
                 // Exceptions in coroutines and events are logged by the engine, not thrown.
                 failures.AddRange(log.Where(l => l.Contains("[Exception]")).Select(l => row.name + ": " + string.Join(" ", l.Split('\n').Take(3))));
                 log.Clear();
             }
             // Every skill component on the manager has its row (DEL skills are left out of the table).
-            failures.AddRange(skills.GetComponents<Skill_Base>().Select(k => k.SkillName).Where(n => !n.StartsWith("DEL") && rows.All(r => r.name != n)).Select(n => n + ": no row"));
+            failures.AddRange(skills.GetComponents<Skill_Base>().Select(k => k.SkillName).Where(n => !n.StartsWith("DEL") && skills.List_Skill_Data.All(r => r.name != n)).Select(n => n + ": no row"));
             Assert.True(failures.Count == 0, string.Join("\n", failures));
         }
         finally

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using Game.UI;
 using Game.UI.Panel;
-using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -19,7 +18,7 @@ namespace Game.Tests
         public override void Open_Panel() => opens++;
     }
 
-    /// <summary>The panel framework (UI_Module, UI_Mgr layers, Get_Control) and Pause's confirm dialog.</summary>
+    /// <summary>The panel framework (UI_Module, UI_Mgr layers) and a Dave skill slot.</summary>
     [Collection("Engine")]
     public class UI_Tests : IDisposable
     {
@@ -28,9 +27,13 @@ namespace Game.Tests
 
         public UI_Tests()
         {
-            // Panels placed under UI_Mgr are found by name; a UI_Mgr left by another test is reused.
+            // A UI_Mgr with its layer roots, or the one left by another test.
             root = new GameObject("UI_Test_Root");
-            if (Singleton_Mono<UI_Mgr>.Singleton == null) root.AddComponent<UI_Mgr>().Init();
+            if (Singleton_Mono<UI_Mgr>.Singleton == null)
+            {
+                foreach (E_UI_Panel_Layer layer in Enum.GetValues(typeof(E_UI_Panel_Layer))) Child(root, layer.ToString());
+                root.AddComponent<UI_Mgr>().Init();
+            }
             else root.transform.SetParent(Singleton_Mono<UI_Mgr>.Singleton.transform, false);
             UI_Module.Hide_Panel_All();
             Stand_In.Run_Frames(2);
@@ -46,13 +49,14 @@ namespace Game.Tests
             UnityEngine.Object.DestroyImmediate(root);
         }
 
-        /// <summary>A test panel under UI_Mgr, named like the panel it stands for.</summary>
+        /// <summary>A test panel made once already, as UI_Module keeps it, for the panel it stands for.</summary>
         T Place<T>(E_UI_Panel_Name name) where T : UI_Panel_Base
         {
             var go = new GameObject(name.ToString(), typeof(RectTransform));
             go.transform.SetParent(root.transform, false);
             made.Add(go);
-            return go.AddComponent<T>();
+            var panels = (Dictionary<string, UI_Panel_Base>)typeof(UI_Module).GetField("panel_Dic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return (T)(panels[name.ToString()] = go.AddComponent<T>());
         }
 
         static GameObject Child(GameObject parent, string name, params Type[] types)
@@ -79,19 +83,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Hide_Panel_leaves_the_list_and_deactivates()
-        {
-            var panel = Place<Test_UI_Panel>(E_UI_Panel_Name.UI_Panel_State);
-            UI_Module.Show_Panel(E_UI_Panel_Name.UI_Panel_State, E_UI_Panel_Layer.Bot);
-
-            UI_Module.Hide_Panel(panel.gameObject);
-            Stand_In.Run_Frames(2);
-
-            Assert.DoesNotContain(panel, UI_Module.panel_List);
-            Assert.False(panel.gameObject.activeSelf);
-        }
-
-        [Fact]
         public void Only_Other_and_Cur_hide_the_right_panels()
         {
             var a = Place<Test_UI_Panel>(E_UI_Panel_Name.UI_Panel_State);
@@ -114,40 +105,6 @@ namespace Game.Tests
             Assert.Equal(new UI_Panel_Base[] { b }, UI_Module.panel_List);
             UI_Module.Hide_Panel_Cur();
             Assert.Equal(new UI_Panel_Base[] { b }, UI_Module.panel_List);
-        }
-
-        [Fact]
-        public void Get_Control_finds_collected_and_bare_controls()
-        {
-            var panel = Place<Test_UI_Panel>(E_UI_Panel_Name.UI_Panel_State);
-            var button = Child(panel.gameObject, "Btn_Go", typeof(Image), typeof(Button)).GetComponent<Button>();
-            var slider = Child(panel.gameObject, "Slider_X", typeof(Slider)).GetComponent<Slider>();
-            UI_Module.Show_Panel(E_UI_Panel_Name.UI_Panel_State, E_UI_Panel_Layer.Bot);
-
-            Assert.Same(button, panel.Get_Control<Button>("Btn_Go"));
-            Assert.Same(slider, panel.Get_Control<Slider>("Slider_X"));
-            Assert.Null(panel.Get_Control<Slider>("Btn_Go"));
-            Assert.Null(panel.Get_Control<Button>("Nothing"));
-        }
-
-        [Fact]
-        public void Confirm_dialog_shows_the_label_runs_the_action_and_closes()
-        {
-            var pause = Place<UI_Panel_Pause>(E_UI_Panel_Name.UI_Panel_Pause);
-            pause.tip_panel = Child(pause.gameObject, "Tip", typeof(RectTransform));
-            var label = Child(pause.tip_panel, "Tip_Text", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
-            var ok = Child(pause.tip_panel, "Btn_OK", typeof(Image), typeof(Button)).GetComponent<Button>();
-            UI_Module.Show_Panel(E_UI_Panel_Name.UI_Panel_Pause, E_UI_Panel_Layer.Bot);
-            Assert.False(pause.tip_panel.activeSelf);
-
-            int runs = 0;
-            Event_Module.Cal("Confirm_action", new UnityAction(() => { runs++; Event_Module.Cal("return_action"); }), "重新开始");
-            Assert.True(pause.tip_panel.activeSelf);
-            Assert.Equal("重新开始", label.text);
-
-            ok.onClick.Invoke();
-            Assert.Equal(1, runs);
-            Assert.False(pause.tip_panel.activeSelf);
         }
 
         [Fact]

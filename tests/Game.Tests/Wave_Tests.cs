@@ -73,6 +73,12 @@ public class Wave_Tests
             Assert.Equal(3, wave.Kill_Count);
             var rate = (FloatRange)typeof(Wave_Mgr).GetField("wave_Rate", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wave);
             Assert.Equal(40, rate.x);
+            // A gap countdown that outlives its gap (the next wave has already ended) resumes nothing.
+            wave.Gap_Time = 1;
+            wave.StartCoroutine(wave.ReCover_Time());
+            wave.cur_state = Wave_state.Wave_Shop;
+            Stand_In.Run_Seconds(1.5f);
+            Assert.Equal((Wave_state.Wave_Shop, 0f), (wave.cur_state, wave.Time_Rate));
         }
         finally
         {
@@ -106,6 +112,35 @@ public class Wave_Tests
         Assert.True(stranger == null);
         Object.DestroyImmediate(holder);
         Object.DestroyImmediate(template);
+    }
+
+    [Fact]
+    public void Killed_zombies_drop_brains_each_wave_up_to_its_cap()
+    {
+        try
+        {
+            var chars = Run_Tests.Run(); // wave 1 has begun
+            Singleton_Mono<Wave_Mgr>.Singleton.Time_Rate = 0;
+            Run_Tests.Quiet(chars);
+            var spawn = Singleton_Mono<Spawn_Mgr>.Singleton;
+            int Brains() => Object.FindObjectsOfType<Game.Item.Description.Item_Action_Sun>().Count(b => b.name.StartsWith("道具_脑子"));
+            int before = Brains();
+            for (int i = 0; i < 10; i++)
+            {
+                var zombie = spawn.Get("僵尸_普通", null);
+                zombie.GetComponent<Spawn_Creater>().other_item_rate = 100;
+                zombie.SetActive(true);
+                Stand_In.Run_Frames(1);
+                zombie.GetComponent<Character_Base>().Take_Dead(null, Attack_Type.system); // not counted: the wave goes on
+                Stand_In.Run_Frames(2);
+            }
+            Assert.InRange(Brains() - before, 2, Singleton_Mono<Wave_Mgr>.Singleton.Brain_Max + 1);
+        }
+        finally
+        {
+            Stand_In.Reset();
+            Run_Tests.Reset_Game_Statics();
+        }
     }
 
     [Fact]

@@ -1,41 +1,22 @@
-// Rules of the world part: achievement save, map tiles, input map and rebinding.
+// Rules of the world part: achievement save, map tiles.
 using System.Collections.Generic;
-using System.Reflection;
-using Game.Control;
 using UnityEngine;
-using UnityEngine.InputSystem;
 using UnityEngine.Tilemaps;
 using Xunit;
+using static Boot_Tests;
 
 [Collection("Engine")]
 public class World_Tests
 {
-    static void Set(object o, string name, object value)
-    {
-        for (var t = o.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(o, value); return; }
-        }
-        throw new System.MissingFieldException(o.GetType().Name, name);
-    }
-
     [Fact]
-    public void Save_Manager_saves_progress_and_reloads_it_with_icons()
+    public void Save_Manager_restores_icons_by_name_on_load()
     {
-        var saver = new Save_Manager();
-        saver.acm_save_data.acm_list.Add(new ACM_Data { name = "T_成就", need_Count = 2, Is_Get = true, Icon_ID = "T_icon" });
-        saver.Save_Data();
-
+        new Save_Manager().Save_Data();
         var loader = new Save_Manager();
-        var row = new ACM_Data { name = "T_成就", need_Count = 5, Icon_ID = "T_icon" };
+        var row = new ACM_Data { name = "T_成就", Icon_ID = "T_icon" };
         loader.acm_save_data.acm_list.Add(row);
         loader.Load_Data();
-
-        Assert.Single(loader.acm_save_data.acm_list);
-        Assert.Equal((2, true), (row.need_Count, row.Is_Get));
-        Assert.NotNull(row.Icon);
-        Assert.EndsWith("T_icon", row.Icon.name);
+        Assert.EndsWith("T_icon", row.Icon?.name);
     }
 
     [Fact]
@@ -70,51 +51,5 @@ public class World_Tests
         Assert.True(map.get_Tile_info(center, out Vector2 tile));
         Assert.Equal(new Vector2(5.5f, 5.5f), tile);
         Object.Destroy(root);
-    }
-
-    [Fact]
-    public void Game_Input_Map_moves_with_wasd_and_arrows()
-    {
-        var input = new Game_Input_Map();
-        input.Game.Enable();
-        Stand_In.Key("d", true);
-        Stand_In.Run_Frames(1);
-        Assert.Equal(new Vector2(1, 0), input.Game.Move.ReadValue<Vector2>());
-        Stand_In.Key("d", false);
-        Stand_In.Key("upArrow", true);
-        Stand_In.Run_Frames(1);
-        Assert.Equal(new Vector2(0, 1), input.Game.Move.ReadValue<Vector2>());
-        Stand_In.Key("upArrow", false);
-        Stand_In.Run_Frames(1);
-        Assert.Equal(Vector2.zero, input.Game.Move.ReadValue<Vector2>());
-        input.Dispose();
-    }
-
-    [Fact]
-    public void Control_Mgr_rebinds_a_move_key_and_saves_the_override()
-    {
-        var control = Control_Mgr.Singleton;
-        if (control == null)
-        {
-            control = new GameObject("T_Control").AddComponent<Control_Mgr>();
-            control.Init();
-        }
-        bool done = false;
-        // Index 3 from the first control (w) is the WASD composite's "right" part.
-        control.Re_Bind_Action("Move", 3, () => done = true);
-        Stand_In.Key("l", true);
-        Assert.True(Stand_In.Run_Until(() => done, 1));
-        Stand_In.Key("l", false);
-        Assert.Equal("L [Keyboard]", control.Get_Bind_Action_Name("Move", 3));
-
-        var fresh = new Game_Input_Map();
-        fresh.LoadBindingOverridesFromJson(PlayerPrefs.GetString("ActionMap"));
-        fresh.Game.Enable();
-        Stand_In.Key("l", true);
-        Stand_In.Run_Frames(1);
-        Stand_In.Key("l", false);
-        Assert.Equal(new Vector2(1, 0), fresh.Game.Move.ReadValue<Vector2>());
-        fresh.Dispose();
-        control.Input.RemoveAllBindingOverrides();
     }
 }

@@ -243,9 +243,8 @@ namespace Game.Audio
                     audio_BGM_Index_Cur = clipIndex;
                     break;
             }
-            // Wraps when the index reaches the last entry, so with 3 clips index 2 resets to 0 and
-            // the last clip is skipped in list order.
-            if (audio_BGM_Index_Cur + 1 >= Get_Audio_BGM_Data().clips.Count)
+            // Wraps when the index passes the last entry, so with 3 clips index 3 resets to 0.
+            if (audio_BGM_Index_Cur >= Get_Audio_BGM_Data().clips.Count)
             {
                 audio_BGM_Index_Cur = 0;
             }

@@ -140,9 +140,10 @@ namespace Game.Character
         /// <summary>技能冷却完成(冷却为0的角色不自动放技能)</summary>
         public bool Skill_Ready() => skill_Time.max > 0 && skill_Time.IsMin;
 
-        /// <summary>按 move_Dir 在XZ平面移动</summary>
+        /// <summary>按 move_Dir 在XZ平面移动(输入关闭时不动, 不盖过击退)</summary>
         public void Move()
         {
+            if (input_Cur && !input_Cur.enabled) return;
             Vector3 velocity = new Vector3(move_Dir.x, 0, move_Dir.y) * data.final.move_Speed;
             if (Rigid) Rigid.velocity = new Vector3(velocity.x, Rigid.velocity.y, velocity.z);
             else transform.position += velocity * Time.deltaTime;

@@ -78,6 +78,8 @@ namespace Game.Character
         private void On_Game_Start()
         {
             player_dead = false;
+            Player_Weapon_Type = E_Equip_Type.武器_近战;
+            player_Weapon_Fight_Lv = player_Weapon_Shoot_Lv = player_Weapon_Move_Lv = 0;
             
             list_Character_Data = new List<Character_Data_Base>();
             foreach (var i in list_Character_Data_SO.data_List)

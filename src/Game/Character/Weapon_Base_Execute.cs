@@ -23,9 +23,9 @@ namespace Game.Character
                 {
                     if (target.data.final.lv < 1)
                     {
-                        // This huge damage value is meant to outweigh any health pool; no kill
-                        // callback is passed here.
-                        c.Take_Hurt(9.999999E+6f, gameObject, attack_type, null, null);
+                        // This huge damage value is meant to outweigh any health pool; the eat
+                        // counts as a kill.
+                        c.Take_Hurt(9.999999E+6f, gameObject, attack_type, null, onKill.Invoke);
                         if (delay)
                         {
                             StartCoroutine(C_CD(owner.data.Set_Final().damage_Rate));

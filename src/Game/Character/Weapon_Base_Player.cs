@@ -55,8 +55,7 @@ namespace Game.Character
                 }
             }
             
-            // If no enemy was found, the position stays at world zero. The sphere does not check
-            // teams, so allies near the point are hit as well.
+            // If no enemy was found, the position stays at world zero.
             Collider[] colliders1 = Physics.OverlapSphere(temp_Distance, 0.5f, LayerMask.GetMask("Character"));
             if (colliders1.Length < 1)
             {
@@ -65,7 +64,7 @@ namespace Game.Character
             
             foreach (Collider i in colliders1)
             {
-                if (i.TryGetComponent(out Character_Base c1))
+                if (i.TryGetComponent(out Character_Base c1) && c1.data.normal.team != owner.data.normal.team && c1 != owner)
                 {
                     if (i.TryGetComponent(out I_Health c) && c.Health.enabled)
                     {

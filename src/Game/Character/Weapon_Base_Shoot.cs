@@ -87,8 +87,7 @@ namespace Game.Character
                 temp.transform.position = bullet_Pos.position;
                 if (temp.TryGetComponent(out Weapon_Bullet c))
                 {
-                    // This delegate is added on every shot; spawned objects may be reused, so it
-                    // can stack up.
+                    // Added on every shot; the bullet clears it when it goes back to its pool.
                     c.onInit += onBulletInit.Invoke;
                     if (owner.input_Cur.Target != null)
                     {

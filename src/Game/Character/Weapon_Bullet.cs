@@ -9,7 +9,7 @@ namespace Game.Character
     /// <summary>
     /// 直线子弹: 飞向目标, 命中其他阵营的角色(最多 count 个), 用完或超时回池
     /// </summary>
-    public class Weapon_Bullet : MonoBehaviour, I_Damage
+    public class Weapon_Bullet : MonoBehaviour
     {
         #region 引用
 
@@ -46,7 +46,6 @@ namespace Game.Character
 
         public float Damage => damage;
         public void Set_Damage(float damage) => this.damage = damage;
-        public GameObject Damager => gameObject;
 
         public void On_Hit(I_Health health)
         {

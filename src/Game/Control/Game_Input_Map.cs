@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.InputSystem;
-using UnityEngine.InputSystem.Utilities;
 
 public partial class @Game_Input_Map : IInputActionCollection2, IDisposable
 {
@@ -59,17 +58,10 @@ public partial class @Game_Input_Map : IInputActionCollection2, IDisposable
         UnityEngine.Object.Destroy(asset);
     }
 
-    public InputBinding? bindingMask { get => asset.bindingMask; set => asset.bindingMask = value; }
-    public ReadOnlyArray<InputDevice>? devices { get => asset.devices; set => asset.devices = value; }
-    public ReadOnlyArray<InputControlScheme> controlSchemes => asset.controlSchemes;
-    public bool Contains(InputAction action) => asset.Contains(action);
     public IEnumerator<InputAction> GetEnumerator() => asset.GetEnumerator();
     IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-    public void Enable() => asset.Enable();
-    public void Disable() => asset.Disable();
     public IEnumerable<InputBinding> bindings => asset.bindings;
     public InputAction FindAction(string actionNameOrId, bool throwIfNotFound = false) => asset.FindAction(actionNameOrId, throwIfNotFound);
-    public int FindBinding(InputBinding bindingMask, out InputAction action) => asset.FindBinding(bindingMask, out action);
 
     // Game
     private readonly InputActionMap m_Game;
@@ -82,8 +74,6 @@ public partial class @Game_Input_Map : IInputActionCollection2, IDisposable
         public InputActionMap Get() { return m_Wrapper.m_Game; }
         public void Enable() { Get().Enable(); }
         public void Disable() { Get().Disable(); }
-        public bool enabled => Get().enabled;
-        public static implicit operator InputActionMap(GameActions set) { return set.Get(); }
     }
     public GameActions @Game => new GameActions(this);
 
@@ -98,8 +88,6 @@ public partial class @Game_Input_Map : IInputActionCollection2, IDisposable
         public InputActionMap Get() { return m_Wrapper.m_UI; }
         public void Enable() { Get().Enable(); }
         public void Disable() { Get().Disable(); }
-        public bool enabled => Get().enabled;
-        public static implicit operator InputActionMap(UIActions set) { return set.Get(); }
     }
     public UIActions @UI => new UIActions(this);
 }

@@ -80,8 +80,6 @@ namespace Game.Skill
             for (int i = 2; i < row.Length; i++)
             {
                 string[] cells = row[i].Split(',');
-                if (string.IsNullOrEmpty(cells[0])) break;
-                if (cells[0].Contains("DEL")) continue;
                 Skill_Data_Info info = new Skill_Data_Info();
                 try
                 {

@@ -79,6 +79,7 @@ namespace Game.Spawn
         {
             Sum_Kill_Count = 0;
             active = true;
+            Close_end = Is_Skip_gap = false;
             wave_Cur = 0;
             Time_Rate = 1f;
 
@@ -169,12 +170,13 @@ namespace Game.Spawn
             Event_Module.Cal<float>("Start_Gap_Time", Gap_Time);
             yield return new WaitForSeconds(Gap_Time);
             // When the gap was skipped, the resume already happened in Sikp_Recover_Time, so only
-            // the flag is reset.
+            // the flag is reset. A countdown that outlived its gap (the next wave already ended)
+            // does nothing.
             if (Is_Skip_gap)
             {
                 Is_Skip_gap = false;
             }
-            else
+            else if (cur_state == Wave_state.Wave_Gap)
             {
                 cur_state = Wave_state.Wave_action;
                 GetComponent<Audio_Player>().Play_Audio("");
@@ -200,7 +202,7 @@ namespace Game.Spawn
             Updata_Kill_data(0);
             // After the first wave the game moves straight to action, with no reward, cleanup or
             // grow panel.
-            if (wave_Cur == 1 && !win)
+            if (wave_Cur == 1)
             {
 
                 {
@@ -308,7 +310,7 @@ namespace Game.Spawn
 
          private void Wave_Active(int wave_Index)
          {
-             Brain_cur = Brain_Max;
+             Brain_cur = 0;
              Is_Max_Brain = false;
              // The wave index is clamped to the last table entry, so late waves repeat the final
              // setup.

@@ -1,19 +1,11 @@
-using TMPro;
 using UnityEngine;
 
 namespace Game.UI
 {
     /// <summary>
-    /// The key hint on a card: shows its key in the TMP text under it.
+    /// The key hint on a card (Skill_UI_Slot shows or hides it).
     /// </summary>
     public class UI_Keycode : MonoBehaviour
     {
-        [SerializeField] private string key;
-
-        private void Start()
-        {
-            var text = GetComponentInChildren<TMP_Text>(true);
-            if (text != null) text.text = key;
-        }
     }
 }

@@ -3,13 +3,14 @@ using Game.UI.Panel;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace Game.UI
 {
     /// <summary>
-    /// Shows and hides the panels by name. A panel is made once from Prefabs/UI/Panel/<name> (or
-    /// found under UI_Mgr) under the root of its layer and kept; panel_List holds the shown ones,
-    /// the last shown at the end.
+    /// Shows and hides the panels by name. A panel is made once from Prefabs/UI/Panel/<name>
+    /// under the root of its layer and kept; panel_List holds the shown ones, the last shown at
+    /// the end.
     /// </summary>
     public static class UI_Module
     {
@@ -94,12 +95,16 @@ namespace Game.UI
         }
 
         /// <summary>
-        /// Hides the panel on top of the others; the base screen (the only one left) stays.
+        /// Closes the panel on top of the others as its close button does (time, waves and input
+        /// come back), else hides it; the base screen (the only one left) stays.
         /// </summary>
         public static void Hide_Panel_Cur()
         {
             var shown = Shown();
-            if (shown.Count > 1) Hide_Panel(shown[shown.Count - 1]);
+            if (shown.Count < 2) return;
+            var close = shown[shown.Count - 1].Get_Control<Button>("Btn_Close");
+            if (close) close.onClick.Invoke();
+            else Hide_Panel(shown[shown.Count - 1]);
         }
 
         /// <summary>
@@ -129,28 +134,13 @@ namespace Game.UI
 
             if (!panel_Dic.TryGetValue(name, out var panel) || panel == null)
             {
-                panel = Find_Placed(name) ?? Create(name, root);
+                panel = Create(name, root);
                 if (panel == null) return null;
                 panel_Dic[name] = panel;
             }
 
             if (root != null && panel.transform.parent != root) panel.transform.SetParent(root, false);
             return panel;
-        }
-
-        /// <summary>
-        /// A panel already placed under UI_Mgr with the panel's name.
-        /// </summary>
-        static UI_Panel_Base Find_Placed(string name)
-        {
-            var mgr = Singleton_Mono<UI_Mgr>.Singleton;
-            if (mgr == null) return null;
-
-            foreach (var panel in mgr.GetComponentsInChildren<UI_Panel_Base>(true))
-            {
-                if (panel.gameObject.name == name) return panel;
-            }
-            return null;
         }
 
         static UI_Panel_Base Create(string name, Transform root)

@@ -65,12 +65,11 @@ namespace UnityEngine
         /// <summary>The main asset at a Resources path (prefab root, asset or TextAsset), loaded once; null if none.</summary>
         internal static Object Load_Main(string path)
         {
-            lock (loaded)
-                try { return Load_Main_Locked(path); }
-                catch (Exception) { loaded.Remove(Key(path)); throw; } // no half-built asset stays cached
+            try { return Load_Main_File(path); }
+            catch (Exception) { loaded.Remove(Key(path)); throw; } // no half-built asset stays cached
         }
 
-        static Object Load_Main_Locked(string path)
+        static Object Load_Main_File(string path)
         {
             var key = Key(path);
             if (loaded.TryGetValue(key, out var cached)) return cached;
@@ -117,9 +116,7 @@ namespace UnityEngine
         /// <summary>The asset at a path as the given type: the prefab root (GameObject) or its component,
         /// the asset itself, or for art (Sprite, Texture, Material, AudioClip, Mesh) an empty placeholder
         /// named after the path when no file is there. Null when nothing fits.</summary>
-        internal static Object Load_As(string path, Type type) { lock (loaded) return Load_As_Locked(path, type); }
-
-        static Object Load_As_Locked(string path, Type type)
+        internal static Object Load_As(string path, Type type)
         {
             var main = Load_Main(path);
             if (main is GameObject go)
@@ -145,8 +142,8 @@ namespace UnityEngine
         /// <summary>Loaded assets, templates (with their parts) and placeholders, for FindObjectsOfTypeAll.</summary>
         internal static IEnumerable<Object> Loaded_Objects()
         {
-            List<Object> all;
-            lock (loaded) { all = new List<Object>(loaded.Values); all.AddRange(placeholders.Values); }
+            var all = new List<Object>(loaded.Values);
+            all.AddRange(placeholders.Values);
             foreach (var o in all)
             {
                 if (o is GameObject go)
@@ -163,7 +160,6 @@ namespace UnityEngine
         /// assets loaded that the scripts then find with Resources.FindObjectsOfTypeAll).</summary>
         internal static void Load_All_Of_Type(Type type)
         {
-            lock (loaded)
             foreach (var pair in new List<KeyValuePair<string, string>>(Files))
             {
                 if (loaded.ContainsKey(pair.Key) || !pair.Value.EndsWith(".json", StringComparison.OrdinalIgnoreCase)) continue;
@@ -263,17 +259,14 @@ namespace UnityEngine
         /// <summary>A serialized field by name, or (stand-in engine types) a property with a setter.</summary>
         static MemberInfo Find_Member(Type type, string name)
         {
-            lock (member_Cache)
+            if (member_Cache.TryGetValue((type, name), out var m)) return m;
+            foreach (var f in Serialized_Fields(type)) if (f.Name == name) m = f;
+            for (var k = type; m == null && k != null && k != typeof(object); k = k.BaseType)
             {
-                if (member_Cache.TryGetValue((type, name), out var m)) return m;
-                foreach (var f in Serialized_Fields(type)) if (f.Name == name) m = f;
-                for (var k = type; m == null && k != null && k != typeof(object); k = k.BaseType)
-                {
-                    var p = k.GetProperty(name, Inst);
-                    if (p != null && p.SetMethod != null && k.Assembly == typeof(Object).Assembly) m = p;
-                }
-                return member_Cache[(type, name)] = m;
+                var p = k.GetProperty(name, Inst);
+                if (p != null && p.SetMethod != null && k.Assembly == typeof(Object).Assembly) m = p;
             }
+            return member_Cache[(type, name)] = m;
         }
 
         static void Set_Member(object target, string name, JToken v, Load_Context ctx, string where)
@@ -307,12 +300,6 @@ namespace UnityEngine
                     return list;
                 }
                 if (v is JArray nums) return Read_Struct(nums, t);
-                if (v is JObject map && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>) && t.GetGenericArguments()[0] == typeof(string))
-                {
-                    var dict = (System.Collections.IDictionary)Activator.CreateInstance(t);
-                    foreach (var p in map.Properties()) dict[p.Name] = Read_Value(p.Value, t.GetGenericArguments()[1], ctx, where + "." + p.Name);
-                    return dict;
-                }
                 if (v is JValue plain)
                     foreach (var op in t.GetMethods(BindingFlags.Public | BindingFlags.Static))
                         if (op.Name == "op_Implicit" && op.ReturnType == t && op.GetParameters()[0].ParameterType.IsPrimitive)
@@ -415,29 +402,26 @@ namespace UnityEngine
         /// <summary>A type by full name (or, when unique, by class name) in the loaded assemblies.</summary>
         static Type Find_Type(string name)
         {
-            lock (type_Cache)
+            if (type_Cache.TryGetValue(name, out var t)) return t;
+            if (!game_Loaded)
             {
-                if (type_Cache.TryGetValue(name, out var t)) return t;
-                if (!game_Loaded)
-                {
-                    game_Loaded = true;
-                    try { System.Reflection.Assembly.Load("Game"); } catch (Exception) { }
-                }
-                var asms = AppDomain.CurrentDomain.GetAssemblies();
-                foreach (var asm in asms) if (t == null && !asm.IsDynamic) t = asm.GetType(name);
-                if (t == null && !name.Contains("."))
-                    foreach (var asm in asms)
-                    {
-                        var an = asm.GetName().Name;
-                        if (asm.IsDynamic || an.StartsWith("System") || an.StartsWith("Microsoft") || an.StartsWith("xunit") || an == "mscorlib" || an == "netstandard") continue;
-                        Type[] types;
-                        try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types; }
-                        foreach (var c in types)
-                            if (c != null && c.Name == name) t = t == null ? c : throw new Exception($"type name '{name}' is ambiguous: use the full name");
-                    }
-                type_Cache[name] = t;
-                return t;
+                game_Loaded = true;
+                try { System.Reflection.Assembly.Load("Game"); } catch (Exception) { }
             }
+            var asms = AppDomain.CurrentDomain.GetAssemblies();
+            foreach (var asm in asms) if (t == null && !asm.IsDynamic) t = asm.GetType(name);
+            if (t == null && !name.Contains("."))
+                foreach (var asm in asms)
+                {
+                    var an = asm.GetName().Name;
+                    if (asm.IsDynamic || an.StartsWith("System") || an.StartsWith("Microsoft") || an.StartsWith("xunit") || an == "mscorlib" || an == "netstandard") continue;
+                    Type[] types;
+                    try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types; }
+                    foreach (var c in types)
+                        if (c != null && c.Name == name) t = t == null ? c : throw new Exception($"type name '{name}' is ambiguous: use the full name");
+                }
+            type_Cache[name] = t;
+            return t;
         }
 
         static Type Resolve_Type(string name, string where) =>

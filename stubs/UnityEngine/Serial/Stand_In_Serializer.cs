@@ -31,17 +31,14 @@ namespace UnityEngine
         /// <summary>The serialized fields of a type, base classes first.</summary>
         public static FieldInfo[] Serialized_Fields(Type type)
         {
-            lock (field_Cache)
-            {
-                if (field_Cache.TryGetValue(type, out var cached)) return cached;
-                var chain = new List<Type>();
-                for (var k = type; k != null && !Is_Root(k); k = k.BaseType) chain.Insert(0, k);
-                var list = new List<FieldInfo>();
-                foreach (var k in chain)
-                    foreach (var f in k.GetFields(Inst))
-                        if (Is_Serialized(f)) list.Add(f);
-                return field_Cache[type] = list.ToArray();
-            }
+            if (field_Cache.TryGetValue(type, out var cached)) return cached;
+            var chain = new List<Type>();
+            for (var k = type; k != null && !Is_Root(k); k = k.BaseType) chain.Insert(0, k);
+            var list = new List<FieldInfo>();
+            foreach (var k in chain)
+                foreach (var f in k.GetFields(Inst))
+                    if (Is_Serialized(f)) list.Add(f);
+            return field_Cache[type] = list.ToArray();
         }
 
         // Engine base classes whose own state is not copied field by field (the core handles it).
@@ -82,20 +79,17 @@ namespace UnityEngine
 
         public static bool Is_Serializable_Type(Type t)
         {
-            lock (serializable_Cache)
+            if (serializable_Cache.TryGetValue(t, out var ok)) return ok;
+            serializable_Cache[t] = false; // guards recursion
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || Is_Event(t) || Is_Engine_Struct(t))
+                ok = true;
+            else if ((t.IsArray && t.GetArrayRank() == 1) || Is_List(t))
             {
-                if (serializable_Cache.TryGetValue(t, out var ok)) return ok;
-                serializable_Cache[t] = false; // guards recursion
-                if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || Is_Event(t) || Is_Engine_Struct(t))
-                    ok = true;
-                else if ((t.IsArray && t.GetArrayRank() == 1) || Is_List(t))
-                {
-                    var e = Element_Type(t);
-                    ok = !e.IsArray && !Is_List(e) && Is_Serializable_Type(e);
-                }
-                else ok = Is_Plain_Serializable(t);
-                return serializable_Cache[t] = ok;
+                var e = Element_Type(t);
+                ok = !e.IsArray && !Is_List(e) && Is_Serializable_Type(e);
             }
+            else ok = Is_Plain_Serializable(t);
+            return serializable_Cache[t] = ok;
         }
 
         #endregion

@@ -1,5 +1,5 @@
 // Stands in for UnityEngine.GridLayout, Grid and UnityEngine.Tilemaps.Tilemap, TileBase, Tile (plain grid arithmetic:
-// cell = floor((world - transform position) / (cellSize + cellGap)) after the cell swizzle; rotation and scale ignored).
+// cell = floor((world - transform position) / cellSize) with the XZY swizzle; rotation and scale ignored).
 using System;
 using System.Collections.Generic;
 
@@ -7,35 +7,21 @@ namespace UnityEngine
 {
     public class GridLayout : Behaviour
     {
-        /// <summary>How cell axes map to world axes: XZY lays the grid's x/y on world X/Z.</summary>
+        /// <summary>How cell axes map to world axes: XZY (the only one the game uses) lays the grid's x/y on world X/Z.</summary>
         public enum CellSwizzle { XZY = 1 }
 
         public Vector3 cellSize = new Vector3(1, 1, 0);
-        public Vector3 cellGap;
         public CellSwizzle cellSwizzle;
 
-        // World axis index of each cell axis.
-        static readonly int[][] axes = { new[] { 0, 1, 2 }, new[] { 0, 2, 1 }, new[] { 1, 0, 2 }, new[] { 1, 2, 0 }, new[] { 2, 0, 1 }, new[] { 2, 1, 0 } };
+        public Vector3 CellToWorld(Vector3Int cell)
+            => transform.position + new Vector3(cell.x * cellSize.x, cell.z * cellSize.z, cell.y * cellSize.y);
 
-        static float Get(Vector3 v, int i) => i == 0 ? v.x : i == 1 ? v.y : v.z;
-
-        public Vector3 CellToLocal(Vector3Int cell)
+        public Vector3Int WorldToCell(Vector3 worldPosition)
         {
-            var a = axes[(int)cellSwizzle];
-            var w = new float[3];
-            w[a[0]] = cell.x * (cellSize.x + cellGap.x); w[a[1]] = cell.y * (cellSize.y + cellGap.y); w[a[2]] = cell.z * (cellSize.z + cellGap.z);
-            return new Vector3(w[0], w[1], w[2]);
+            var local = worldPosition - transform.position;
+            int C(float v, float step) => step == 0 ? 0 : (int)Math.Floor(v / step + 1e-5f);
+            return new Vector3Int(C(local.x, cellSize.x), C(local.z, cellSize.y), C(local.y, cellSize.z));
         }
-
-        public Vector3Int LocalToCell(Vector3 local)
-        {
-            var a = axes[(int)cellSwizzle];
-            int C(int i, float step) => step == 0 ? 0 : (int)Math.Floor(Get(local, a[i]) / step + 1e-5f);
-            return new Vector3Int(C(0, cellSize.x + cellGap.x), C(1, cellSize.y + cellGap.y), C(2, cellSize.z + cellGap.z));
-        }
-
-        public Vector3 CellToWorld(Vector3Int cellPosition) => transform.position + CellToLocal(cellPosition);
-        public Vector3Int WorldToCell(Vector3 worldPosition) => LocalToCell(worldPosition - transform.position);
     }
 
     public class Grid : GridLayout { }

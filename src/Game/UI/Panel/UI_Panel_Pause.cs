@@ -19,13 +19,10 @@ namespace Game.UI.Panel
         {
             Get_Control<Button>("Btn_ReStart")?.onClick.AddListener(() =>
             {
-                // The scale is reset to 1 right away, before the confirm dialog, so the game runs
-                // again even if the player cancels.
-                Time.timeScale = 1;
-                Singleton_Mono<Spawn.Wave_Mgr>.Singleton.Close_end = Singleton_Mono<Spawn.Wave_Mgr>.Singleton.is_End;
-
                 Event_Module.Cal("Confirm_action", new UnityAction(() =>
                 {
+                    Time.timeScale = 1;
+                    Singleton_Mono<Spawn.Wave_Mgr>.Singleton.Close_end = Singleton_Mono<Spawn.Wave_Mgr>.Singleton.is_End;
                     Event_Module.Cal("return_action");
                     // Skill use records are cleared before Game_New, so the new run starts with
                     // none.

@@ -48,8 +48,9 @@ namespace Game.UI.Panel
                         Settings.Set_Resolution(new Vector2Int(int.Parse(ss[0]), int.Parse(ss[1])), true);
                     }
                 });
-                // Picks the last entry. If options is empty this sets the value to -1.
-                dropdown_Pixel.value = dropdown_Pixel.options.Count - 1;
+                // Shows the current resolution when it is listed.
+                int cur = options.IndexOf(Settings.data.Device_Resolution_Cur.x + ":" + Settings.data.Device_Resolution_Cur.y);
+                if (cur >= 0) dropdown_Pixel.value = cur;
             }
             #endregion
 

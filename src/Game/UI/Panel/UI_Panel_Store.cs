@@ -330,8 +330,7 @@ namespace Game.UI.Panel
                 return;
             }
 
-            // Always takes the cost of the first matching upgrade item, whatever its grade.
-            float cost = list_pool.Find(i => i.tag == "升级_" + Cur_itme_Type).cost;
+            float cost = list_pool.Find(i => i.quality == Up_lv).cost;
             lv_btn.gameObject.SetActive(true);
             lv_btn.Update_Lv_plant(Up_lv, cost, Cur_itme_Type, Updata_Info_Icon);
         }
