@@ -156,9 +156,9 @@ public class Skill_Tests
                 ("反弹伤害", "act-", () => Delta(() => Hp(zombie), Hurt_Live)),
                 ("坚果墙死亡时造成伤害", "act-", () => Delta(() => Hp(zombie), () => live.onDead.Invoke(zombie.gameObject, live.transform.position))),
                 ("冰皮坚果", "%act+|", () => Delta(() => zombie.data.final.damage_Rate, Hurt_Live)),
-                ("张开大嘴", "%act-|", () => Delta(() => Hp(zombie), () => live.Weapon.onHit.Invoke(zombie))),
+                ("张开大嘴", "%act-|", () => Delta(() => zombie.Health.enabled ? 1 : 0, () => { zombie.data.normal.lv = 1; zombie.data.Set_Final(); Wake(); Stand_In.Run_Seconds(2); })), // a bite kills
                 ("消化良好", "act+", () => Healed(live, () => { zombie.data.normal.lv = 0; zombie.data.Set_Final(); Wake(); Stand_In.Run_Until(() => !zombie.Health.enabled, 3); })),
-                ("再次爆炸", "%act+|", () => Delta(() => chars.Get_Character_Group("植物_土豆地雷").Count, () => live.Weapon.onHit.Invoke(zombie))),
+                ("再次爆炸", "%act+|", () => Delta(() => chars.Get_Character_Group("植物_土豆地雷").Count(m => m != live), () => { Wake(); Stand_In.Run_Until(() => !live.Health.enabled, 3); })),
                 ("炸出花", "act+", () => Delta(() => UnityEngine.Object.FindObjectsOfType<Item_Action_Sun>().Length, () => live.Weapon.onKill.Invoke(zombie, live))),
                 ("横向爆炸|纵向爆炸", "act-", () => Delta(() => Hp(zombie), () => live.Weapon.onAtk_Real.Invoke(zombie, live.transform.position))),
                 ("战斗爽", "player.damage+", null), ("锻炼身体", "player.health+", null), ("V8发动机", "player.move_Speed+", null),

@@ -77,6 +77,7 @@ namespace Game.Character
                     }
                     
                     c.Take_Hurt(owner.data.final.damage, gameObject, attack_type, null, onKill.Invoke);
+                    onHit?.Invoke(c);
                     Count--;
                 }
             }

@@ -34,6 +34,7 @@ namespace Game.Character
                     else
                     {
                         c.Take_Hurt(owner.data.final.damage, gameObject, attack_type, null, onKill.Invoke);
+                        onHit?.Invoke(c);
                     }
                 }
             }
