@@ -102,9 +102,10 @@ namespace Game.UI
         {
             var shown = Shown();
             if (shown.Count < 2) return;
-            var close = shown[shown.Count - 1].Get_Control<Button>("Btn_Close");
+            var top = shown[shown.Count - 1];
+            var close = top.Get_Control<Button>("Btn_Close");
             if (close) close.onClick.Invoke();
-            else Hide_Panel(shown[shown.Count - 1]);
+            else Hide_Panel(top);
         }
 
         /// <summary>
