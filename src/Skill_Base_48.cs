@@ -34,8 +34,8 @@ public class Skill_Base_48 : Skill_Base
         // The final value is the percent chance of a mine on each hit.
         if (Random.Range(0, 100) < data.Set_Data_Final().value)
         {
-            // The mine is placed at the skill owner's position, not at the hit target.
-            Singleton_Mono<Game.Spawn.Spawn_Mgr>.Singleton.Get(Game.Spawn.E_Spawn_Name.植物_土豆地雷.ToString()).transform.position = owner.transform.position;
+            // The mine is placed at the blast, where the hit target stands.
+            Singleton_Mono<Game.Spawn.Spawn_Mgr>.Singleton.Get(Game.Spawn.E_Spawn_Name.植物_土豆地雷.ToString()).transform.position = health.Owner.transform.position;
         }
     }
 

@@ -22,9 +22,9 @@ public class Skill_Tests
     {
         var output = Boot_Tests.Play("wait 2\nclick Btn_Start\nwait 5\nclick Test_Skip\nwait 6\nshow\nclick Btn_Buy\nshow\n" +
             "click Item_Refresh_Btn\nshow\nclick Btn_Close\nwait 1\nshow\nclick Btn_Skip\nwait 1\nshow\n" +
-            "click Test_Skip\nwait 6\nclick Btn_Close\nwait 1\nshow\n"); // the debug skip ends waves 1 and 2
+            "click Test_Skip\nwait 6\nclick Btn_Close\nwait 1\nshow\nclick Btn_Close\nwait 1\nshow\nclick Btn_Skip\nwait 1\nshow\n"); // the debug skip ends waves 1 and 2
         var shows = output.Split("UI:\n").Skip(1).ToArray();
-        Assert.Equal(6, shows.Length);
+        Assert.Equal(8, shows.Length);
 
         string Grow(string show) => Regex.Match(show, @"\[UI_Panel_Grow\](.*?)(?=\n  \[|\nWorld:)", RegexOptions.Singleline).Groups[1].Value;
         float Brains(string show) => float.Parse(Regex.Match(Grow(show), "Brain_Cost: \"([\\d.]+)\"").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
@@ -46,6 +46,10 @@ public class Skill_Tests
         // ... and after wave 3 (Plant_Wave 3) it opens the plant store.
         Assert.Contains("[UI_Panel_Store]", shows[5]);
         Assert.DoesNotContain("[UI_Panel_Grow]", shows[5]);
+        // Closing the store starts the next gap within 10 s of the skipped one: it counts down and can be skipped too.
+        Assert.Contains("Gap_Count_Text: \"准备时间：9\"", shows[6]);
+        Assert.DoesNotContain("Gap_Count_Text", shows[7]);
+        Assert.Matches("Wave_Rate_Slider = 0\\.9", shows[7]);
     }
 
     #region J10: a running game
@@ -152,13 +156,13 @@ public class Skill_Tests
                 ("冰冻子弹", "act-", () => Delta(() => zombie.data.final.move_Speed, Shoot)),
                 ("火焰子弹", "%act+|", Triple_Hit),
                 ("学医救不了中国人", "act-", () => Delta(() => Hp(zombie), () => live.Weapon.shoot_Real.Invoke(live.transform.position))),
-                ("欧皇附体", "%act+|", Ready_After_Atk),
+                ("欧皇附体", "%act+|", () => { UnityEngine.Object.DestroyImmediate(live.gameObject); live = spawn.Get_Prefab_Clone("植物_太阳花").GetComponent<Character_Base>(); Stand_In.Run_Frames(2); return Ready_After_Atk(); }), // planted after
                 ("反弹伤害", "act-", () => Delta(() => Hp(zombie), Hurt_Live)),
                 ("坚果墙死亡时造成伤害", "act-", () => Delta(() => Hp(zombie), () => live.onDead.Invoke(zombie.gameObject, live.transform.position))),
                 ("冰皮坚果", "%act+|", () => Delta(() => zombie.data.final.damage_Rate, Hurt_Live)),
                 ("张开大嘴", "%act-|", () => Delta(() => zombie.Health.enabled ? 1 : 0, () => { zombie.data.normal.lv = 1; zombie.data.Set_Final(); Wake(); Stand_In.Run_Seconds(2); })), // a bite kills
                 ("消化良好", "act+", () => Healed(live, () => { zombie.data.normal.lv = 0; zombie.data.Set_Final(); Wake(); Stand_In.Run_Until(() => !zombie.Health.enabled, 3); })),
-                ("再次爆炸", "%act+|", () => Delta(() => chars.Get_Character_Group("植物_土豆地雷").Count(m => m != live), () => { Wake(); Stand_In.Run_Until(() => !live.Health.enabled, 3); })),
+                ("再次爆炸", "%act+|", () => Delta(() => chars.Get_Character_Group("植物_土豆地雷").Count(m => m != live && m.transform.position == zombie.transform.position), () => { Wake(); Stand_In.Run_Until(() => !live.Health.enabled, 3); })), // at the blast
                 ("炸出花", "act+", () => Delta(() => UnityEngine.Object.FindObjectsOfType<Item_Action_Sun>().Length, () => live.Weapon.onKill.Invoke(zombie, live))),
                 ("横向爆炸|纵向爆炸", "act-", () => Delta(() => Hp(zombie), () => live.Weapon.onAtk_Real.Invoke(zombie, live.transform.position))),
                 ("战斗爽", "player.damage+", null), ("锻炼身体", "player.health+", null), ("V8发动机", "player.move_Speed+", null),

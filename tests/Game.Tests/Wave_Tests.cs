@@ -73,12 +73,6 @@ public class Wave_Tests
             Assert.Equal(3, wave.Kill_Count);
             var rate = (FloatRange)typeof(Wave_Mgr).GetField("wave_Rate", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wave);
             Assert.Equal(40, rate.x);
-            // A gap countdown that outlives its gap (the next wave has already ended) resumes nothing.
-            wave.Gap_Time = 1;
-            wave.StartCoroutine(wave.ReCover_Time());
-            wave.cur_state = Wave_state.Wave_Shop;
-            Stand_In.Run_Seconds(1.5f);
-            Assert.Equal((Wave_state.Wave_Shop, 0f), (wave.cur_state, wave.Time_Rate));
         }
         finally
         {

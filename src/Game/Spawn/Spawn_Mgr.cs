@@ -148,6 +148,8 @@ namespace Game.Spawn
                     .GetComponent<Character_Base>().onDead;
                 character.onUpdate = spawn_Data_List?.Find(i => i.name == prefabName).prefab
                     .GetComponent<Character_Base>().onUpdate;
+                character.onAtk = spawn_Data_List?.Find(i => i.name == prefabName).prefab
+                    .GetComponent<Character_Base>().onAtk;
 
                 character.Weapon.onKill = spawn_Data_List?.Find(i => i.name == prefabName).prefab
                     .GetComponent<Character_Base>().Weapon.onKill;

@@ -79,7 +79,7 @@ namespace Game.Spawn
         {
             Sum_Kill_Count = 0;
             active = true;
-            Close_end = Is_Skip_gap = false;
+            Close_end = false;
             wave_Cur = 0;
             Time_Rate = 1f;
 
@@ -153,9 +153,9 @@ namespace Game.Spawn
         //跳过间隔
         public void Sikp_Recover_Time()
         {
-            // This flag tells a pending ReCover_Time not to redo the resume steps when its wait
-            // ends.
+            // A skip ends its own gap's countdown; the flag tells the HUD's countdown to end too.
             Is_Skip_gap = true;
+            StopCoroutine("ReCover_Time");
             
             cur_state = Wave_state.Wave_action;
             GetComponent<Audio_Player>().Play_Audio("");
@@ -164,25 +164,16 @@ namespace Game.Spawn
         }
         public IEnumerator ReCover_Time()
         {
+            Is_Skip_gap = false;
             Updata_Kill_data(0);
             
             cur_state = Wave_state.Wave_Gap;
             Event_Module.Cal<float>("Start_Gap_Time", Gap_Time);
             yield return new WaitForSeconds(Gap_Time);
-            // When the gap was skipped, the resume already happened in Sikp_Recover_Time, so only
-            // the flag is reset. A countdown that outlived its gap (the next wave already ended)
-            // does nothing.
-            if (Is_Skip_gap)
-            {
-                Is_Skip_gap = false;
-            }
-            else if (cur_state == Wave_state.Wave_Gap)
-            {
-                cur_state = Wave_state.Wave_action;
-                GetComponent<Audio_Player>().Play_Audio("");
-                Singleton_Mono<Spawn_Mgr>.Singleton.Set_Spawn_Time_Scale(1);
-                Time_Rate = 1;
-            }
+            cur_state = Wave_state.Wave_action;
+            GetComponent<Audio_Player>().Play_Audio("");
+            Singleton_Mono<Spawn_Mgr>.Singleton.Set_Spawn_Time_Scale(1);
+            Time_Rate = 1;
 
         }
         //一轮波数间隔

@@ -161,8 +161,8 @@ namespace Game.UI.Panel
 
         /// <summary>
         /// Counts down whole seconds, e.g. Gap_Time 5 shows 5,4,3,2,1, then "start battle" for one
-        /// more second before hiding; a skip ends it and hides it (a skip of an earlier gap may
-        /// still be pending).
+        /// more second before hiding; a skip ends it silently since Skip_Gap_time already updated
+        /// the UI.
         /// </summary>
         public IEnumerator Open_Gap_Time()
         {
@@ -179,11 +179,7 @@ namespace Game.UI.Panel
                 Gap_time -= 1;
             }
 
-            if (Singleton_Mono<Wave_Mgr>.Singleton.Is_Skip_gap)
-            {
-                Gap_Count_obj.SetActive(false);
-                yield break;
-            }
+            if (Singleton_Mono<Wave_Mgr>.Singleton.Is_Skip_gap) yield break;
 
             {
                 Gap_Count_text.text = "开始战斗！";

@@ -49,7 +49,7 @@ namespace Game.UI.Panel
                                                                       // Closing the shop resumes the wave timer and turns
                                                                       // game input back on, undoing what Open_Panel turned
                                                                       // off.
-                                                                      Singleton_Mono<Spawn.Wave_Mgr>.Singleton.StartCoroutine(Singleton_Mono<Spawn.Wave_Mgr>.Singleton.ReCover_Time());
+                                                                      Singleton_Mono<Spawn.Wave_Mgr>.Singleton.StartCoroutine("ReCover_Time");
                                                                       Singleton_Mono<Character_Mgr>.Singleton.Player.input_Player.Input.Game.Enable();});
 
             btn_Back?.onClick.AddListener(() => { item_Shop_Panel.gameObject.SetActive(false); });
