@@ -207,7 +207,7 @@ public class Map_Generator_GameObject : Map_Generator_Base
     {
         Debug.Log("setmap");
         Del_Map();
-        Gen_Map_Data();
+        Gen_Map();
         
         for (int x = 0; x < width; x++)
         {
@@ -255,10 +255,10 @@ public class Map_Generator_GameObject : Map_Generator_Base
                                 break;
                             }
 
-                            // Set in world space, so the parent's own position does not shift the
-                            // item; y = 1 lifts it above the tiles.
+                            // Set in world space on its tile, which sits at the cell from the moved
+                            // parent; y = 1 lifts it above the tiles.
                             Instantiate(map_Item_Spawn_Data_List[i].item, map_Ground.transform).transform.position
-                                = new Vector3Int(x, 1, y) + Map_Offset_Final + map_Offset;
+                                = new Vector3Int(x, 1, y) + map_Ground.transform.position;
                             break;
                         }
                     }

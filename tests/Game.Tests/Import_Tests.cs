@@ -53,6 +53,7 @@ public class Import_Tests
         var i = Assert.Single(items.data_List);
         Assert.Equal(("阳光", "Item", false, 50f, 3f, 1.5f, -1, 2, "其他"), (i.item_Name, i.type, i.shop, i.cost, i.cost_Up.max, i.cost_Mult, i.count_Max, i.info.Count, i.tag));
         Assert.Equal(Color.red, i.color);
+        Assert.False(i.Count_Is_Max); // count_Max -1: unlimited
     }
 
     [Fact]

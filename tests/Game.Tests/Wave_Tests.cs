@@ -73,6 +73,9 @@ public class Wave_Tests
             Assert.Equal(3, wave.Kill_Count);
             var rate = (FloatRange)typeof(Wave_Mgr).GetField("wave_Rate", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wave);
             Assert.Equal(40, rate.x);
+            wave.Brain_Max = 5;
+            wave.Get_Brain(3); // under the cap: all three count
+            Assert.Equal(3, wave.Brain_cur);
         }
         finally
         {
@@ -104,6 +107,10 @@ public class Wave_Tests
         Spawn_Module.Return_Pool(stranger, Attack_Type.other);
         Stand_In.Run_Frames(1);
         Assert.True(stranger == null);
+        var clone = new GameObject("池_复制(Clone)"); // a scene copy: its pool is keyed without "(Clone)"
+        Assert.NotNull(Spawn_Module.Get_Pool(clone, holder.transform));
+        Assert.Equal(3, Spawn_Module.Get_Pool_Count("池_复制"));
+        Object.DestroyImmediate(clone);
         Object.DestroyImmediate(holder);
         Object.DestroyImmediate(template);
     }
@@ -129,6 +136,32 @@ public class Wave_Tests
                 Stand_In.Run_Frames(2);
             }
             Assert.InRange(Brains() - before, 2, Singleton_Mono<Wave_Mgr>.Singleton.Brain_Max + 1);
+
+            Assert.NotNull(spawn.Get_Prefab_Clone("道具_血药")); // an item: no Character_Base
+            var sun = spawn.Get("道具_阳光", 1f); // a timed return, returned early and handed out again
+            Spawn_Module.Return_Pool(sun, Attack_Type.other);
+            while (spawn.Get("道具_阳光") != sun) { }
+            sun.transform.position = new Vector3(40, 0, 40); // away from the player
+            Stand_In.Run_Seconds(1.5f);
+            Assert.True(sun.activeSelf);
+
+            var creater = new GameObject("T_Creater").AddComponent<Spawn_Creater>(); // one row at chance 50
+            Boot_Tests.Set(creater, "spawn_Trans", creater.transform);
+            Boot_Tests.Set(creater, "spawn_Data_List", new List<Spawn_Data_Base> { new Spawn_Data_Base { prefab = new GameObject("T_行"), chance = new FloatRange(50, 50) } });
+            for (int i = 0; i < 200; i++) creater.Creat();
+            Assert.InRange(creater.transform.childCount, 75, 125);
+
+            var items = Singleton_Mono<Game.Item.Item_Mgr>.Singleton; // the last of a tag got: quality + 1 opens once, with handlers
+            var pool = (List<Game.Item.Item_Data_Base>)typeof(Game.Item.Item_Mgr).GetField("list_Item_Pool_Data", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(items);
+            var up = items.Get_Item_Pool_Data("升级太阳花Ⅰ");
+            items.Del_Item_Pool_Data(up.name);
+            items.Get_Item(up);
+            Assert.Single(pool, d => d.name == "升级豌豆射手Ⅱ");
+            items.Del_Item_Pool_Data("升级豌豆射手Ⅱ");
+            up = items.Get_Item_Pool_Data("升级坚果墙Ⅰ");
+            items.Del_Item_Pool_Data(up.name);
+            items.Get_Item(up);
+            Assert.NotNull(items.Get_Item_Pool_Data("升级豌豆射手Ⅱ")?.onGet);
         }
         finally
         {

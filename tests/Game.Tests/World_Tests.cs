@@ -51,5 +51,24 @@ public class World_Tests
         Assert.True(map.get_Tile_info(center, out Vector2 tile));
         Assert.Equal(new Vector2(5.5f, 5.5f), tile);
         Object.Destroy(root);
+
+        // The object map: tiles follow the map with its isolated land removed; each item sits on its tile.
+        var obj = new GameObject("T_Map_Obj").AddComponent<Map_Generator_GameObject>();
+        var (ground, land, thing) = (new GameObject("T_Ground"), new GameObject("T_地"), new GameObject("T_物"));
+        Set(obj, "map_Ground", ground); Set(obj, "map_Item", new GameObject("T_Items"));
+        Set(obj, "map_Tile_Ground", land); Set(obj, "map_Tile_Water", new GameObject("T_水"));
+        Set(obj, "map_Item_Spawn_Data_List", new List<Map_Item_Spawn_Data> { new Map_Item_Spawn_Data { item = thing, weight = 1 } });
+        Set(obj, "map_Seed_Random", false); Set(obj, "del_Separate_Tile_Count", 20); Set(obj, "lacunarity", 0.2f);
+        obj.Gen_Map(new Vector2Int(30, 30));
+        int cells = 0;
+        for (int x = 0; x < 30; x++) for (int y = 0; y < 30; y++) if (obj.In_Map_Ground(x, y)) cells++;
+        typeof(Map_Generator_GameObject).GetMethod("Gen_Map_Tile", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(obj, null);
+        var kids = new List<Transform>();
+        for (int i = 0; i < ground.transform.childCount; i++) kids.Add(ground.transform.GetChild(i));
+        var tiles = kids.FindAll(k => k.name == "T_地(Clone)");
+        Assert.Equal(cells, tiles.Count);
+        var items = kids.FindAll(k => k.name == "T_物(Clone)");
+        Assert.NotEmpty(items);
+        Assert.All(items, k => Assert.Contains(tiles, t => t.position == k.position - Vector3.up));
     }
 }

@@ -110,10 +110,9 @@ namespace Game.Item
             int data_Quality = int.Parse(data_Row_Cell[11]);
             string data_Tag_List = data_Row_Cell[12];
             ColorUtility.TryParseHtmlString(data_Row_Cell[13], out Color data_Color);
-            foreach (var s in data_Action_Info_List)
+            for (int i = 0; i < data_Action_Info_List.Length; i++)
             {
-                // The result of Replace is discarded, so the action strings keep their spaces.
-                s.Replace(" ", "");
+                data_Action_Info_List[i] = data_Action_Info_List[i].Replace(" ", "");
             }
             Item_Data_Base data = new Item_Data_Base
             {
@@ -257,9 +256,9 @@ namespace Game.Item
             return s;
         }
         /// <summary>
-        /// A count_Max of -1 means unlimited, so the expression is true for any count of 0 or more.
+        /// A count_Max of -1 means unlimited: such an item is never at its maximum.
         /// </summary>
-        public bool Count_Is_Max => count >= count_Max;
+        public bool Count_Is_Max => count_Max >= 0 && count >= count_Max;
 
         public string Get_Count_Range_Str()
         {
@@ -280,6 +279,7 @@ namespace Game.Item
             shop = data.shop;
             icon = new Game_Data_Bind<Sprite>(data.icon.Value);
             cost = data.cost;
+            brain_cost = data.brain_cost;
             cost_Mult = data.cost_Mult;
             cost_Up = data.cost_Up;
             count = data.count;

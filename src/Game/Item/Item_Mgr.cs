@@ -422,17 +422,20 @@ namespace Game.Item
             }
 
             // Returns as soon as any pool entry still carries this tag. Only when the last item of
-            // a tag has left the pool are the entries of quality + 1 appended, so a tier opens
-            // only after its tag is used up.
-            var list_Next = Get_List_Item_Pool_Data(quality + 1); // 获取下一个品质的物品
+            // a tag has left the pool are the items of quality + 1 not yet in it appended, so a
+            // tier opens only after its tag is used up.
+            var list_Next = list_Item_Data.FindAll(i => i.quality == quality + 1 && Get_Item_Pool_Data(i.name) == null); // 获取下一个品质的物品
 
             if (list_Next != null)
             {
                 foreach (var i in list_Next)
                 {
-                    // The next tier is appended as new Item_Data_Base instances built from the
-                    // matching pool entries, not as the same objects.
-                    list_Item_Pool_Data.Add(new Item_Data_Base(i));
+                    // Built from the item list and given the handlers, as Rs_List_Item_Pool_Data
+                    // builds the pool.
+                    var data = new Item_Data_Base(i) { Show_Icon = i.Show_Icon, Lock_Icon = i.Lock_Icon };
+                    list_Item_Pool_Data.Add(data);
+                    Set_Item_Data_Action(data, () => { Check_Pool_Tag_Done(data.tag, data.quality); }, null);
+                    if (data.type == E_Item_Type.Skill.ToString()) data.onGet += () => { Get_Skill(data); };
                 }
             }
         }

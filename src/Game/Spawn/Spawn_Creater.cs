@@ -150,12 +150,12 @@ namespace Game.Spawn
 
             for (int i = 0; i < spawn_Data_List.Count; i++)
             {
-                // The chance is rolled here and again inside Creat(int), so a row at 50 spawns
-                // about 25% of the time.
+                // The chance is rolled once, here, as on the timer path: a row at 50 spawns about
+                // half the time.
                 if (Random.Range(0, 100) < spawn_Data_List[i].chance.Random)
                 {
                     Set_Spawn_Pos();
-                    Creat(i);
+                    Creat_Single(spawn_Data_List[i]);
                 }
             }
         }

@@ -171,14 +171,14 @@ namespace Game.Spawn
             }
 
             // Built from the clone's data so the new character gets its own values instead of
-            // sharing the template's.
-            Character_Data_Modify myHealth = new Character_Data_Modify(prefab.GetComponent<Character_Base>().data);
+            // sharing the template's; a clone with no Character_Base (an item) has none.
+            Character_Data_Modify myHealth = character ? new Character_Data_Modify(character.data) : null;
 
 
             prefab.name = prefab.name.Replace("(Clone)", "");
             // Unlike pooled objects, this clone is parented to the scene root and is never queued.
             prefab.SetActive(true);
-            prefab.GetComponent<Character_Base>().data = myHealth;
+            if (character) character.data = myHealth;
 
             if (prefab.TryGetComponent(out I_Pool i_Health))
             {
@@ -330,7 +330,11 @@ namespace Game.Spawn
 
         IEnumerator IE_Retrun(GameObject poolGameObject, float time_Return, Attack_Type atk_type)
         {
+            int get_Count = Spawn_Module.Get_Count(poolGameObject);
             yield return new WaitForSeconds(time_Return);
+            // Handed out from its pool again since the timer started: that use is not this
+            // timer's to end.
+            if (Spawn_Module.Get_Count(poolGameObject) != get_Count) yield break;
 
             Retrun(poolGameObject, atk_type);
         }

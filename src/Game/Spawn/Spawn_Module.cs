@@ -17,6 +17,10 @@ namespace Game.Spawn
 
         private const string pool_prefixal = "POOL_";
 
+        // How often each object has been handed out, so a timed return can tell a later hand-out.
+        static Dictionary<GameObject, int> Get_Count_Dic = new Dictionary<GameObject, int>();
+        public static int Get_Count(GameObject obj) => obj && Get_Count_Dic.TryGetValue(obj, out int n) ? n : 0;
+
         public Spawn_Module()
         {
             // The constructor runs once through Singleton_Static; the pool is emptied on each
@@ -37,6 +41,7 @@ namespace Game.Spawn
             pool_Group_List.Clear();
 
             Pool_Group_Dic.Clear();
+            Get_Count_Dic.Clear();
         }
         
         public static bool Add_Pool(Spawn_Data_Base data,Transform parent)
@@ -45,8 +50,9 @@ namespace Game.Spawn
             {
                 return false;
             }
-            // Keyed by prefab name, so two prefabs with the same name share one queue.
-            string name = data.prefab.name ;
+            // Keyed by prefab name without "(Clone)", as Get_Pool looks it up, so two prefabs with
+            // the same name share one queue.
+            string name = data.prefab.name.Replace("(Clone)", "");
 
             Queue<GameObject> pool = new Queue<GameObject>();
             if(Pool_Group_Dic.ContainsKey(name))
@@ -72,7 +78,7 @@ namespace Game.Spawn
         static void Add_GameObject_Pool(Spawn_Data_Base data, Queue<GameObject> pool, Transform parent)
         {
             GameObject gameObjectPool =
-                pool_Group_List.Find(i => i.name == $"{pool_prefixal}{data.prefab.name}");
+                pool_Group_List.Find(i => i.name == $"{pool_prefixal}{data.prefab.name.Replace("(Clone)", "")}");
 
             // On a refill the parent passed in is the holder itself, so it is reused.
             if (parent!=null &&gameObjectPool != null&&parent.gameObject.name == gameObjectPool.name)
@@ -82,7 +88,7 @@ namespace Game.Spawn
             if (gameObjectPool == null)
             {
                 gameObjectPool = new GameObject();
-                gameObjectPool.name = $"{pool_prefixal}{data.prefab.name}";
+                gameObjectPool.name = $"{pool_prefixal}{data.prefab.name.Replace("(Clone)", "")}";
 
                 gameObjectPool.transform.SetParent(parent == null
                     ? Singleton_Mono<Spawn_Mgr>.Singleton.gameObject.transform
@@ -108,6 +114,7 @@ namespace Game.Spawn
                 // Dequeue throws on an empty queue; the refill below tries to keep at least two
                 // queued.
                 gameObj = Pool_Group_Dic[pool_Name].Dequeue();
+                Get_Count_Dic[gameObj] = Get_Count(gameObj) + 1;
 
                 // With fewer than two left, another count_Pool + 2 copies of the dequeued object
                 // are added under its holder.
@@ -195,8 +202,7 @@ namespace Game.Spawn
                     //set active
                     obj.SetActive(false);
                    
-                    // Matches by Contains, so a holder whose name contains this one can be picked.
-                    GameObject gameObjectPool = pool_Group_List.Find(i => i.name.Contains(pool_Name));
+                    GameObject gameObjectPool = pool_Group_List.Find(i => i.name == pool_prefixal + pool_Name);
                   
                     obj.transform.SetParent(gameObjectPool.transform);
                  

@@ -381,8 +381,8 @@ namespace Game.Spawn
 
         public void Get_Brain(int count)
         {
-            // When the cap would be passed, Brain_cur is clamped to the cap. Otherwise it only
-            // ever rises by 1, whatever count is.
+            // When the cap would be passed, Brain_cur is clamped to the cap. Otherwise it rises by
+            // count.
             if (Brain_cur + count > Brain_Max)
             {
                 Brain_cur = Brain_Max;
@@ -390,7 +390,7 @@ namespace Game.Spawn
             }
             else
             {
-                Brain_cur += 1;
+                Brain_cur += count;
             }
         }
     }
