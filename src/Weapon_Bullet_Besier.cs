@@ -77,7 +77,7 @@ public class Weapon_Bullet_Besier : MonoBehaviour,I_Damage
         attack_type=type;
         this.owner=owner;
         this.team=team;
-        this.count=1;
+        this.count=count;
 
         damage=owner.data.final.damage;
 
@@ -102,7 +102,7 @@ public class Weapon_Bullet_Besier : MonoBehaviour,I_Damage
         attack_type=type;
         this.owner=owner;
         this.team=team;
-        this.count=1;
+        this.count=count;
 
         damage=owner.data.final.damage;
 
@@ -144,12 +144,12 @@ public class Weapon_Bullet_Besier : MonoBehaviour,I_Damage
         while(Besier_Value<1f && Stop_Shoot==false){
             transform.Rotate( Vector3.forward,rotate_Value);
             yield return new WaitForSeconds(Time.deltaTime);
-            Besier_Value+=Time.deltaTime +Time.deltaTime*speed;
+            Besier_Value=Mathf.Clamp01(Besier_Value+Time.deltaTime +Time.deltaTime*speed); //最后一步停在终点
             transform.position=Count_Beiser(Besier_Value);
             Check_Player();
         }
+        rigid.isKinematic=Stop_Shoot; //命中时停在命中处, 飞完才落下
         Stop_Shoot=true;
-        rigid.isKinematic=false;
     }
     #endregion
     

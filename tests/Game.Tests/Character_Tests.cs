@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Reflection;
 using Game.Character;
+using Game.FSM;
 using Game.Health;
 using Game.Spawn;
 using UnityEngine;
@@ -7,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Character_Base damage and death, Weapon_Bullet hits (built in code on the stand-in engine).</summary>
+    /// <summary>Character_Base damage and death, Weapon_Bullet hits, state timing (built in code on the stand-in engine).</summary>
     [Collection("Engine")]
     public class Character_Tests
     {
@@ -86,6 +88,10 @@ namespace Game.Tests
                 Assert.Equal(2, wave.Kill_Count);
                 Assert.Equal(1, wave.Sum_Kill_Count);
                 Assert.Equal(score + 7, GameManager.Game_Score);
+                int deaths = 0;
+                z.Health.onDead.AddListener(t => deaths++);
+                z.Health.Hurt(5, Attack_Type.player_fight); // a hit at zero is no second death
+                Assert.Equal(0, deaths);
                 Object.DestroyImmediate(killer);
             }
             finally
@@ -137,7 +143,56 @@ namespace Game.Tests
             Assert.Equal(95, near.Health.Get_Health_Cur(), 3);
             Assert.Equal(95, far.Health.Get_Health_Cur(), 3);
             Assert.True(bullet == null); // no pool: destroyed
+
+            // Back in its pool between shots, a bullet keeps no handler of the last shot.
+            var again = new GameObject("bullet2").AddComponent<Weapon_Bullet>();
+            int inits = 0;
+            for (int i = 0; i < 2; i++)
+            {
+                again.onInit += b => inits++;
+                again.Init(shooter, far.transform, shooter.data.normal.team, Attack_Type.player_shoot);
+                again.gameObject.SetActive(false);
+                again.gameObject.SetActive(true);
+            }
+            Assert.Equal(2, inits);
+            Object.DestroyImmediate(again.gameObject);
             foreach (var c in new[] { shooter, ally, near, far }) Object.DestroyImmediate(c.gameObject);
+        }
+
+        [Fact]
+        public void State_Machine_times_a_state_by_its_own_clip_and_speed_and_a_flame_leaves_the_bus()
+        {
+            var ctrl = new RuntimeAnimatorController { @default = "Idle" };
+            ctrl.states.Add(new Animator_State { name = "Idle", length = 1, loop = true });
+            ctrl.states.Add(new Animator_State { name = "Atk", length = 0.5f });
+            var go = new GameObject("T_FSM");
+            go.AddComponent<Animator>().runtimeAnimatorController = ctrl;
+            var fsm = go.AddComponent<State_Machine>();
+            var idle = ScriptableObject.CreateInstance<State_Character_Idle>();
+            var atk = ScriptableObject.CreateInstance<State_Character_Atk>();
+            Boot_Tests.Set(idle, "state_Name", "Idle");
+            Boot_Tests.Set(atk, "state_Name", "Atk");
+            Boot_Tests.Set(atk, "state_Speed", 2f);
+            Boot_Tests.Set(fsm, "states", new List<State_Character> { idle, atk });
+            fsm.Init(null);
+            Assert.True(fsm.Switch_State("Atk"));
+            Assert.Equal(0.25f, fsm.Anim_Duration_Lenth, 3); // the Atk clip at speed 2, not the Idle clip
+            Stand_In.Run_Seconds(0.15f);
+            Assert.False(fsm.Is_Anim_Done);
+            Stand_In.Run_Seconds(0.15f);
+            Assert.True(fsm.Is_Anim_Done);
+            Object.DestroyImmediate(go);
+
+            // A destroyed flame is not reached by a later Hide_fire.
+            var fire = new GameObject("T_Fire");
+            fire.AddComponent<Animator>();
+            var flame = fire.AddComponent<Shoot_Fire>();
+            flame.fire_sprite = fire.AddComponent<SpriteRenderer>();
+            Stand_In.Run_Frames(1);
+            flame.Is_Fire = true;
+            Object.DestroyImmediate(fire);
+            Event_Module.Cal("Hide_fire");
+            Assert.True(flame.Is_Fire);
         }
     }
 }

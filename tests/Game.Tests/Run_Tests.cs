@@ -150,6 +150,28 @@ public class Run_Tests
             Assert.True(walker.transform.position.x > hit + 0.15f);
             Assert.True(Stand_In.Run_Until(() => walker.Health.Get_Health_Cur() <= 0, 5));
             Assert.True(player.Health.Get_Health_Cur() > player.Health.Get_Health_Max() - 15); // bites of 5, no swing of 15
+            // A zombie that keeps its range stops in front of the player on the ground plane.
+            var z = Singleton_Mono<Spawn_Mgr>.Singleton.Get("僵尸_普通", null).GetComponent<Character_Base>();
+            Boot_Tests.Set(z.input_AI, "fllow", false);
+            var q = player.transform.position;
+            z.transform.position = q + new Vector3(3, -0.2f, 4);
+            z.gameObject.SetActive(true);
+            Stand_In.Run_Seconds(0.3f);
+            var dest = (Vector3)typeof(UnityEngine.AI.NavMeshAgent).GetField("dest", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(z.GetComponent<UnityEngine.AI.NavMeshAgent>());
+            Assert.Equal((0.6, 0.8), (System.Math.Round(dest.x - q.x, 1), System.Math.Round(dest.z - q.z, 1)));
+            z.Take_Dead(null, Attack_Type.system);
+            // A swing whose target has just gone back to its pool strikes nothing, not what stands at the world zero.
+            Assert.True(Stand_In.Run_Until(() => player.Weapon.Atk_Ready, 3));
+            player.transform.position = p + new Vector3(-4, 0, 0);
+            var gone = Dummy(p + new Vector3(-3, -0.2f, 0));
+            gone.gameObject.SetActive(false);
+            target = Dummy(Vector3.zero);
+            Boot_Tests.Set(player.input_Cur, "target", gone);
+            player.Atk();
+            Assert.Equal(1000, target.Health.Get_Health_Cur(), 3);
+            Object.DestroyImmediate(target.gameObject);
+            Object.DestroyImmediate(gone.gameObject);
+            player.transform.position = p;
 
             // Gun: bullets fly to a target out of melee reach.
             chars.Set_Player_Weapon_Type();
@@ -200,6 +222,10 @@ public class Run_Tests
             Stand_In.Run_Frames(3);
             Assert.True(health.Get_Health_Cur() >= hurt + 0.3f * health.Get_Health_Max() - 1);
             Assert.True(potion == null || !potion.activeInHierarchy);
+            // A second start while the player is still there puts a new player in its place.
+            var old = chars.Player;
+            Event_Module.Cal(E_Event_Name.Game_Start.ToString());
+            Assert.NotSame(old, chars.Player);
         }
         finally { Stand_In.Reset(); Reset_Game_Statics(); }
     }

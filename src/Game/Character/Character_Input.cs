@@ -59,9 +59,9 @@ namespace Game.Character
             {
                 return Vector2.zero;
             }
-            // The 3D difference is cut down to its x and y when assigned to Vector2, so height is
-            // kept and depth is dropped.
-            return (target.transform.position - owner.transform.position).normalized;
+            // The ground is the XZ plane: x and depth z are kept, height is dropped.
+            Vector3 dir = target.transform.position - owner.transform.position;
+            return new Vector2(dir.x, dir.z).normalized;
         }
 
         /// <summary>

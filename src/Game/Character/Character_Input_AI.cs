@@ -72,7 +72,7 @@ namespace Game.Character
                         if(fllow)
                             agent?.SetDestination(target.transform.position);
                         else
-                            agent?.SetDestination(target.transform.position + new Vector3(Get_Target_Dir().x * owner.data.final.damage_Distance, 0, Get_Target_Dir().y * owner.data.final.damage_Distance));
+                            agent?.SetDestination(target.transform.position - new Vector3(Get_Target_Dir().x * owner.data.final.damage_Distance, 0, Get_Target_Dir().y * owner.data.final.damage_Distance));
                     }
                 }
                 else

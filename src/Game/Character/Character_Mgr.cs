@@ -90,10 +90,11 @@ namespace Game.Character
             if (Player_GameObject != null)
             {
                 Destroy(Player_GameObject);
+                // Destroy waits for the frame's end; the reference is dropped now so a new player
+                // is made below.
+                Player_GameObject = null;
             }
 
-            // Still true right after Destroy, because Unity treats a destroyed object as equal to
-            // null.
             if (Player_GameObject == null)
             {
                 Player_GameObject = Instantiate(GameManager.Singleton?.Player_Prefab);

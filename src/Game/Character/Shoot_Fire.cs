@@ -33,6 +33,12 @@ namespace Game.Character
             Event_Module.Add("Hide_fire", Hide_fire);
         }
 
+        private void OnDestroy()
+        {
+            // Leaves the shared bus with the flame, so a later Hide_fire does not reach it.
+            Event_Module.Del("Hide_fire", Hide_fire);
+        }
+
         public void Hide_fire()
         {
             fire_anim.SetBool("fire", false);

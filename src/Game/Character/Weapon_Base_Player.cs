@@ -42,6 +42,7 @@ namespace Game.Character
             }
 
             Vector3 temp_Distance = Vector3.zero;
+            bool found = false;
             foreach (Collider i in colliders)
             {
                 Character_Base c1;
@@ -50,12 +51,14 @@ namespace Game.Character
                     if (c1.data.normal.team != owner.data.normal.team && c1 != owner)
                     {
                         temp_Distance = c1.transform.position;
+                        found = true;
                         break;
                     }
                 }
             }
             
-            // If no enemy was found, the position stays at world zero.
+            // No enemy in reach: nothing is struck (not the world zero).
+            if (!found) return;
             Collider[] colliders1 = Physics.OverlapSphere(temp_Distance, 0.5f, LayerMask.GetMask("Character"));
             if (colliders1.Length < 1)
             {

@@ -19,17 +19,17 @@ namespace Game.FSM
 		public State_Character State_Prv { get; private set; }
 		public float Anim_Duration_Lenth { get; private set; }
 		/// <summary>
-		/// Anim_Duration_Lenth is already divided by state_Speed in Switch_State, so the speed is
-		/// divided out twice here and in Get_Anim_Done.
+		/// Anim_Duration_Lenth is already divided by state_Speed in Switch_State, so it is compared
+		/// as it is here and in Get_Anim_Done.
 		/// </summary>
-		public bool Is_Anim_Done => Anim_Time >= Anim_Duration_Lenth / state_Speed;
+		public bool Is_Anim_Done => Anim_Time >= Anim_Duration_Lenth;
 
 		public bool switch_Lock;
 		[SerializeField] private int state_Hash;
 
 		[SerializeField] private float anim_Time_Start;
 		public float Anim_Time => Time.time - anim_Time_Start;
-		public bool Get_Anim_Done(float time) => Anim_Duration_Lenth / state_Speed - Anim_Time <= time;
+		public bool Get_Anim_Done(float time) => Anim_Duration_Lenth - Anim_Time <= time;
 		[SerializeField] private List<State_Character> states;
 		//-----------StateName	Ex_Instance
 		public Dictionary<string, State_Character> StateTable { get; protected set; }
@@ -98,10 +98,11 @@ namespace Game.FSM
 				State_Cur = state_New;
 				State_Cur.Init(this, owner);
 
-				// This reads the state info before the Animator updates, so it is the length of
-				// the clip that was playing, divided by the new speed. For example, a 1 s clip at
-				// speed 2 gives 0.5.
-				Anim_Duration_Lenth = Animator.GetCurrentAnimatorStateInfo(0).length / state_Speed;
+				// The crossfade starts only when the Animator updates, so it is updated once here
+				// and the new state's length is read (the transition's target while it fades),
+				// divided by the new speed. For example, a 1 s clip at speed 2 gives 0.5.
+				Animator.Update(0);
+				Anim_Duration_Lenth = (Animator.IsInTransition(0) ? Animator.GetNextAnimatorStateInfo(0) : Animator.GetCurrentAnimatorStateInfo(0)).length / state_Speed;
 			}
 
 			// A null state still returns true while the current state stays as it is.

@@ -119,7 +119,7 @@ namespace Game.Health
             // from 100 to 150 heals 50.
             if (Get_Health_Max() - Get_Health_Cur() < 0) health.Reset();
             //@ 是否增加当前血量
-            else if (heal) Heal(addValue);
+            else if (heal && addValue > 0) Heal(addValue);
 
             onHealthMaxChange?.Invoke(health_Max);
         }
@@ -143,12 +143,13 @@ namespace Game.Health
         }
         public void Hurt(float value, Attack_Type atk_type)
         {
+            float health_Pre = health.x;
             health.x -= value;
             health.Clamp();
             onHurt?.Invoke(value);
             onHealthChange?.Invoke(value);
-            // The death events fire on every hit at or below zero, not only on the first one.
-            if (health.x <= 0)
+            // The death events fire once, on the hit that brings health to zero.
+            if (health.x <= 0 && health_Pre > 0)
             {
                 onDead?.Invoke(atk_type);
                 Event_Module.Cal("kill_Count", atk_type, name);// 添加击杀信息

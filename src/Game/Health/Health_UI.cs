@@ -9,8 +9,7 @@ namespace Game.Health
         [SerializeField] private Transform parent;
         private void Start()
         {
-            // The bar is instantiated before the I_Health check, so a failed check leaves a loose
-            // bar in the scene.
+            // The bar is instantiated before the I_Health check; a failed check destroys it again.
             health_Bar = Instantiate(Res_Module.Load<Health_UI_Bar>(Game.UI.UI_Module.path_UI_GamePlay + "Health_UI_Bar", true));
 
             if (health_Bar != null && TryGetComponent<I_Health>(out var health_Base))
@@ -25,6 +24,7 @@ namespace Game.Health
                 health_Bar.transform.SetParent(parent);
                 health_Bar.transform.localPosition = new Vector3(0, 0, 0);
             }
+            else if (health_Bar != null) Destroy(health_Bar.gameObject);
         }
         void Set_Health_Bar(float value)
         {

@@ -85,6 +85,10 @@ namespace UnityEngine
             };
         }
 
+        /// <summary>Plain: no transitions, so never in one and no next state.</summary>
+        public bool IsInTransition(int layerIndex) => false;
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => default;
+
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {
             Sync();
