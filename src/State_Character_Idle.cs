@@ -32,7 +32,7 @@ public class State_Character_Idle : State_Character
             if (owner.input_AI?.Target != null)
             {
                 // AI moves straight toward its target; with no target the old direction remains.
-                owner.move_Dir = (owner.input_AI.Target.transform.position - owner.transform.position).normalized;
+                owner.move_Dir = owner.input_AI.Target_Dir; // XZ 地面上的方向
             }
         }
 

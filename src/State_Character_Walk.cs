@@ -29,7 +29,7 @@ public class State_Character_Walk : State_Character
         {
             if (owner.input_AI.Target != null)
             {
-                owner.move_Dir = (owner.input_AI.Target.transform.position - owner.transform.position).normalized;
+                owner.move_Dir = owner.input_AI.Target_Dir; // XZ 地面上的方向
             }
         }
 

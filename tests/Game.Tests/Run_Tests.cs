@@ -159,6 +159,7 @@ public class Run_Tests
             Stand_In.Run_Seconds(0.3f);
             var dest = (Vector3)typeof(UnityEngine.AI.NavMeshAgent).GetField("dest", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(z.GetComponent<UnityEngine.AI.NavMeshAgent>());
             Assert.Equal((0.6, 0.8), (System.Math.Round(dest.x - q.x, 1), System.Math.Round(dest.z - q.z, 1)));
+            Assert.Equal((-0.6, -0.8), (System.Math.Round(z.move_Dir.x, 1), System.Math.Round(z.move_Dir.y, 1))); // its walk on x and z
             z.Take_Dead(null, Attack_Type.system);
             // A swing whose target has just gone back to its pool strikes nothing, not what stands at the world zero.
             Assert.True(Stand_In.Run_Until(() => player.Weapon.Atk_Ready, 3));
