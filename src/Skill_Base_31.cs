@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Game.Character;
 using Game.Skill;
 using UnityEngine;
@@ -20,16 +21,28 @@ public class Skill_Base_31 : Skill_Base
     {
     }
 
+    /// <summary>
+    /// 上次减伤的敌人
+    /// </summary>
+    private readonly List<Character_Base> list_Target = new List<Character_Base>();
+
     protected override void On_Skill_Time()
     {
+        // The last tick's reduction is lifted first: an enemy out of range gets its damage back, and the
+        // new reduction is taken from the damage without it.
+        foreach (var target_Old in list_Target)
+            if (target_Old) target_Old.data.Del_Data_Modify(Skill_Name());
+        list_Target.Clear();
+
         foreach (var plant in Character_Mgr.Singleton.Get_Character_Group(info.tag))
         foreach (var target in Physics.OverlapSphere(plant.transform.position, 2, 1 << 6))
         {
             if (!target.TryGetComponent(out Character_Base target_cha))
                 continue;
 
-            if (target_cha.data.normal.team == plant.data.normal.team || target_cha == plant)
+            if (target_cha.data.normal.team == plant.data.normal.team || target_cha == plant || list_Target.Contains(target_cha))
                 continue;
+            list_Target.Add(target_cha);
 
             target_cha.data.Add_Data_Modify(new Character_Data_Base()
             {

@@ -46,9 +46,9 @@ public class Skill_Base_75 : Skill_Base
     public void Boom_damage(I_Health health)
     {
         {
-            // The explosion reaches enemies on layer 6 within radius 1 of the hit target.
+            // The explosion reaches enemies on layer 6 within radius 1 of the hit target, the target included.
             Collider[] colliders = Physics.OverlapSphere(health.Owner.transform.position,1, 1<<6);
-            if(colliders.Length > 1)
+            if(colliders.Length > 0)
             {
                 foreach (var item in colliders)
                 {

@@ -127,8 +127,11 @@ public class Plant_Rule_Tests
     {
         try
         {
-            Card("解锁_植物_太阳花"); // 50 sun a plant
+            var card = Card("解锁_植物_太阳花"); // 50 sun a plant
+            Assert.True(Stand_In.Click("Skill_UI_Slot(Clone)") && card.active); // picked, then the sun falls short
             Singleton_Mono<Item_Mgr>.Singleton.Try_Add_Item_Cost(E_Item_Name.阳光.ToString(), 49 - Sun);
+            Assert.False(Plant()); // the click cancels the pick
+            Assert.False(card.active);
             Assert.False(Plant());
             Assert.Equal(49, Sun);
             Assert.Empty(Plants);

@@ -142,16 +142,37 @@ public class Skill_Tests
                 gun.onBulletInit.RemoveListener(off);
                 return d;
             }
+            float Blast_Alone() // no one else within 1 of the target: each shell hurts it, the explosive one's blast once more
+            {
+                int n = 0;
+                UnityAction<Weapon_Bullet> shell = b => n--;
+                (zombie.transform.position, zombie2.transform.position) = (zombie.transform.position + Vector3.right * 2, Vector3.one * 99);
+                zombie.Health.onHurt.AddListener(v => n++);
+                chars.Get_Player_Weapon(E_Equip_Type.武器_远程).onBulletInit.AddListener(shell);
+                Blast_Behind();
+                chars.Get_Player_Weapon(E_Equip_Type.武器_远程).onBulletInit.RemoveListener(shell);
+                return n;
+            }
+            float Aura_Off() // the aura leaves value% of the damage, and gives it all back once the zombie leaves
+            {
+                float cut = zombie.data.final.damage, full = zombie.data.normal.damage;
+                zombie.transform.position += Vector3.right * 9; Stand_In.Run_Frames(2);
+                float back = zombie.data.final.damage;
+                zombie.transform.position -= Vector3.right * 9; Stand_In.Run_Frames(2); // in range again for the row's probe
+                return Math.Abs(cut - full * skill.Data.Data_Final.value / 100) < 0.01f ? back - cut : 0;
+            }
 
             // Each row's own effect, "probe+"/"probe-" when gained, then after "|" what level 2 does when that differs
             // ("" checks only that level 2 loads). "act" is what the row's act measures; "%" forces the chance to 100.
             var effects = new (string row, string spec, Func<float> act)[]
             {
                 ("^解锁_", "card+", null), ("数量$", "card.amount+", null), ("植物冷却$", "card.cd-", null),
-                ("生命值$|^升级坚果墙", "plant.health+ live.health+", null), ("攻击距离$", "plant.damage_Distance+ live.damage_Distance+", null),
+                ("生命值$", "plant.health+ live.health+", null),
+                ("^升级坚果墙", "plant.health+ live.health+ act+", () => live.Weapon.anim_Event.GetComponent<Spine.Unity.SkeletonRenderer>().initialSkinName == "高坚果" ? 1 : 0), // live nuts too
+                ("攻击距离$", "plant.damage_Distance+ live.damage_Distance+", null),
                 ("攻击力$", "plant.damage+ live.damage+", null), ("攻击间隔$", "plant.damage_Rate- live.damage_Rate-", null),
                 ("^升级(豌豆射手|太阳花)", "plant.damage_Count+ live.damage_Count+", null),
-                ("社交牛逼症", "zombie.damage_Rate+", null), ("蒜皮坚果", "zombie.damage-", null), ("精神污染", "zombie.move_Speed-", null),
+                ("社交牛逼症", "zombie.damage_Rate+", null), ("蒜皮坚果", "zombie.damage- act+", Aura_Off), ("精神污染", "zombie.move_Speed-", null),
                 ("攻击穿透", "act-", () => Delta(() => Hp(zombie2), Shoot)),
                 ("冰冻子弹", "act-", () => Delta(() => zombie.data.final.move_Speed, Shoot)),
                 ("火焰子弹", "%act+|", Triple_Hit),
@@ -172,7 +193,7 @@ public class Skill_Tests
                 ("滑铲", "act+|", () => Delta(() => player.data.final.move_Speed, Release)),
                 ("一寸长一寸强", "近战.damage_Distance+", null), ("唯快不破", "近战.damage_Rate-", null), ("全垒打", "近战.damage_Bullet_Speed+", null),
                 ("双击666", "%act+|", Ready_After_Atk), ("近战强化", "lv.近战+", null),
-                ("瞄准镜", "远程.damage_Distance+", null), ("快枪手", "远程.damage_Rate-", null), ("开炮", "%act-|", Blast_Behind),
+                ("瞄准镜", "远程.damage_Distance+", null), ("快枪手", "远程.damage_Rate-", null), ("开炮", "%act-|%act+", () => skill.Lv_Cur < 2 ? Blast_Behind() : Blast_Alone()),
                 ("冰霜子弹", "%act-|", () => Delta(() => zombie.data.final.move_Speed, Shoot)), ("爆头", "%act+|", Triple_Hit),
                 ("枪械强化", "lv.远程+", null), ("惯性漂移", "移动.damage_Distance+", null), ("载具强化", "lv.移动+", null),
                 ("嗜血轮胎", "act+", () => Healed(player, () => car.onKill.Invoke(zombie, player))),

@@ -91,8 +91,8 @@ namespace Game.Skill
         {
             // The price is checked against the sun item's cost field, which acts as the player's
             // sun total. If the player cannot pay, the slot shakes and plays the refusal sound,
-            // and nothing is toggled.
-            if (skill_Item_Info.cost > Item.Item_Mgr.Singleton.Get_Item_Data(Item.E_Item_Name.阳光).cost)
+            // and nothing is toggled; a selected card is always deselected.
+            if (!active && skill_Item_Info.cost > Item.Item_Mgr.Singleton.Get_Item_Data(Item.E_Item_Name.阳光).cost)
             {
                 Debug.Log("cont_buy");
                 if (skill_Icon.TryGetComponent<Animator>(out var a))
