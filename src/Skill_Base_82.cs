@@ -16,10 +16,14 @@ public class Skill_Base_82 : Skill_Base
         Singleton_Mono<Character_Mgr>.Singleton.Get_Player_Weapon(E_Equip_Type.武器_移动).onKill.AddListener(Skill);
     }
 
+    private Coroutine c_Skill;
+
     private void Skill(I_Health deader, Character_Base character)
     {
-        // Runs on GameManager so the timer keeps going even if this component is disabled.
-        Singleton_Mono<GameManager>.Singleton.StartCoroutine(C_Skill());
+        // Runs on GameManager so the timer keeps going even if this component is disabled. A new kill
+        // restarts the five seconds instead of leaving the last kill's timer to end the boost early.
+        if (c_Skill != null) Singleton_Mono<GameManager>.Singleton.StopCoroutine(c_Skill);
+        c_Skill = Singleton_Mono<GameManager>.Singleton.StartCoroutine(C_Skill());
     }
 
     private IEnumerator C_Skill()
@@ -31,8 +35,7 @@ public class Skill_Base_82 : Skill_Base
         });
 
         yield return new WaitForSeconds(5f);
-        // Removal is by name, so overlapping kills share one name and the first timer to end
-        // removes the boost.
+        // Removal is by name; only the last kill's timer is still running.
         owner.data.Del_Data_Modify(Skill_Name());
     }
 

@@ -75,8 +75,8 @@ namespace Game.Skill
             string[] row = data_CSV.text.Split('\n');
             Debug.Log(row.Length);
             data_List.Clear();
-            // Parse errors are only logged. A partly filled info is still added, so a bad row
-            // leaves an entry with defaults.
+            // Parse errors are only logged, and the row (such as the empty one after a last
+            // newline) is skipped.
             for (int i = 2; i < row.Length; i++)
             {
                 string[] cells = row[i].Split(',');
@@ -100,6 +100,7 @@ namespace Game.Skill
                 catch (Exception e)
                 {
                     Debug.Log(":第" + i + "行" + e);
+                    continue;
                 }
                 data_List.Add(info);
             }
