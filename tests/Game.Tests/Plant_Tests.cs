@@ -118,6 +118,9 @@ public class Plant_Rule_Tests
                 Assert.Contains($"Text Sun: \"{sun}\"", show);
                 if (next != null) Assert.Contains($"Button Btn_Up_Lv \"{next}\"", show); // shown again at once
             }
+            // The chomper has no grade-up item: unlocked and opened, it goes up for free one grade at a time.
+            Assert.True(Stand_In.Click("Btn_Back") && Stand_In.Click("Item_Tab(Clone)#3") && Stand_In.Click("Item_Tab(Clone)#3"));
+            Assert.Contains("Text Grade: \"2\"", Stand_In.Show());
         }
         finally { Stand_In.Reset(); Run_Tests.Reset_Game_Statics(); }
     }

@@ -290,13 +290,13 @@ namespace Game.UI.Panel
             List<Item_UI_Slot> rt_2 = t1.FindAll(i => ! i.Data.Count_Is_Max);
             List<Item_UI_Slot> rt_3 = t2.FindAll(i => ! i.Data.Count_Is_Max);
             // When all grade-2 upgrades are bought on a grade-1 plant, a grade-up to 2 is offered.
-            // The same holds for grade 3 on a grade-2 plant.
+            // The same holds for grade 3 on a grade-2 plant; a plant just raised to 2 for free
+            // waits for the grade-3 upgrades of its rebuilt list, which rt_3 has not seen.
             if(rt_2.Count < 1 && item_Shop_Info_Slot.Data.quality == 1) {
                 Debug.Log("lv_2");
                 Get_Up_Lv_Plant(2);
             }
-
-            if(rt_3.Count < 1 && item_Shop_Info_Slot.Data.quality == 2) {
+            else if(rt_3.Count < 1 && item_Shop_Info_Slot.Data.quality == 2) {
                 Get_Up_Lv_Plant(3);
             }
         }
