@@ -68,7 +68,7 @@ public class Menu_Tests
         var (_, again) = Host("wait 1\nclick Btn_Setting\nshow\nquit\n", data);
         Assert.Contains("Text Key: \"X [Keyboard]\"", again);
         Assert.Contains("Slider Slider_BGM = 0.3", again);
-        Assert.Contains("Slider Slider_FPS = 60", again);
+        Assert.Contains("Slider Slider_FPS = 60", again); // the saved rate, not clamped to the slider's own range
         Assert.Contains("Dropdown Dropdown_Pixel = 0 \"1280:720\"", again);
         Directory.Delete(data, true);
     }

@@ -81,6 +81,10 @@ namespace Game.UI.Panel
             if (fps_Slider != null)
             {
                 fps_Slider.TryGetComponent(out UI_Text fps_Text);
+                // The range is set before the listener and the value, so FPS_Cur is not clamped to
+                // the slider's old range and that clamp is not saved.
+                fps_Slider.minValue = Settings.data.FPS_Range.x;
+                fps_Slider.maxValue = Settings.data.FPS_Range.y;
                 // The listener is added before the value is set, so setting FPS_Cur runs it and
                 // updates the label.
                 fps_Slider.onValueChanged.AddListener((value) =>
@@ -89,10 +93,6 @@ namespace Game.UI.Panel
                     Settings.Set_FPS((int)value);
                 });
                 fps_Slider.value = Settings.data.FPS_Cur;
-                // The range is set after the value, so Unity clamps FPS_Cur to the old range. If
-                // the old range is 0 to 1, a saved 60 ends up as 1.
-                fps_Slider.minValue = Settings.data.FPS_Range.x;
-                fps_Slider.maxValue = Settings.data.FPS_Range.y;
                 fps_Slider.wholeNumbers = true;
             } 
             #endregion
