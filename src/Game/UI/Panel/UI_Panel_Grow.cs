@@ -79,8 +79,8 @@ namespace Game.UI.Panel
                 {
                     item_Slot_UI.image_Icon.SetNativeSize();
                     // Native size first so the icon's height is known before it is lowered by half
-                    // of it.
-                    item_Slot_UI.image_Icon.rectTransform.position = new Vector3(0, -(item_Slot_UI.image_Icon.rectTransform.rect.height / 2), 0);
+                    // of it inside its slot.
+                    item_Slot_UI.image_Icon.rectTransform.localPosition = new Vector3(0, -(item_Slot_UI.image_Icon.rectTransform.rect.height / 2), 0);
                 }
 
                 item.transform.SetParent(item_Select_Group);
