@@ -138,13 +138,26 @@ public class Menu_Tests
         Stand_In.Run_Seconds(0.3f);
         Assert.True(bgm.volume < 1);                      // fading out before the first clip
         Stand_In.Run_Seconds(0.5f);
-        Assert.True(bgm.volume > 0 && !bgm.isPlaying);    // the next clip fades in, then plays
+        Assert.True(bgm.volume is > 0 and < 1 && bgm.isPlaying); // the next clip plays as it fades in
         Stand_In.Run_Seconds(0.3f);
         Assert.True(bgm.isPlaying);
         Assert.StartsWith("BGM_", bgm.clip.name);
         var heard = new HashSet<string>();
         for (int i = 0; i < 3; i++) { mgr.Play_Audio_BGM(); Stand_In.Run_Seconds(1); heard.Add(bgm.clip.name); }
         Assert.Equal(new HashSet<string> { "BGM_Day", "BGM_Night" }, heard); // the list reaches its last clip
+        var clips = mgr.Audio_Global_Player.Get_Audio_Data("BGM").clips;
+        mgr.Play_Audio_BGM(clips[0]); mgr.Play_Audio_BGM(E_Audio_BGM_Play_Mode.Single_Loop); // loops the first clip
+        Stand_In.Run_Seconds(2.8f);
+        Assert.True(bgm.clip == clips[0] && bgm.isPlaying);
+        for (int i = 0; i < 6; i++) { mgr.Audio_Global_Player.Play_Audio("BGM", out AudioClip c); Stand_In.Run_Seconds(0.6f); Assert.Equal(c, bgm.clip); } // the clip handed back is the one played
+        mgr.Audio_Active_BGM(); Stand_In.Run_Seconds(1.2f);
+        mgr.Play_Audio_BGM(); Stand_In.Run_Seconds(1);
+        Assert.False(bgm.enabled || bgm.isPlaying);       // the next track keeps BGM toggled off
+        mgr.Audio_Active_BGM(); Stand_In.Run_Seconds(0.1f);
+        Assert.True(bgm.isPlaying);
+        var local = new GameObject("T_Local").AddComponent<Audio_Player>();
+        Assert.NotNull(local.Get_Audio_Data("Get_Card"));   // an empty local list falls back to the global one
+        Object.DestroyImmediate(local.gameObject);
 
         mgr.Play_Audio("Get_Card");
         Assert.Single(go.GetComponentsInChildren<AudioSource>().Skip(1), s => s.isPlaying);

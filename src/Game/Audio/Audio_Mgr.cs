@@ -50,6 +50,11 @@ namespace Game.Audio
         /// Held so a new BGM request can stop the running chain instead of stacking a second one.
         /// </summary>
         Coroutine c_Play_Audio_BGM, c_Audio_BGM_Active;
+        /// <summary>
+        /// The BGM toggle; kept apart from the source's enabled state, which every track fade-out
+        /// also clears.
+        /// </summary>
+        bool audio_BGM_On = true;
 
         protected override void On_Awake()
         {
@@ -243,8 +248,9 @@ namespace Game.Audio
                     audio_BGM_Index_Cur = clipIndex;
                     break;
             }
-            // Wraps when the index passes the last entry, so with 3 clips index 3 resets to 0.
-            if (audio_BGM_Index_Cur >= Get_Audio_BGM_Data().clips.Count)
+            // Wraps when the index passes the last entry, so with 3 clips index 3 resets to 0; -1
+            // (Single_Loop before any clip advanced it) starts at 0 too.
+            if (audio_BGM_Index_Cur < 0 || audio_BGM_Index_Cur >= Get_Audio_BGM_Data().clips.Count)
             {
                 audio_BGM_Index_Cur = 0;
             }
@@ -259,8 +265,11 @@ namespace Game.Audio
             audio_BGM_Clip_Pre = bgm;
             audio_BGM_Player_List[0].clip = bgm;
 
-            // Not awaited: the fade-in runs while the new clip starts.
-            StartCoroutine(C_Audio_Active_BGM(true));
+            // Not awaited: the fade-in runs while the new clip starts; held, so a toggle-off stops it.
+            if (audio_BGM_On)
+            {
+                c_Audio_BGM_Active = StartCoroutine(C_Audio_Active_BGM(true));
+            }
 
             if (bgm == null)
             {
@@ -298,13 +307,18 @@ namespace Game.Audio
             Play_Audio_BGM(playMode);
         }
         /// <summary>
-        /// Toggles BGM on or off with a fade, based on the source's current enabled state.
+        /// Toggles BGM on or off with a fade; the next tracks keep to the toggle.
         /// </summary>
-        public void Audio_Active_BGM(float duration = 1) { if (c_Audio_BGM_Active != null) { StopCoroutine(c_Audio_BGM_Active); } c_Audio_BGM_Active = StartCoroutine(C_Audio_Active_BGM(!audio_BGM_Player_List[0].enabled, duration)); }
+        public void Audio_Active_BGM(float duration = 1) { if (c_Audio_BGM_Active != null) { StopCoroutine(c_Audio_BGM_Active); } c_Audio_BGM_Active = StartCoroutine(C_Audio_Active_BGM(audio_BGM_On = !audio_BGM_On, duration)); }
         public IEnumerator C_Audio_Active_BGM(bool active, float duration = 0.5f)
         {
             bool end = true;
             float volume = audio_BGM_Player_List[0].volume;
+            // Enabling before the fade-in lets the volume rise audibly.
+            if (active)
+            {
+                audio_BGM_Player_List[0].enabled = true;
+            }
 
             while (end)
             {

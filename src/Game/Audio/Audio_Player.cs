@@ -41,21 +41,22 @@ namespace Game.Audio
                 {
                     data = audio_Data_List.Find(s => s.name == clipsName.Trim());
                 }
+            }
 
-                if (data == null)
+            // An empty list is a miss too.
+            if (data == null)
+            {
+                if (isGlobal)
                 {
-                    if (isGlobal)
-                    {
-                        Debug.Log("AUDIO_PLAY_NULL_CLIPS_GLOBAL_[" + clipsName + "]");
-                    }
-                    else
-                    {
-                        Debug.Log("AUDIO_PLAY_NULL_CLIPS_[" + clipsName + "]_FROM_[" + gameObject.name + "]");
+                    Debug.Log("AUDIO_PLAY_NULL_CLIPS_GLOBAL_[" + clipsName + "]");
+                }
+                else
+                {
+                    Debug.Log("AUDIO_PLAY_NULL_CLIPS_[" + clipsName + "]_FROM_[" + gameObject.name + "]");
 
-                        // A local miss falls back to the global player; the global player itself
-                        // doesn't fall back, so the fallback stops after one step.
-                        data = Audio_Mgr.Singleton.Audio_Global_Player.Get_Audio_Data(clipsName);
-                    }
+                    // A local miss falls back to the global player; the global player itself
+                    // doesn't fall back, so the fallback stops after one step.
+                    data = Audio_Mgr.Singleton.Audio_Global_Player.Get_Audio_Data(clipsName);
                 }
             }
 
@@ -103,9 +104,9 @@ namespace Game.Audio
         public void Play_Audio(string clipsName, out AudioClip audioClip)
         {
             Audio_Data_Base audio_Data = Get_Audio_Data(clipsName);
-            // Picks its own random clip, which may differ from the one actually played.
             audioClip = audio_Data?.Clip_Random;
-            Play_Audio(audio_Data);
+            // Plays a one-clip copy of the entry, so the clip returned is the clip played.
+            Play_Audio(audio_Data == null ? null : new Audio_Data_Base { name = audio_Data.name, pith = audio_Data.pith, clips = new List<AudioClip> { audioClip }, type = audio_Data.type });
         }
 
         #region Private
