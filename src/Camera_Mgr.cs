@@ -101,6 +101,7 @@ public class Camera_Mgr :Singleton_Mono<Camera_Mgr>
   public void Find_Target()
   {
     target_List.Clear();
+    Reset_Target();
     foreach (var target in FindObjectsOfType<Camera_Taget>())
     {
       Add_Target(New_Target(target.transform));
@@ -111,19 +112,23 @@ public class Camera_Mgr :Singleton_Mono<Camera_Mgr>
     // how must already be in the group, because FindMember gives no usable index otherwise.
     cinemachineTargetGroup.m_Targets[cinemachineTargetGroup.FindMember(how)].weight = weight;
   }
+  // The weight before a timed change and the coroutine that puts it back, by transform.
+  Dictionary<Transform, (float weight, Coroutine back)> weight_Back = new();
   public void Set_Target_Weight_Duration(Transform how, float weight)
   {
     // ref writes straight into the group's array. The old weight is put back by the coroutine
-    // after 2 s.
+    // after 2 s; a call before that replaces the pending coroutine and keeps the old weight.
     ref var target = ref cinemachineTargetGroup.m_Targets[cinemachineTargetGroup.FindMember(how)];
     float proeight = target.weight;
+    if (weight_Back.TryGetValue(how, out var back)) { StopCoroutine(back.back); proeight = back.weight; }
     target.weight = weight;
-    StartCoroutine(IE_Set_Target_Weight(how, proeight));
+    weight_Back[how] = (proeight, StartCoroutine(IE_Set_Target_Weight(how, proeight)));
   }
   IEnumerator IE_Set_Target_Weight(Transform how, float weight)
   {
     yield return new WaitForSeconds(2f);
     Set_Target_Weight(how, weight);
+    weight_Back.Remove(how);
   }
   public void Set_Shake(Vector3 dir = default)
   {

@@ -18,8 +18,9 @@ public abstract class Singleton_Mono<T> : MonoBehaviour, I_Singleton where T : S
     protected abstract void On_Awake();
 
     /// <summary>
-    /// The first caller becomes the instance and later ones destroy their GameObject. Exceptions
-    /// from On_Awake are caught, so the instance stays set even if setup stopped partway.
+    /// The first caller becomes the instance and later ones destroy their GameObject. An exception
+    /// from On_Awake clears the instance again and goes on to the caller, so no half set-up
+    /// instance is kept.
     /// </summary>
     public void Init()
     {
@@ -37,7 +38,8 @@ public abstract class Singleton_Mono<T> : MonoBehaviour, I_Singleton where T : S
         }
         catch
         {
-
+            singleton = default(T);
+            throw;
         }
     }
 

@@ -90,6 +90,10 @@ public class Framework_Tests
         public int awoken;
         protected override void On_Awake() => awoken++;
     }
+    class Broken_Probe : Singleton_Mono<Broken_Probe>
+    {
+        protected override void On_Awake() => throw new InvalidOperationException("T_Broken");
+    }
 
     [Fact]
     public void Singleton_Mono_keeps_the_first_and_destroys_duplicates()
@@ -106,6 +110,11 @@ public class Framework_Tests
         UnityEngine.Object.Destroy(first.gameObject);
         Stand_In.Run_Frames(1);
         Assert.False(Single_Probe.IsInitialized);
+
+        var broken = new GameObject("T_Single_C").AddComponent<Broken_Probe>();
+        Assert.Throws<InvalidOperationException>(() => broken.Init()); // reported, and not kept half set up
+        Assert.False(Broken_Probe.IsInitialized);
+        UnityEngine.Object.Destroy(broken.gameObject);
     }
 
     [Fact]

@@ -295,6 +295,14 @@ public class Run_Tests
             Singleton_Mono<Camera_Mgr>.Singleton.Set_Shake(Vector3.right);
             Assert.Equal(1, shake.Impulse_Count);
             Assert.Equal(Vector3.right, shake.Impulse_Last);
+
+            var p = chars.Player.transform; // two timed weights in 2 s end at the weight from before both
+            float w = group.m_Targets[group.FindMember(p)].weight;
+            Singleton_Mono<Camera_Mgr>.Singleton.Set_Target_Weight_Duration(p, 5);
+            Stand_In.Run_Seconds(1);
+            Singleton_Mono<Camera_Mgr>.Singleton.Set_Target_Weight_Duration(p, 5);
+            Stand_In.Run_Seconds(3);
+            Assert.Equal(w, group.m_Targets[group.FindMember(p)].weight);
         }
         finally { Stand_In.Reset(); Reset_Game_Statics(); }
     }
