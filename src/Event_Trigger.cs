@@ -26,7 +26,7 @@ public class Event_Trigger : MonoBehaviour, IPointerDownHandler
     public void Trigger(GameObject gameObject)
     {
         // E_Tag.Null accepts any object; otherwise the tag must match the enum name exactly.
-        if (gameObject.tag == triggerTag.ToString() || triggerTag == E_Tag.Null)
+        if (gameObject != null && gameObject.tag == triggerTag.ToString() || triggerTag == E_Tag.Null)
         {
             onTrigger?.Invoke(gameObject);
             if (triggerDestory)

@@ -327,7 +327,7 @@ public class GameManager : Singleton_Mono<GameManager>
             fpsTimer -= Time.deltaTime;
             // Averages timeScale / deltaTime over the fps_Time window, so 0.02 s frames at scale 1
             // read 50fps, and scale 0 reads 0.
-            fps_Count.x += Time.timeScale / Time.deltaTime;
+            fps_Count.x += Time.deltaTime > 0 ? Time.timeScale / Time.deltaTime : 0;
             fps_Count.y += 1;
             yield return null;
         }

@@ -41,7 +41,7 @@ public class Touch_Manager : MonoBehaviour
       {
         if (Input.GetTouch(i).phase == TouchPhase.Began || Input.GetTouch(i).phase == TouchPhase.Moved || Input.GetTouch(i).phase == TouchPhase.Stationary)
         {
-          if (Input.GetTouch(i).rawPosition.x < transform.position.x + Btn_size.x && Input.GetTouch(i).rawPosition.x > transform.position.x - Btn_size.x && Input.GetTouch(i).rawPosition.y < transform.position.y + Btn_size.y && Input.GetTouch(i).rawPosition.y > transform.position.y - Btn_size.y)
+          if (Input.GetTouch(i).position.x < transform.position.x + Btn_size.x && Input.GetTouch(i).position.x > transform.position.x - Btn_size.x && Input.GetTouch(i).position.y < transform.position.y + Btn_size.y && Input.GetTouch(i).position.y > transform.position.y - Btn_size.y)
           {
             Show_btn();
             // Returning on the first touch inside keeps Hide_Btn from running. Only when every

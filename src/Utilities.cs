@@ -48,7 +48,7 @@ public static class Utilities
         string chineseNumber = "一二三四五六七八九";
         string result = "";
         //如果这里面含有数字
-        int index = normalNumber.IndexOf(num);
+        int index = num.Length == 1 ? normalNumber.IndexOf(num) : -1;
         if (index > -1)
         {
             //获取到数字对应中文

@@ -58,11 +58,11 @@ public class button_trigger : MonoBehaviour
             }
         }
 
-        // A touch in the Ended phase is still listed this frame, which is the one chance to drop
-        // its label.
+        // A touch in the Ended or Canceled phase is still listed this frame, which is the one
+        // chance to drop its label.
         for (int u = 0; u < Input.touchCount; u++)
         {
-            if (Input.GetTouch(u).phase == TouchPhase.Ended)
+            if (Input.GetTouch(u).phase == TouchPhase.Ended || Input.GetTouch(u).phase == TouchPhase.Canceled)
             {
                 var fingerId = Input.GetTouch(u).fingerId;
                 if (finge_dict.TryGetValue(fingerId, out var info))

@@ -39,9 +39,9 @@ namespace Game
         /// </summary>
         public float Random { get { return UnityEngine.Random.Range(min, max); } }
         /// <summary>
-        /// 获取最小值到最大值间的随机值,再强转为int整型
+        /// 最小值与最大值强转为int整型,再获取其间的随机整数(含最大值)
         /// </summary>
-        public int Random_Int { get { return (int)UnityEngine.Random.Range(min,max+1); } }
+        public int Random_Int { get { return UnityEngine.Random.Range((int)min, (int)max + 1); } }
         /// <summary>
         /// 最小值与最大值都是0
         /// </summary>

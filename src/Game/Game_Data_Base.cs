@@ -225,9 +225,7 @@ namespace Game
         /// </summary>
         public bool TryGet_list(string value_Name, out List<List<Character.Character_Base>> value)
         {
-            // Matches by substring rather than equality, so a short name can pick an entry whose
-            // name only contains it.
-            var data = this.value.Find(n => n.name.Contains(value_Name));
+            var data = this.value.Find(n => n.name == value_Name);
 
             // Returns true with a null value when the entry exists but T is not this list type.
             value = data == null ? null : data.value as List<List<Character.Character_Base>>;

@@ -6,12 +6,13 @@ using UnityEngine.InputSystem;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended }
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 rawPosition { get; set; }
+        public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
 

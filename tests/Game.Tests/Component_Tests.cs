@@ -119,10 +119,12 @@ public class Component_Tests
 
         void Touch_At(float x, TouchPhase phase)
         {
-            Input.Stand_In_Touches = new[] { new Touch { fingerId = 3, rawPosition = new Vector2(x, 480), phase = phase } };
+            Input.Stand_In_Touches = new[] { new Touch { fingerId = 3, rawPosition = new Vector2(700, 480), position = new Vector2(x, 480), phase = phase } };
             Stand_In.Run_Frames(1);
         }
-        Touch_At(520, TouchPhase.Began);
+        Touch_At(700, TouchPhase.Began);
+        Assert.False(back.activeSelf);
+        Touch_At(520, TouchPhase.Moved); // slid onto the button: it shows by where the touch is
         Assert.True(back.activeSelf && pad.GetComponent<Image>().color == Color.white);
         Assert.Equal("fingeID=3,TouchNumb=0", back.GetComponentInChildren<TextMeshProUGUI>(true).text);
 
@@ -262,7 +264,8 @@ public class Component_Tests
         var map = gen.gameObject.AddComponent<Map_Mgr>();
         Set(map, "map_Generator", gen);
         map.Init();
-        new GameObject("T_GM").AddComponent<GameManager>();
+        var gm = new GameObject("T_GM").AddComponent<GameManager>(); // set up without its managers, so it is put in the slot by hand
+        typeof(Singleton_Mono<GameManager>).GetField("singleton", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, gm);
         var mgr = Add<Character_Mgr>("T_Character_Mgr");
         mgr.Init();
         var player_Go = Add<Rigidbody>("T_Player", new Vector3(-50, -20, 3), active: false).gameObject;

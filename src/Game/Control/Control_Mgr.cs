@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.Events;
@@ -61,9 +62,9 @@ namespace Game.Control
         {
             if (!Have_Bind_Action(actionName)) return;
             InputAction tempAction = Input.FindAction(actionName);
-            // Index counts from the binding of the action's first control. An action with no bound
-            // control throws here.
-            int tempBindingIndex = tempAction.GetBindingIndexForControl(tempAction.controls[0]) + index;
+            // Index counts from the binding of the action's first control, or from its first
+            // non-composite binding while none of its devices is connected.
+            int tempBindingIndex = (tempAction.controls.Count > 0 ? tempAction.GetBindingIndexForControl(tempAction.controls[0]) : tempAction.bindings.TakeWhile(b => b.isComposite).Count()) + index;
             // The action must be disabled while interactive rebinding runs; OnComplete enables it
             // again.
             tempAction.Disable();
@@ -94,7 +95,7 @@ namespace Game.Control
             // it as is.
             if (!Have_Bind_Action(actionName)) return "null";
             InputAction tempAction = Input.FindAction(actionName);
-            int tempBindingIndex = tempAction.GetBindingIndexForControl(tempAction.controls[0]) + index;
+            int tempBindingIndex = (tempAction.controls.Count > 0 ? tempAction.GetBindingIndexForControl(tempAction.controls[0]) : tempAction.bindings.TakeWhile(b => b.isComposite).Count()) + index;
             return InputControlPath.ToHumanReadableString(
                  tempAction.bindings[tempBindingIndex].effectivePath, InputControlPath.HumanReadableStringOptions.UseShortNames);
         }
