@@ -119,7 +119,7 @@ public class Component_Tests
 
         void Touch_At(float x, TouchPhase phase)
         {
-            Input.Stand_In_Touches = new[] { new Touch { fingerId = 3, rawPosition = new Vector2(700, 480), position = new Vector2(x, 480), phase = phase } };
+            Input.Stand_In_Touches = new[] { new Touch { fingerId = 3, position = new Vector2(x, 480), phase = phase } };
             Stand_In.Run_Frames(1);
         }
         Touch_At(700, TouchPhase.Began);

@@ -62,9 +62,7 @@ namespace Game.Control
         {
             if (!Have_Bind_Action(actionName)) return;
             InputAction tempAction = Input.FindAction(actionName);
-            // Index counts from the binding of the action's first control, or from its first
-            // non-composite binding while none of its devices is connected.
-            int tempBindingIndex = (tempAction.controls.Count > 0 ? tempAction.GetBindingIndexForControl(tempAction.controls[0]) : tempAction.bindings.TakeWhile(b => b.isComposite).Count()) + index;
+            int tempBindingIndex = Get_Binding_Index(tempAction, index);
             // The action must be disabled while interactive rebinding runs; OnComplete enables it
             // again.
             tempAction.Disable();
@@ -95,9 +93,18 @@ namespace Game.Control
             // it as is.
             if (!Have_Bind_Action(actionName)) return "null";
             InputAction tempAction = Input.FindAction(actionName);
-            int tempBindingIndex = (tempAction.controls.Count > 0 ? tempAction.GetBindingIndexForControl(tempAction.controls[0]) : tempAction.bindings.TakeWhile(b => b.isComposite).Count()) + index;
+            int tempBindingIndex = Get_Binding_Index(tempAction, index);
             return InputControlPath.ToHumanReadableString(
                  tempAction.bindings[tempBindingIndex].effectivePath, InputControlPath.HumanReadableStringOptions.UseShortNames);
+        }
+
+        /// <summary>
+        /// Index counts from the binding of the action's first control, or from its first
+        /// non-composite binding while none of its devices is connected.
+        /// </summary>
+        int Get_Binding_Index(InputAction action, int index)
+        {
+            return (action.controls.Count > 0 ? action.GetBindingIndexForControl(action.controls[0]) : action.bindings.TakeWhile(b => b.isComposite).Count()) + index;
         }
 
         bool Have_Bind_Action(string actionName)

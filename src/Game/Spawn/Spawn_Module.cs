@@ -77,8 +77,8 @@ namespace Game.Spawn
         
         static void Add_GameObject_Pool(Spawn_Data_Base data, Queue<GameObject> pool, Transform parent)
         {
-            GameObject gameObjectPool =
-                pool_Group_List.Find(i => i.name == $"{pool_prefixal}{data.prefab.name.Replace("(Clone)", "")}");
+            string pool_Group_Name = $"{pool_prefixal}{data.prefab.name.Replace("(Clone)", "")}";
+            GameObject gameObjectPool = pool_Group_List.Find(i => i.name == pool_Group_Name);
 
             // On a refill the parent passed in is the holder itself, so it is reused.
             if (parent!=null &&gameObjectPool != null&&parent.gameObject.name == gameObjectPool.name)
@@ -88,7 +88,7 @@ namespace Game.Spawn
             if (gameObjectPool == null)
             {
                 gameObjectPool = new GameObject();
-                gameObjectPool.name = $"{pool_prefixal}{data.prefab.name.Replace("(Clone)", "")}";
+                gameObjectPool.name = pool_Group_Name;
 
                 gameObjectPool.transform.SetParent(parent == null
                     ? Singleton_Mono<Spawn_Mgr>.Singleton.gameObject.transform
