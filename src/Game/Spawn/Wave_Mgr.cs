@@ -151,7 +151,7 @@ namespace Game.Spawn
 
 
         //跳过间隔
-        public void Sikp_Recover_Time()
+        public void Skip_Recover_Time()
         {
             // A skip ends its own gap's countdown; the flag tells the HUD's countdown to end too.
             Is_Skip_gap = true;

@@ -145,7 +145,7 @@ namespace Game.UI.Panel
             // Skipping is ignored outside the gap between waves.
             if (Singleton_Mono<Wave_Mgr>.Singleton.cur_state != Wave_state.Wave_Gap) return;
 
-            Singleton_Mono<Wave_Mgr>.Singleton.Sikp_Recover_Time();
+            Singleton_Mono<Wave_Mgr>.Singleton.Skip_Recover_Time();
             Zombie_Tip.SetActive(true);
             Gap_Count_obj.SetActive(false);
         }
