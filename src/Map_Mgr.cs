@@ -111,7 +111,7 @@ public class Map_Mgr : Singleton_Mono<Map_Mgr>
     /// <summary>
     /// 预览只显示名字为 plant_Name 的植物模型
     /// </summary>
-    public void Set_Plant_modle(string plant_Name)
+    public void Set_Plant_model(string plant_Name)
     {
         if (!show_Plant) return;
         for (int i = 0; i < show_Plant.transform.childCount; i++)

@@ -129,7 +129,7 @@ namespace Game.Skill
                     Audio.Audio_Mgr.Singleton.Play_Audio("Get_Card");
                     // Takes the third underscore-separated part of the item name as the plant
                     // model. Names with fewer than three parts would throw here.
-                    Map_Mgr.Singleton.Set_Plant_modle(skill_Item_Info.name.Split("_")[2]);
+                    Map_Mgr.Singleton.Set_Plant_model(skill_Item_Info.name.Split("_")[2]);
                 }
                 Event_Module.Cal(E_Event_Name.Skill_Select.ToString(), this);
                 // Passive cards enter plant mode and register Return_plant and Plant_acion through
