@@ -156,7 +156,7 @@ public class Map_Generator_GameObject : Map_Generator_Base
         return count;
     }
 
-    int Get_NeighborsGround_Count_Eigth(int x, int y)
+    int Get_NeighborsGround_Count_Eight(int x, int y)
     {
         int count = 0;
 
@@ -236,7 +236,7 @@ public class Map_Generator_GameObject : Map_Generator_Base
             {
                 // Items go only on ground whose eight neighbours are all ground, so never on coast
                 // or map edge cells.
-                if(In_Map_Ground(x, y) && Get_NeighborsGround_Count_Eigth(x,y) == 8)
+                if(In_Map_Ground(x, y) && Get_NeighborsGround_Count_Eight(x,y) == 8)
                 {
                     // The integer roll covers 0..total inclusive. With weights 1 and 3 (total 4),
                     // 0 picks the first, 1–3 the second, and 4 spawns nothing.

@@ -224,7 +224,7 @@ public class Map_Generator_Tile : Map_Generator_Base
         return count;
     }
 
-    int Get_NeighborsGround_Count_Eigth(int x, int y)
+    int Get_NeighborsGround_Count_Eight(int x, int y)
     {
         int count = 0;
 
