@@ -286,7 +286,7 @@ namespace Game.Item
             // The order matters. Pool entries are built from list_Item_Data, and the action
             // binding looks names up in list_Item_Data, so both must follow this rebuild.
             ReSet_List_Item_Data();
-            Rs_List_Item_Pool_Data();
+            ReSet_List_Item_Pool_Data();
             Set_List_Item_Pool_Data_Action();
 
             if (item_Start_Get)
@@ -375,7 +375,7 @@ namespace Game.Item
         /// 从具体物品数据列表中创建新的物品池数据列表
         /// 为每个物品设置获中时的处理逻辑
         /// </summary>
-        private void Rs_List_Item_Pool_Data()
+        private void ReSet_List_Item_Pool_Data()
         {
             list_Item_Pool_Data.Clear();
 
@@ -430,7 +430,7 @@ namespace Game.Item
             {
                 foreach (var i in list_Next)
                 {
-                    // Built from the item list and given the handlers, as Rs_List_Item_Pool_Data
+                    // Built from the item list and given the handlers, as ReSet_List_Item_Pool_Data
                     // builds the pool.
                     var data = new Item_Data_Base(i) { Show_Icon = i.Show_Icon, Lock_Icon = i.Lock_Icon };
                     list_Item_Pool_Data.Add(data);
