@@ -61,17 +61,17 @@ namespace Game.Spawn
         {
             // The list is filled only for the first group whose name contains the text, so a short
             // name can match a longer group name.
-            List<Item_Action_Sun> xd=new();
+            List<Item_Action_Sun> list_Sun=new();
           
             foreach (var i in Spawn_Pool_Group_List)
             {
                 if (i.name.Contains(item))
                 {
                    
-                    i.GetComponentsInChildren<Item_Action_Sun>(xd);
+                    i.GetComponentsInChildren<Item_Action_Sun>(list_Sun);
                     // Only active children count as in use; inactive ones are waiting in the
                     // queue.
-                    return xd.FindAll(x => x.gameObject.activeSelf == true);
+                    return list_Sun.FindAll(x => x.gameObject.activeSelf == true);
                 }
             }
             
@@ -101,13 +101,13 @@ namespace Game.Spawn
                 {
                     // A hidden clone under this object stands in for the asset prefab, and pools
                     // and Get_Prefab_Clone copy from it from then on.
-                    GameObject xd = Instantiate(i.prefab, transform);
+                    GameObject clone = Instantiate(i.prefab, transform);
                     // Pool keys are object names, so the "(Clone)" suffix is stripped to keep the
                     // key equal to the asset name.
-                    xd.name = xd.name.Replace("(Clone)", "");
-                    xd.SetActive(false);
+                    clone.name = clone.name.Replace("(Clone)", "");
+                    clone.SetActive(false);
 
-                    i.prefab = xd;
+                    i.prefab = clone;
                 }
 
                 // Runs even when prefab is null, and Add_Pool reads data.prefab.name, so each
@@ -172,17 +172,17 @@ namespace Game.Spawn
 
             // Built from the clone's data so the new character gets its own values instead of
             // sharing the template's; a clone with no Character_Base (an item) has none.
-            Character_Data_Modify myHealth = character ? new Character_Data_Modify(character.data) : null;
+            Character_Data_Modify character_Data = character ? new Character_Data_Modify(character.data) : null;
 
 
             prefab.name = prefab.name.Replace("(Clone)", "");
             // Unlike pooled objects, this clone is parented to the scene root and is never queued.
             prefab.SetActive(true);
-            if (character) character.data = myHealth;
+            if (character) character.data = character_Data;
 
-            if (prefab.TryGetComponent(out I_Pool i_Health))
+            if (prefab.TryGetComponent(out I_Pool i_Pool))
             {
-                i_Health.On_Spawn();
+                i_Pool.On_Spawn();
             }
 
             return prefab;
@@ -357,11 +357,11 @@ namespace Game.Spawn
                         {
                             for (int j = 0; j < 5; j++)
                             {
-                                GameObject xdee = Get(spawn_Data_Base, i.transform);
+                                GameObject obj = Get(spawn_Data_Base, i.transform);
                                 // The loop ends after the first matching pool group, or after the
                                 // first matching data entry when no group matches.
-                                xdee.SetActive(true);
-                                xdee.transform.position = pos;
+                                obj.SetActive(true);
+                                obj.transform.position = pos;
                             }
                             return;
                         }
@@ -377,12 +377,12 @@ namespace Game.Spawn
             {
                 if (i.name.Contains(pool_name))
                 {
-                    List<Character_Base> xd =new();
-                    i.GetComponentsInChildren<Character_Base>(xd);
+                    List<Character_Base> list_Character =new();
+                    i.GetComponentsInChildren<Character_Base>(list_Character);
                     
                     // Active characters under the first group whose name contains the text; 0 when
                     // no group matches.
-                    return xd.FindAll(x => x.gameObject.activeSelf == true).Count;
+                    return list_Character.FindAll(x => x.gameObject.activeSelf == true).Count;
                 }
             }
             return 0;

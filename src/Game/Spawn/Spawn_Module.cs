@@ -125,9 +125,9 @@ namespace Game.Spawn
                     Add_Pool(gameObj, gameObj.transform.parent);
                 }
                 gameObj.SetActive(true);
-                if(gameObj.TryGetComponent(out I_Pool i_Health))
+                if(gameObj.TryGetComponent(out I_Pool i_Pool))
                 {
-                    i_Health.On_Spawn();
+                    i_Pool.On_Spawn();
                 }
                 return gameObj;
             }
@@ -175,9 +175,9 @@ namespace Game.Spawn
 
         public static void return_action(GameObject obj,Attack_Type atk_type)
         {
-            if (obj != null && obj.TryGetComponent(out I_Pool i_Health))
+            if (obj != null && obj.TryGetComponent(out I_Pool i_Pool))
             {
-                i_Health.On_action(atk_type);
+                i_Pool.On_action(atk_type);
             }
         }
 
@@ -189,10 +189,10 @@ namespace Game.Spawn
                 // rather than requeued.
                 string pool_Name = obj.gameObject.name.Replace("(Clone)", "");
                 
-                if(obj.TryGetComponent(out I_Pool i_Health))
+                if(obj.TryGetComponent(out I_Pool i_Pool))
                 {
                     // On_Return runs before the object is hidden and reparented.
-                    i_Health.On_Return(atk_type);
+                    i_Pool.On_Return(atk_type);
                 }
            
                 if(Pool_Group_Dic.ContainsKey(pool_Name) )
