@@ -29,7 +29,7 @@ namespace Game.Spawn
         /// <summary>
         /// Fires on_Retrun for every return reason; the type is not checked.
         /// </summary>
-        public void On_Return(Attack_Type attck_type)
+        public void On_Return(Attack_Type atk_type)
         {
             on_Retrun?.Invoke();
         }

@@ -46,12 +46,12 @@ namespace Game.Spawn
             return valueDropdownList;
         }
         
-        void Set_Data_Name_List_Group(E_Spawn_Name_Type tpyeName)
+        void Set_Data_Name_List_Group(E_Spawn_Name_Type typeName)
         {
             spawn_Data_Name_List.Clear();
             foreach (ValueDropdownItem<string> it in Get_Data_List_Name())
             {
-                if (it.Value.Contains(tpyeName.ToString()))
+                if (it.Value.Contains(typeName.ToString()))
                 {
                     spawn_Data_Name_List.Add(it.Value);
                 }
@@ -226,14 +226,14 @@ namespace Game.Spawn
             while (Count_Must > 0)
             {
                 yield return new WaitForSeconds(spawn_Time_Delay);
-                float iCount = Random.Range(0, 100);
+                float iRoll = Random.Range(0, 100);
                 Spawn_Data_Base iSpawn_Data = null;
                 // Ends early on an empty list, which would otherwise loop forever.
                 if(spawn_Data_List.Count <= 0) break;
-                int ii = Random.Range(0, spawn_Data_List.Count);
-                if (iCount < spawn_Data_List[ii].chance.Random)
+                int iIndex = Random.Range(0, spawn_Data_List.Count);
+                if (iRoll < spawn_Data_List[iIndex].chance.Random)
                 {
-                    iSpawn_Data = spawn_Data_List[ii];
+                    iSpawn_Data = spawn_Data_List[iIndex];
                 }
 
                 if (iSpawn_Data != null)
