@@ -89,10 +89,9 @@ namespace Game.Item
         /// <returns>物品数据名称列表</returns>
         System.Collections.IEnumerable Get_Item_Data_Name()
         {
-            var list_Data = list_Item_Data;
             var list_name = new ValueDropdownList<string>();
 
-            foreach (var i in list_Data)
+            foreach (var i in list_Item_Data)
             {
                 list_name.Add(i.name);
             }

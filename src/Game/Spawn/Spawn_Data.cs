@@ -60,8 +60,7 @@ namespace Game.Spawn
             int id = data_List.FindIndex(i => i.name == iData.name);
             if (id >= 0)
             {
-                GameObject iPrefab = data_List[id].prefab;
-                iData.prefab = iPrefab;
+                iData.prefab = data_List[id].prefab;
                 data_List[id] = iData;
                 return;
             }

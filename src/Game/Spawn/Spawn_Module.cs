@@ -155,8 +155,7 @@ namespace Game.Spawn
                     Debug.Log($"{"SPAWN_POOL_GET_[" + pool_Name + "]_BUT_CREAT"}");
             }
 
-            GameObject obj = Get_GameObject_From_Pool(pool_Name);
-            return obj;
+            return Get_GameObject_From_Pool(pool_Name);
         }
         public static GameObject Get_Pool(GameObject Obj, Transform parent = null)
         {

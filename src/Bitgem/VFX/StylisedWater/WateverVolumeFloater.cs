@@ -9,7 +9,7 @@ namespace Bitgem.VFX.StylisedWater
 
 		private void Update()
 		{
-			WaterVolumeHelper whm = WaterVolumeHelper ? (WaterVolumeHelper)WaterVolumeHelper : WaterVolumeHelper.Instance;
+			WaterVolumeHelper whm = WaterVolumeHelper ? WaterVolumeHelper : WaterVolumeHelper.Instance;
 
 			if ( !whm )
 			{
