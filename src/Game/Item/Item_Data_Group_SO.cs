@@ -21,30 +21,29 @@ namespace Game.Item
             data_List.Clear();
             List<Skill.Skill_Data_Info> skill_Lib_List = Resources.FindObjectsOfTypeAll<Skill.Skill_Data_Group_SO>().First().data_List;
 
-            var _s = data_CSV.text;
-            var _s_line = _s.Split('\n');
+            var _lines = data_CSV.text.Split('\n');
             // Only CSV lines 3 and 4 (zero-based) are read as plain items; other rows are ignored
             // by this importer.
             for (int i = 3; i < 5; i++)
             {
-                string _line = _s_line[i];
-                var _line_1 = _line.Split(',');
+                string _line = _lines[i];
+                var _cells = _line.Split(',');
                 Item_Data_Base item_Data = new Item_Data_Base
                 {
                     onGet = null,
                     onInit = null,
-                    name = _line_1[0],
+                    name = _cells[0],
                     type = "Item",
                     shop = false,
-                    icon = new Game_Data_Bind<Sprite>(Utilities.Get_Sprite("Item_" + _line_1[0], "Textures")),
-                    cost = (int.Parse(_line_1[5])),
-                    cost_Mult = (int.Parse(_line_1[7])),
-                    cost_Up = new FloatRange(int.Parse(_line_1[6]), int.Parse(_line_1[6])),
+                    icon = new Game_Data_Bind<Sprite>(Utilities.Get_Sprite("Item_" + _cells[0], "Textures")),
+                    cost = (int.Parse(_cells[5])),
+                    cost_Mult = (int.Parse(_cells[7])),
+                    cost_Up = new FloatRange(int.Parse(_cells[6]), int.Parse(_cells[6])),
                     count = 0,
                     count_Max = -1,
-                    info = new List<string>(_line_1[9].Split(';')),
-                    quality = (int.Parse(_line_1[11])),
-                    tag = _line_1[12],
+                    info = new List<string>(_cells[9].Split(';')),
+                    quality = (int.Parse(_cells[11])),
+                    tag = _cells[12],
                 };
                 data_List.Add(item_Data);
             }
