@@ -117,7 +117,7 @@ public class Map_Generator_Tile : Map_Generator_Base
 
                 // Every in-map cell is registered with type 1 at z = 0. Tile lookups therefore
                 // accept only cells inside width×height, never the bound frame.
-                map_Tile_Data[new Vector3Int(x, y, 0)] = 1;
+                map_Tile_Data[new Vector3Int(x, y, 0)] = Map_Mgr.tile_Free;
             }
         }
 
