@@ -80,12 +80,12 @@ namespace Game.Character
             }
         }
         
-        public override void Set_Weapon_Model(int idnex)
+        public override void Set_Weapon_Model(int index)
         {
-            base.Set_Weapon_Model(idnex);
+            base.Set_Weapon_Model(index);
             // The level-2 model for the 戴夫 owner needs its own offset, and the negative Y scale
             // flips the sprite.
-            if (idnex == 2)
+            if (index == 2)
             {
                 if (owner.Data_Name == "戴夫")
                 {

@@ -166,7 +166,7 @@ namespace Game.Equip
             if (slot != null) gameObject.name = "Equip_" + this.Data_Name;
         }
 
-        public virtual void Set_Weapon_Model(int idnex)
+        public virtual void Set_Weapon_Model(int index)
         {
             if (model != null && model_Style != null)
             {
@@ -180,9 +180,9 @@ namespace Game.Equip
 
                 // Out-of-range or null entries leave the sprite unchanged, e.g. level 3 with two
                 // styles shows the current sprite.
-                if (idnex >= 0 && idnex < model_Style.Count && model_Style[idnex] != null)
+                if (index >= 0 && index < model_Style.Count && model_Style[index] != null)
                 {
-                    model.sprite = model_Style[idnex];
+                    model.sprite = model_Style[index];
                     // A SpriteMask on the model is kept in step so the masked shape matches the
                     // new sprite.
                     if (model.TryGetComponent(out SpriteMask iMask))
