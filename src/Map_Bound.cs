@@ -7,6 +7,6 @@ public class Map_Bound : MonoBehaviour
     {
         // The coroutine is hosted on the GameManager, so it lives as long as that object, not this
         // one.
-        Singleton_Mono<GameManager>.Singleton.StartCoroutine(Singleton_Mono<Character_Mgr>.Singleton.C_On_Transiton_Done());
+        Singleton_Mono<GameManager>.Singleton.StartCoroutine(Singleton_Mono<Character_Mgr>.Singleton.C_On_Transition_Done());
     }
 }

@@ -126,10 +126,10 @@ namespace Game.Character
                 Player_Equip = temp1;
             }
 
-            StartCoroutine(C_On_Transiton_Done());
+            StartCoroutine(C_On_Transition_Done());
         }
 
-        public IEnumerator C_On_Transiton_Done()
+        public IEnumerator C_On_Transition_Done()
         {
             // The body is made kinematic for one frame so the teleport is not fought by leftover
             // velocity or physics.
