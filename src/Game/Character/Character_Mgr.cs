@@ -120,10 +120,10 @@ namespace Game.Character
                 return;
             }
 
-            if (Player.TryGetComponent(out Equip_Slot temp1))
+            if (Player.TryGetComponent(out Equip_Slot slot))
             {
-                temp1.Set_Equip_Type(E_Equip_Type.武器_近战);
-                Player_Equip = temp1;
+                slot.Set_Equip_Type(E_Equip_Type.武器_近战);
+                Player_Equip = slot;
             }
 
             StartCoroutine(C_On_Transition_Done());
@@ -283,21 +283,21 @@ namespace Game.Character
             Player_Weapon_Type =
                 (Player_Weapon_Type == E_Equip_Type.武器_近战 ? E_Equip_Type.武器_远程 : E_Equip_Type.武器_近战);
 
-            if (Player.TryGetComponent(out Equip_Slot temp1))
+            if (Player.TryGetComponent(out Equip_Slot slot))
             {
                 Player.input_Cur.In_Rush = Player_Weapon_Type == E_Equip_Type.武器_移动;
-                temp1.Set_Equip_Type(Player_Weapon_Type);
+                slot.Set_Equip_Type(Player_Weapon_Type);
             }
         }
 
         public void Change_weapon(E_Equip_Type equip_type)
         {
-            if (Player.TryGetComponent(out Equip_Slot temp1))
+            if (Player.TryGetComponent(out Equip_Slot slot))
             {
                 // Rush input is turned on only for the movement weapon type.
                 Player.input_Cur.In_Rush = equip_type == E_Equip_Type.武器_移动;
                 Player_Weapon_Type = equip_type;
-                temp1.Set_Equip_Type(equip_type);
+                slot.Set_Equip_Type(equip_type);
             }
         }
 
@@ -382,18 +382,18 @@ namespace Game.Character
         /// Get_Character_Group never returns null, so every listed name is added and the result is
         /// true whenever the name array is not empty.
         /// </summary>
-        public bool Get_All_Zombie(out List<List<Character_Base>> zomb_lsit)
+        public bool Get_All_Zombie(out List<List<Character_Base>> zombie_Groups)
         {
-            zomb_lsit = new List<List<Character_Base>>();
+            zombie_Groups = new List<List<Character_Base>>();
             foreach (string i in Zombie_Name)
             {
                 if (Get_Character_Group(i) != null)
                 {
-                    zomb_lsit.Add(Get_Character_Group(i));
+                    zombie_Groups.Add(Get_Character_Group(i));
                 }
             }
 
-            if (zomb_lsit.Count < 1)
+            if (zombie_Groups.Count < 1)
             {
                 return false;
             }
