@@ -41,7 +41,7 @@ namespace Game.Character
                 return;
             }
 
-            Vector3 temp_Distance = Vector3.zero;
+            Vector3 target_Pos = Vector3.zero;
             bool found = false;
             foreach (Collider i in colliders)
             {
@@ -50,7 +50,7 @@ namespace Game.Character
                 {
                     if (c1.data.normal.team != owner.data.normal.team && c1 != owner)
                     {
-                        temp_Distance = c1.transform.position;
+                        target_Pos = c1.transform.position;
                         found = true;
                         break;
                     }
@@ -59,7 +59,7 @@ namespace Game.Character
             
             // No enemy in reach: nothing is struck (not the world zero).
             if (!found) return;
-            Collider[] colliders1 = Physics.OverlapSphere(temp_Distance, 0.5f, LayerMask.GetMask("Character"));
+            Collider[] colliders1 = Physics.OverlapSphere(target_Pos, 0.5f, LayerMask.GetMask("Character"));
             if (colliders1.Length < 1)
             {
                 return;
