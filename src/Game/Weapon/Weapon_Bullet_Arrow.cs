@@ -27,11 +27,11 @@ namespace Game.Weapon
                 rigid = r;
             }
 
-            if (TryGetComponent(out Event_Trigger trrigger))
+            if (TryGetComponent(out Event_Trigger trigger))
             {
                 // Remove before Add avoids a duplicate listener if Awake runs more than once.
-                trrigger.onTrigger.RemoveListener(Collsion);
-                trrigger.onTrigger.AddListener(Collsion);
+                trigger.onTrigger.RemoveListener(Collsion);
+                trigger.onTrigger.AddListener(Collsion);
             }
         }
 
