@@ -8,7 +8,7 @@ namespace Game.Health
     /// </summary>
     public interface I_Weapon
     {
-        public void On_Weapn_Atk()
+        public void On_Weapon_Atk()
         {
 
         }
