@@ -110,7 +110,7 @@ namespace Game.Character
                 {
                     
 
-                    if (owner.data.normal.team != 0)
+                    if (owner.data.normal.team != E_Team.Player)
                     {
                         // Non-player characters default to the player as their target; Find_Target
                         // then replaces it only when it finds a nearer enemy.

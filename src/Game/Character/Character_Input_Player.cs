@@ -121,7 +121,7 @@ namespace Game.Character
             {
                 // The player character uses team 0, so it skips the player default and only
                 // searches nearby.
-                if (owner.data.normal.team != 0)
+                if (owner.data.normal.team != E_Team.Player)
                 {
                     target = Character_Mgr.Singleton?.Player;
                 }
