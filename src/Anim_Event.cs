@@ -50,7 +50,7 @@ public class Anim_Event : MonoBehaviour
     {
       // The index must be within animators, and the Animator must be on this same object or
       // nothing changes.
-      anims.runtimeAnimatorController = (RuntimeAnimatorController)animators[index];
+      anims.runtimeAnimatorController = animators[index];
     }
   }
   public void DESTORY()
