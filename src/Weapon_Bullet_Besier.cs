@@ -133,10 +133,10 @@ public class Weapon_Bullet_Besier : MonoBehaviour,I_Damage
         P2=new Vector3(center.x,3,center.z);
     }
 
-    public Vector3 Count_Beiser(float Beiser){
-        Vector3 temp1=P1*(1-Beiser)*(1-Beiser);
-        Vector3 temp2=P2*2*Beiser*(1-Beiser);
-        Vector3 temp3=P3*Beiser*Beiser;
+    public Vector3 Count_Besier(float besier){
+        Vector3 temp1=P1*(1-besier)*(1-besier);
+        Vector3 temp2=P2*2*besier*(1-besier);
+        Vector3 temp3=P3*besier*besier;
         return temp1+temp2+temp3;
     }
 
@@ -145,7 +145,7 @@ public class Weapon_Bullet_Besier : MonoBehaviour,I_Damage
             transform.Rotate( Vector3.forward,rotate_Value);
             yield return new WaitForSeconds(Time.deltaTime);
             Besier_Value=Mathf.Clamp01(Besier_Value+Time.deltaTime +Time.deltaTime*speed); //最后一步停在终点
-            transform.position=Count_Beiser(Besier_Value);
+            transform.position=Count_Besier(Besier_Value);
             Check_Player();
         }
         rigid.isKinematic=Stop_Shoot; //命中时停在命中处, 飞完才落下
