@@ -102,10 +102,10 @@ namespace Game.Character
         private void Gen_Character_List_Name_Enum()
         {
             // Only collects the names; nothing here writes them out.
-            List<string> clide_String = new List<string>();
+            List<string> list_Name = new List<string>();
             foreach (Character_Data_Base i in data_List)
             {
-                clide_String.Add(i.name);
+                list_Name.Add(i.name);
             }
         }
     }
