@@ -53,7 +53,7 @@ public class Achievement_Manager : Singleton_Mono<Achievement_Manager>
         else
         {
           data.Is_Get = true;
-          Complite_acm();
+          Complete_acm();
         }
       }
       // This saves after a new unlock and also after an unknown name. Only an achievement already
@@ -80,7 +80,7 @@ public class Achievement_Manager : Singleton_Mono<Achievement_Manager>
         {
           data.need_Count = 0;
           data.Is_Get = true;
-          Complite_acm();
+          Complete_acm();
 
         }
         else
@@ -94,7 +94,7 @@ public class Achievement_Manager : Singleton_Mono<Achievement_Manager>
   /// <summary>
   /// 同步存档数据
   /// </summary>
-  public void Complite_acm()
+  public void Complete_acm()
   {
     if (Save_Manager.Instance.acm_save_data == null)
     {

@@ -36,12 +36,12 @@ public class UI_Achievement_Panel : UI_Panel_Base
         {
             if(i<=acm_item_list.Count-1)
             {
-                acm_item_list[i]?.Init_Itme(acm_all_list[i]);
+                acm_item_list[i]?.Init_Item(acm_all_list[i]);
             }
             else
             {
                 UI_Acm_Item item = Object.Instantiate(Resources.Load<GameObject>("Prefabs/UI/Component/UI_acm_Item"), acm_item_contain.transform).GetComponent<UI_Acm_Item>();
-                item.Init_Itme(acm_all_list[i]);
+                item.Init_Item(acm_all_list[i]);
                 acm_item_list.Add(item);
             }
         }

@@ -10,7 +10,7 @@ public class UI_Acm_Item : MonoBehaviour
     public TextMeshProUGUI Acm_name;
     public TextMeshProUGUI Acm_Descripet;
    
-    public void Init_Itme(ACM_Data data)
+    public void Init_Item(ACM_Data data)
     {
         
         Acm_name.text = data.name;

@@ -132,14 +132,14 @@ namespace Game.Skill
                     Map_Mgr.Singleton.Set_Plant_modle(skill_Item_Info.name.Split("_")[2]);
                 }
                 Event_Module.Cal(E_Event_Name.Skill_Select.ToString(), this);
-                // Passive cards enter plant mode and register Return_plant and Plant_acion through
+                // Passive cards enter plant mode and register Return_plant and Plant_Action through
                 // events, instead of releasing the skill right away.
                 if (skill.Info.passive)
                 {
                     Character.Character_Mgr.Singleton.Player.GetComponent<Spine_Filp>().Plating = true;
                     Event_Module.Cal("switch_Mode");
                     Event_Module.Cal<UnityEngine.Events.UnityAction>("Delage", Return_plant);
-                    Event_Module.Cal<UnityEngine.Events.UnityAction>("Add_Plant_Action", Plant_acion);
+                    Event_Module.Cal<UnityEngine.Events.UnityAction>("Add_Plant_Action", Plant_Action);
                     return;
                 }
                 skill_CD_UI?.SetActive(true);
@@ -194,7 +194,7 @@ namespace Game.Skill
                 Show_Plant();
             }
         }
-        public void Plant_acion()
+        public void Plant_Action()
         {
             // Plants only when the preview sits on a valid tile, then hides the preview and the
             // plant button.

@@ -66,8 +66,8 @@ namespace Game.UI.Panel
         {
             // Each handler is removed before being added so a repeated On_Init never registers it
             // twice.
-            Event_Module.Del<Image>(E_Event_Name.UI_Cursor_Image_Set.ToString(), On_Curosor_Image_Set);
-            Event_Module.Add<Image>(E_Event_Name.UI_Cursor_Image_Set.ToString(), On_Curosor_Image_Set);
+            Event_Module.Del<Image>(E_Event_Name.UI_Cursor_Image_Set.ToString(), On_Cursor_Image_Set);
+            Event_Module.Add<Image>(E_Event_Name.UI_Cursor_Image_Set.ToString(), On_Cursor_Image_Set);
 
             Event_Module.Del(E_Event_Name.Game_Start.ToString(), on_game_start);
             Event_Module.Add(E_Event_Name.Game_Start.ToString(), on_game_start);
@@ -256,7 +256,7 @@ namespace Game.UI.Panel
             game_Score_Text?.Set_Text(score);
         }
 
-        void On_Curosor_Image_Set(Image image)
+        void On_Cursor_Image_Set(Image image)
         {
             // A null image hides the cursor icon.
             cursor_Slot_Img.gameObject.SetActive(image != null);
