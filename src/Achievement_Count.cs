@@ -92,7 +92,7 @@ public class Achievement_Count : MonoBehaviour
   /// 种类 "植物" 类型 -> 具体名字
   /// From Enemy.Health
   /// </summary>
-  public void kill_Count(Attack_Type attck_type, string dead_name)
+  public void kill_Count(Attack_Type attack_type, string dead_name)
   {
     //击杀者
     string[] names = dead_name.Split("_");
@@ -100,7 +100,7 @@ public class Achievement_Count : MonoBehaviour
     // attack-type counters run only when this prefix is "僵尸".
     if (names[0] == "僵尸")
     {
-      switch (attck_type)
+      switch (attack_type)
       {
         case Attack_Type.player_fight:
           Singleton_Mono<Achievement_Manager>.Singleton.Add_Achievement(Achievement_Name.宇宙CQC大师, 1);
@@ -142,12 +142,12 @@ public class Achievement_Count : MonoBehaviour
     {
       //脱臼
       //违反世界公认的物理规则
-      if (attck_type == Attack_Type.shirhua)
+      if (attack_type == Attack_Type.shirhua)
       {
         Singleton_Mono<Achievement_Manager>.Singleton.Get_Achievement(Achievement_Name.下把脱臼);
       }
       //死亡力量
-      if (attck_type == Attack_Type.chucaiche)
+      if (attack_type == Attack_Type.chucaiche)
       {
         Singleton_Mono<Achievement_Manager>.Singleton.Get_Achievement(Achievement_Name.绞肉机);
       }

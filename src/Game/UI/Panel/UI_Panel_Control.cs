@@ -195,22 +195,22 @@ namespace Game.UI.Panel
             // Fired before the delay so firing is hidden throughout the switch animation.
             Event_Module.Cal("Hide_fire");
 
-            float duraiotn = -1;
+            float duration = -1;
             if(Weapon_Mode_Btn.TryGetComponent<Anim_Player>(out var anim))
             {
-                duraiotn = anim.Play_Anim("Click");      
+                duration = anim.Play_Anim("Click");      
             }
             // Runs on GameManager so the switch still completes if this panel is deactivated
             // mid-animation.
-            Singleton_Mono<GameManager>.Singleton.StartCoroutine(C_Player_Weapon_Switch(duraiotn));
+            Singleton_Mono<GameManager>.Singleton.StartCoroutine(C_Player_Weapon_Switch(duration));
         }
 
-        IEnumerator C_Player_Weapon_Switch(float duraiotn)
+        IEnumerator C_Player_Weapon_Switch(float duration)
         {
             // The switch lands 0.5 s before the click animation ends, e.g. 1.2 s gives 0.7 s; with
             // no animation the wait is -1.5 s, which ends at once.
-            duraiotn -= 0.5f;
-            yield return new WaitForSeconds(duraiotn);
+            duration -= 0.5f;
+            yield return new WaitForSeconds(duration);
 
             if (Weapon_Mode_Btn)
             {

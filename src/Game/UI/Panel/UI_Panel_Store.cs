@@ -146,9 +146,9 @@ namespace Game.UI.Panel
         /// <summary>
         ///     初始化商店界面
         /// </summary>
-        /// <param name="itme_Type"></param>
-        void Show_Shop_Group(Item_UI_Slot itme_Type) {
-            Cur_itme_Type = itme_Type.Data.tag;
+        /// <param name="item_UI_Slot"></param>
+        void Show_Shop_Group(Item_UI_Slot item_UI_Slot) {
+            Cur_itme_Type = item_UI_Slot.Data.tag;
             lv_btn.gameObject.SetActive(false);
             item_Shop_Panel.gameObject.SetActive(true);
             item_Group_Shop.gameObject.Get_Childrens_Component<Transform>(true, true);
@@ -156,13 +156,13 @@ namespace Game.UI.Panel
             // 初始化配置
             list_Item_Data.Clear();
             list_Item_Group.Clear();
-            grand_tmp.text = itme_Type.Data.quality.ToString();
+            grand_tmp.text = item_UI_Slot.Data.quality.ToString();
             // 生效
             foreach(Item_Data_Base item_data in Singleton_Mono<Item_Mgr>.Singleton.Get_List_Item_Pool_Data()){
                 // Shows upgrades with this plant's tag up to one grade above the plant. With grade
                 // 1, grades 0, 1 and 2 show and grade 3 does not.
-                if(item_data.tag == itme_Type.Data.tag &&
-                    item_data.quality < (itme_Type.Data.quality + 2) && (!item_data.name.Contains("解锁"))) {
+                if(item_data.tag == item_UI_Slot.Data.tag &&
+                    item_data.quality < (item_UI_Slot.Data.quality + 2) && (!item_data.name.Contains("解锁"))) {
                     Item_UI_Slot item_Instance = Instantiate(item_Shop_Prefab, item_Group_Shop);
                     if(item_Instance) {
                         item_Instance.gameObject.SetActive(true);
@@ -204,7 +204,7 @@ namespace Game.UI.Panel
             // list stays empty.
             if(list_Item_Data.Count > 0) {
                 //显示该植物
-                Set_Shop_Info_Slot(itme_Type);
+                Set_Shop_Info_Slot(item_UI_Slot);
                 Set_Shop_Active();
             }
         }
@@ -213,18 +213,18 @@ namespace Game.UI.Panel
         /// Same rebuild as Show_Shop_Group but it keeps lv_btn and the panel as they are and does
         /// not run Set_Shop_Active afterwards.
         /// </summary>
-        public void Update_Shop_Group(Item_UI_Slot itme_Type) {
+        public void Update_Shop_Group(Item_UI_Slot item_UI_Slot) {
            // 初始化界面
             item_Group_Shop.gameObject.Get_Childrens_Component<Transform>(true, true);
 
             // 初始化配置
             list_Item_Data.Clear();
             list_Item_Group.Clear();
-            grand_tmp.text = itme_Type.Data.quality.ToString();
+            grand_tmp.text = item_UI_Slot.Data.quality.ToString();
             // 生效
             foreach(Item_Data_Base item_data in Singleton_Mono<Item_Mgr>.Singleton.Get_List_Item_Pool_Data()){
-                if(item_data.tag == itme_Type.Data.tag &&
-                    item_data.quality < (itme_Type.Data.quality + 2) && (!item_data.name.Contains("解锁"))) {
+                if(item_data.tag == item_UI_Slot.Data.tag &&
+                    item_data.quality < (item_UI_Slot.Data.quality + 2) && (!item_data.name.Contains("解锁"))) {
                     Item_UI_Slot item_Instance = Instantiate(item_Shop_Prefab, item_Group_Shop);
                     if(item_Instance) {
                         item_Instance.gameObject.SetActive(true);
