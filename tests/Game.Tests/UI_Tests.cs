@@ -124,7 +124,7 @@ namespace Game.Tests
                 skill.onGet += () => skill.count++;
                 int bought = 0, cant = 0;
                 var slot = Make_Slot(skill);
-                slot.Exerl_action += () => bought++;
+                slot.onBuy += () => bought++;
                 slot.onGetCant += () => cant++;
 
                 slot.Button_Click.onClick.Invoke();

@@ -33,7 +33,7 @@ namespace Game.Item
         /// <summary>
         /// Raised after a purchase.
         /// </summary>
-        public event UnityAction Exerl_action;
+        public event UnityAction onBuy;
         #endregion
 
         private void Awake()
@@ -75,7 +75,7 @@ namespace Game.Item
             Data.onGet?.Invoke();
             Button_Click.interactable = false;
             Rf_UI();
-            Exerl_action?.Invoke();
+            onBuy?.Invoke();
         }
     }
 }

@@ -117,8 +117,8 @@ namespace Game.UI.Panel
                 item_Slot.onGetCant -= On_Item_Cost_Low;
                 item_Slot.onGetCant += On_Item_Cost_Low;
 
-                item_Slot.Exerl_action -= shop_Rf_Item;
-                item_Slot.Exerl_action += shop_Rf_Item;
+                item_Slot.onBuy -= shop_Rf_Item;
+                item_Slot.onBuy += shop_Rf_Item;
             }
 
             return item_List;
