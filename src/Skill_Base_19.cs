@@ -10,9 +10,7 @@ public class Skill_Base_19 : Skill_Base
     /// Hooks shooting weapons only; other weapon types are ignored.
     /// </summary>
     protected override void On_Skill_Init() {
-        Character_Base character=null;
-        Spawn_Mgr.Singleton.Get_Prefab_Real(info.tag).TryGetComponent(out Character_Base  _character);   //检测预制体
-        character=_character;
+        Spawn_Mgr.Singleton.Get_Prefab_Real(info.tag).TryGetComponent(out Character_Base character);   //检测预制体
 
         if(character?.Weapon is Weapon_Base_Shoot w){
             // Removing before adding keeps a single subscription when init runs more than once.

@@ -10,10 +10,7 @@ public class Skill_Base_38 : Skill_Base
 {
     protected override void On_Skill_Init()
     {
-        Character_Base chara = null;
-        Spawn_Mgr.Singleton.Get_Prefab_Real(info.tag).TryGetComponent(out Character_Base weapon);
-
-        chara = weapon;
+        Spawn_Mgr.Singleton.Get_Prefab_Real(info.tag).TryGetComponent(out Character_Base chara);
 
         // Units without a Weapon are skipped, because onHit lives on the weapon.
         if (chara?.Weapon)

@@ -10,10 +10,7 @@ public class Skill_Base_39 : Skill_Base
 {
     protected override void On_Skill_Init()
     {
-        Character_Base chara = null;
-        Spawn_Mgr.Singleton.Get_Prefab_Real(info.tag).TryGetComponent(out Character_Base weapon);
-
-        chara = weapon;
+        Spawn_Mgr.Singleton.Get_Prefab_Real(info.tag).TryGetComponent(out Character_Base chara);
         // Only units that have a Weapon subscribe, even though onUpdate is on the character.
         if (chara?.Weapon)
         {

@@ -10,10 +10,7 @@ public class Skill_Base_40 : Skill_Base
 {
     protected override void On_Skill_Init()
     {
-        Character_Base chara = null;
-        Spawn_Mgr.Singleton.Get_Prefab_Real(info.tag).TryGetComponent(out Character_Base weapon);
-
-        chara = weapon;
+        Spawn_Mgr.Singleton.Get_Prefab_Real(info.tag).TryGetComponent(out Character_Base chara);
         if (chara?.Weapon)
         {
             chara?.Weapon.onKill.RemoveListener(Skill);

@@ -17,8 +17,7 @@ public class Skill_Base_47 : Skill_Base
 
         Singleton_Mono<Character_Mgr>.Singleton.Get_Character_Group(this.info.tag).ForEach(delegate (Character_Base item)
         {
-            character = item;
-            Set(character);
+            Set(item);
         });
     }
     private void Set(Character_Base character)

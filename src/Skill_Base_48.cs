@@ -6,9 +6,7 @@ public class Skill_Base_48 : Skill_Base
 {
     protected override void On_Skill_Init()
     {
-        Character_Base character = null;
-        Singleton_Mono<Game.Spawn.Spawn_Mgr>.Singleton.Get_Prefab_Real(this.info.tag).TryGetComponent(out Character_Base character_Base);
-        character = character_Base;
+        Singleton_Mono<Game.Spawn.Spawn_Mgr>.Singleton.Get_Prefab_Real(this.info.tag).TryGetComponent(out Character_Base character);
 
         // Removing before adding keeps one listener per weapon even if init runs more than once on
         // the same prefab or unit.

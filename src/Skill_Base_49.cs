@@ -5,9 +5,7 @@ public class Skill_Base_49 : Skill_Base
 {
     protected override void On_Skill_Init()
     {
-        Character_Base character = null;
-        Singleton_Mono<Game.Spawn.Spawn_Mgr>.Singleton.Get_Prefab_Real(this.info.tag).TryGetComponent(out Character_Base character_Base);
-        character = character_Base;
+        Singleton_Mono<Game.Spawn.Spawn_Mgr>.Singleton.Get_Prefab_Real(this.info.tag).TryGetComponent(out Character_Base character);
 
         // Remove then add so repeated init never stacks duplicate kill listeners on a weapon.
         if (character?.Weapon)

@@ -8,9 +8,7 @@ public class Skill_Base_57 : Skill_Base
     protected override void On_Skill_Init()
     {
         //左右区域爆炸技能
-        Character_Base character = null;
-        Singleton_Mono<Game.Spawn.Spawn_Mgr>.Singleton.Get_Prefab_Real(this.info.tag).TryGetComponent(out Character_Base character_Base);
-        character = character_Base;
+        Singleton_Mono<Game.Spawn.Spawn_Mgr>.Singleton.Get_Prefab_Real(this.info.tag).TryGetComponent(out Character_Base character);
 
         // Remove then add keeps a single real-attack listener per weapon across repeated init.
         if (character?.Weapon)

@@ -4,9 +4,7 @@ public class Skill_Base_6 : Skill_Base
 {
     protected override void On_Skill_Init()
     {
-        Character_Base character = null;
-        Singleton_Mono<Game.Spawn.Spawn_Mgr>.Singleton.Get_Prefab_Real(this.info.tag).TryGetComponent(out Character_Base character_Base);
-        character = character_Base;
+        Singleton_Mono<Game.Spawn.Spawn_Mgr>.Singleton.Get_Prefab_Real(this.info.tag).TryGetComponent(out Character_Base character);
         // Only shooting weapons have a bullet init event; other weapon types get no extra count.
         if (character?.Weapon is Weapon_Base_Shoot weapon_Base_Boom)
         {

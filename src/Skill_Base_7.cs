@@ -22,8 +22,7 @@ public class Skill_Base_7 : Skill_Base
         // Also hooks the characters of this tag that already exist.
         foreach (var item in Singleton_Mono<Character_Mgr>.Singleton.Get_Character_Group(info.tag))
         {
-            character=item;
-            Set(character);
+            Set(item);
         }
     }
 
