@@ -12,21 +12,21 @@ public class Skill_Base_11 : Skill_Base
     /// all existing group members.
     /// </summary>
     protected override void On_Skill_Init() {
-        Character_Base temp;
-        Spawn_Mgr.Singleton.Get_Prefab_Real(info.tag).TryGetComponent(out temp);   //检测预制体
+        Character_Base character;
+        Spawn_Mgr.Singleton.Get_Prefab_Real(info.tag).TryGetComponent(out character);   //检测预制体
         // The item key is "解锁_" followed by the tag, and the same key is used by other skills.
         var item=Item_Mgr.Singleton.Get_Item_Data("解锁_"+info.tag);
         item.Show_Icon = Utilities.Get_Sprite($"show_{SkillName}","Textures");
         item.icon.Value = Utilities.Get_Sprite($"Skill_{SkillName}","Textures");
 
         //玩家{'★★★':羽毛蛋弓; '★★★★',富贫弓;'★★★★★',电气核心能量弓}
-        temp?.Weapon.anim_Event.Switch_Animator(info.quality-1);
+        character?.Weapon.anim_Event.Switch_Animator(info.quality-1);
         // Skin index is quality-1, so quality must be at least 1 and within the name array, or
         // indexing throws.
-        temp?.Weapon.anim_Event.SetSkin(Character_Mgr.character_WANDOU_Name[info.quality-1]);
+        character?.Weapon.anim_Event.SetSkin(Character_Mgr.character_WANDOU_Name[info.quality-1]);
 
         //添加增益                                                 
-        temp?.data.Add_Data_Modify(new Character_Data_Base(){name=Skill_Name(),
+        character?.data.Add_Data_Modify(new Character_Data_Base(){name=Skill_Name(),
             damage_Count=(int)data.Set_Data_Final().value    //增益数值(Data 终值)
         },false);
 

@@ -36,15 +36,15 @@ public class Skill_Base_27 : Skill_Base
             damage_Range = (int)data.Data_Final.lenth,
         });
         var charlist = Character_Mgr.Singleton.Get_Character_Group(info.tag);
-        foreach (var charter in charlist)
+        foreach (var character in charlist)
         {
 
-            charter?.State.Switch_State("Other");
-            charter?.Weapon.anim_Event.SetSkin("高坚果");
+            character?.State.Switch_State("Other");
+            character?.Weapon.anim_Event.SetSkin("高坚果");
             // Null entries in the group are skipped instead of stopping the loop.
-            if (charter is null)
+            if (character is null)
                 continue;
-            charter.data.Add_Data_Modify(new Character_Data_Base()
+            character.data.Add_Data_Modify(new Character_Data_Base()
             {
                 name = Skill_Name(),
                 health = (int)data.Data_Final.value,

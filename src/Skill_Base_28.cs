@@ -16,8 +16,8 @@ public class Skill_Base_28 : Skill_Base
         owner.onHurt.AddListener(Skill);
 
         string tag = info.tag;
-        var charters = Character_Mgr.Singleton.Get_Character_Group(tag);
-        foreach (var item in charters)
+        var characters = Character_Mgr.Singleton.Get_Character_Group(tag);
+        foreach (var item in characters)
         {
             item.onHurt.RemoveListener(Skill);
             item.onHurt.AddListener(Skill);

@@ -11,15 +11,14 @@ public class Skill_Base_29 : Skill_Base
 {
     protected override void On_Skill_Init()
     {
-        // The owner here is a local taken from the spawn prefab. The listener goes on that prefab
-        // and on the units already in the group.
-        Spawn_Mgr.Singleton.Get_Prefab_Real(info.tag).TryGetComponent(out Character_Base owner);
+        // The listener goes on the spawn prefab and on the units already in the group.
+        Spawn_Mgr.Singleton.Get_Prefab_Real(info.tag).TryGetComponent(out Character_Base character);
 
-        owner.onDead.RemoveListener(Skill);
-        owner.onDead.AddListener(Skill);
+        character.onDead.RemoveListener(Skill);
+        character.onDead.AddListener(Skill);
         string tag = info.tag;
-        var charters = Character_Mgr.Singleton.Get_Character_Group(tag);
-        foreach (var item in charters)
+        var characters = Character_Mgr.Singleton.Get_Character_Group(tag);
+        foreach (var item in characters)
         {
             item.onDead.RemoveListener(Skill);
             item.onDead.AddListener(Skill);

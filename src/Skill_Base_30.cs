@@ -11,13 +11,13 @@ public class Skill_Base_30 : Skill_Base
 {
     protected override void On_Skill_Init()
     {
-        Spawn_Mgr.Singleton.Get_Prefab_Real(info.tag).TryGetComponent(out Character_Base owner);
+        Spawn_Mgr.Singleton.Get_Prefab_Real(info.tag).TryGetComponent(out Character_Base character);
 
-        owner.onHurt.RemoveListener(Skill);
-        owner.onHurt.AddListener(Skill);
+        character.onHurt.RemoveListener(Skill);
+        character.onHurt.AddListener(Skill);
         string tag = info.tag;
-        var charters = Character_Mgr.Singleton.Get_Character_Group(tag);
-        foreach (var item in charters)
+        var characters = Character_Mgr.Singleton.Get_Character_Group(tag);
+        foreach (var item in characters)
         {
             item.onHurt.RemoveListener(Skill);
             item.onHurt.AddListener(Skill);

@@ -18,8 +18,8 @@ public class Skill_Base_38 : Skill_Base
             chara?.Weapon.onHit.RemoveListener(Skill);
             chara?.Weapon.onHit.AddListener(Skill);
         }
-        var charters = Character_Mgr.Singleton.Get_Character_Group(info.tag);
-        foreach (var item in charters)
+        var characters = Character_Mgr.Singleton.Get_Character_Group(info.tag);
+        foreach (var item in characters)
         {
             chara = item;
             if (chara?.Weapon)

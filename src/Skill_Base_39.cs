@@ -17,8 +17,8 @@ public class Skill_Base_39 : Skill_Base
             chara?.onUpdate.RemoveListener(Skill);
             chara?.onUpdate.AddListener(Skill);
         }
-        var charters = Character_Mgr.Singleton.Get_Character_Group(info.tag);
-        foreach (var item in charters)
+        var characters = Character_Mgr.Singleton.Get_Character_Group(info.tag);
+        foreach (var item in characters)
         {
             chara = item;
             if (chara?.Weapon)

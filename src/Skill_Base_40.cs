@@ -16,8 +16,8 @@ public class Skill_Base_40 : Skill_Base
             chara?.Weapon.onKill.RemoveListener(Skill);
             chara?.Weapon.onKill.AddListener(Skill);
         }
-        var charters = Character_Mgr.Singleton.Get_Character_Group(info.tag);
-        foreach (var item in charters)
+        var characters = Character_Mgr.Singleton.Get_Character_Group(info.tag);
+        foreach (var item in characters)
         {
             chara = item;
             if (chara?.Weapon)

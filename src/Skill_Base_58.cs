@@ -58,13 +58,13 @@ public class Skill_Base_58 : Skill_Base
             // Blast vfx is shown only for boom weapons with a vfx, returned after 3 seconds.
             if (owner.Weapon is Weapon_Base_Boom)
             {
-                Weapon_Base_Boom weapon_Shoot = owner.Weapon as Weapon_Base_Boom;
-                if (weapon_Shoot.vfx != null)
+                Weapon_Base_Boom weapon_Boom = owner.Weapon as Weapon_Base_Boom;
+                if (weapon_Boom.vfx != null)
                 {
-                    GameObject gameObject = Object.Instantiate(weapon_Shoot.vfx);
-                    gameObject.transform.position = position;
+                    GameObject vfx_Instance = Object.Instantiate(weapon_Boom.vfx);
+                    vfx_Instance.transform.position = position;
 
-                    Singleton_Mono<Spawn_Mgr>.Singleton.Retrun(gameObject, 3f, Attack_Type.other);
+                    Singleton_Mono<Spawn_Mgr>.Singleton.Retrun(vfx_Instance, 3f, Attack_Type.other);
                 }
             }
         }

@@ -6,19 +6,19 @@ public class Skill_Base_6 : Skill_Base
     {
         Singleton_Mono<Game.Spawn.Spawn_Mgr>.Singleton.Get_Prefab_Real(this.info.tag).TryGetComponent(out Character_Base character);
         // Only shooting weapons have a bullet init event; other weapon types get no extra count.
-        if (character?.Weapon is Weapon_Base_Shoot weapon_Base_Boom)
+        if (character?.Weapon is Weapon_Base_Shoot weapon_Base_Shoot)
         {
             // Remove then add keeps one listener per weapon across repeated init.
-            weapon_Base_Boom.onBulletInit.RemoveListener(Skill);
-            weapon_Base_Boom.onBulletInit.AddListener(Skill);
+            weapon_Base_Shoot.onBulletInit.RemoveListener(Skill);
+            weapon_Base_Shoot.onBulletInit.AddListener(Skill);
         }
         Singleton_Mono<Character_Mgr>.Singleton.Get_Character_Group(this.info.tag).ForEach(delegate (Character_Base item)
         {
             character = item;
-            if (character?.Weapon is Weapon_Base_Shoot weapon_Base_Boom)
+            if (character?.Weapon is Weapon_Base_Shoot weapon_Base_Shoot)
             {
-                weapon_Base_Boom.onBulletInit.RemoveListener(Skill);
-                weapon_Base_Boom.onBulletInit.AddListener(Skill);
+                weapon_Base_Shoot.onBulletInit.RemoveListener(Skill);
+                weapon_Base_Shoot.onBulletInit.AddListener(Skill);
             }
         });
     }

@@ -21,9 +21,9 @@ public class Skill_Base_71 : Skill_Base
         if(Random.Range(0,100)<data.Set_Data_Final().value)
         {
             // The extra shell starts at the owner and flies toward the current input target.
-            Weapon_Bullet temp = Instantiate(bullet);
-            temp.transform.position=owner.transform.position;
-            temp.Init(owner,owner.input_Cur.Target.transform,owner.data.normal.team,Game.Health.Attack_Type.player_shoot,1);
+            Weapon_Bullet bullet_Instance = Instantiate(bullet);
+            bullet_Instance.transform.position=owner.transform.position;
+            bullet_Instance.Init(owner,owner.input_Cur.Target.transform,owner.data.normal.team,Game.Health.Attack_Type.player_shoot,1);
         }
     }
 

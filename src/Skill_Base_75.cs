@@ -75,10 +75,10 @@ public class Skill_Base_75 : Skill_Base
         if(vfx!=null)
         {
             //实例化vfx
-            GameObject temp = Instantiate(vfx);
-            temp.transform.position=point;
+            GameObject vfx_Instance = Instantiate(vfx);
+            vfx_Instance.transform.position=point;
             // Hands the effect back to the spawn manager after 3 s.
-            Singleton_Mono<Spawn_Mgr>.Singleton.Retrun(temp,3,Attack_Type.other);
+            Singleton_Mono<Spawn_Mgr>.Singleton.Retrun(vfx_Instance,3,Attack_Type.other);
         }
         
     }

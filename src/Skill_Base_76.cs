@@ -22,11 +22,11 @@ public class Skill_Base_76 : Skill_Base
         }
     }
 
-    private void Skill(I_Health bullet)
+    private void Skill(I_Health health)
     {
         Character_Base target;
         // Percent roll; the slow needs a Character_Base on the hit object.
-        if(Random.Range(0,100)<data.Set_Data_Final().value&&bullet.Owner.TryGetComponent<Character_Base>(out target))
+        if(Random.Range(0,100)<data.Set_Data_Final().value&&health.Owner.TryGetComponent<Character_Base>(out target))
         {Singleton_Mono<GameManager>.Singleton.StartCoroutine(C_Skill(target));}
     }
 
