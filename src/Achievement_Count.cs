@@ -226,7 +226,7 @@ public class Achievement_Count : MonoBehaviour
       if (t.TryGetComponent<Character_Base>(out var c))
       {
         //判断是否为敌人
-        if (c.data.normal.team == 1)
+        if (c.data.normal.team == E_Team.Enemy)
         {
           count++;
         }

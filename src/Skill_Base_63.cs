@@ -20,7 +20,7 @@ public class Skill_Base_63 : Skill_Base
         }
         // The tile is set at the owner's position, not this object's; a missing map manager skips
         // it but still reports success.
-        Singleton_Mono<Map_Mgr>.Singleton?.Set_Map_Tile(this.owner.transform.position, 1);
+        Singleton_Mono<Map_Mgr>.Singleton?.Set_Map_Tile(this.owner.transform.position, Map_Mgr.tile_Free);
         return true;
     }
     protected override void On_Skill_Lv_Change_Re_Data()

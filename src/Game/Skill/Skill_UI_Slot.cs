@@ -56,7 +56,7 @@ namespace Game.Skill
             {
                 // Passive cards show their final cost and hide the key hint; active cards hide the
                 // count text instead.
-                skill_Cost_Text.Set_Text((int)skill.Data.Set_Data_Final().cost, true);
+                skill_Cost_Text.Set_Text(skill.Data.Set_Data_Final().cost, true);
                 keycode_UI?.gameObject.SetActive(false);
             }
             else
