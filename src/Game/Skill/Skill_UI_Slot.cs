@@ -213,8 +213,7 @@ namespace Game.Skill
             if (Physics.Raycast(Character.Character_Mgr.Singleton.Player.check_Point.position, Vector3.down, out RaycastHit hit, 9999, 1 << 31))
             {
                 Debug.Log("dddd");
-                Vector3 _val = hit.point;
-                if (Map_Mgr.Singleton.get_Tile_info(_val, out var val))
+                if (Map_Mgr.Singleton.get_Tile_info(hit.point, out var val))
                 {
                     // The preview moves in both branches; only its colour shows whether the tile
                     // is valid. The tile's y value is used as world z.
@@ -250,9 +249,8 @@ namespace Game.Skill
             if (EventSystem.current.IsPointerOverGameObject()) return;
             if (Physics.Raycast(ray, out RaycastHit hit, 9999, 1 << 31))
             {
-                Vector3 _point = hit.point;
                 // Passes 2 to TrySet_Map_Tile. Sun is deducted only after the tile is accepted.
-                if (Map_Mgr.Singleton.TrySet_Map_Tile(_point, out Vector3 point, 2))
+                if (Map_Mgr.Singleton.TrySet_Map_Tile(hit.point, out Vector3 point, 2))
                 {
                     skill.Set_Pos(new Vector3(point.x, 0, point.y));
                     skill.Release();

@@ -282,8 +282,7 @@ namespace Game.UI.Panel
                         // casting down onto layer 31.
                         if (Physics.Raycast(Singleton_Mono<Character_Mgr>.Singleton.Player.check_Point.position, Vector3.down, out var hit, 9999, 1 << 31))
                         {
-                            Vector3 pos = hit.point;
-                            Singleton_Mono<Map_Mgr>.Singleton.Get_Tile_Point(pos, out var tile_Pos);
+                            Singleton_Mono<Map_Mgr>.Singleton.Get_Tile_Point(hit.point, out var tile_Pos);
 
                             Singleton_Mono<Map_Mgr>.Singleton.Dig.transform.position = new Vector3(tile_Pos.x, 0, tile_Pos.y);
                         }
@@ -296,8 +295,7 @@ namespace Game.UI.Panel
 
                         if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out var hit2, 9999, 1 << 31))
                         {
-                            Vector3 pos = hit2.point;
-                            Vector3Int v3_int = Singleton_Mono<Map_Mgr>.Singleton.Map_Generator.Grid.WorldToCell(pos);
+                            Vector3Int v3_int = Singleton_Mono<Map_Mgr>.Singleton.Map_Generator.Grid.WorldToCell(hit2.point);
 
                             // Cells with negative coordinates leave the cursor where it was;
                             // return also skips the rest of Update.

@@ -101,8 +101,7 @@ namespace Game.UI.Panel
             base.Open_Panel();
             tip_panel.SetActive(false);
             // The old scale is saved before pausing, so Btn_Close can put it back.
-            float previousTimeScale = Time.timeScale;
-            Cur_time_scale = previousTimeScale;
+            Cur_time_scale = Time.timeScale;
             Time.timeScale = 0;
         }
     }

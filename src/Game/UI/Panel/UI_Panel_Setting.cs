@@ -27,16 +27,14 @@ namespace Game.UI.Panel
                     foreach (var res in Settings.data.Device_Resolution_All)
                     {
                         // A 1080 by 2400 screen becomes "2400:1080".
-                        string str = string.Format("{0}:{1}", res.height, res.width);
-                        options.Add(str);
+                        options.Add(string.Format("{0}:{1}", res.height, res.width));
                     }
                 }
                 if (Application.platform == RuntimePlatform.WindowsPlayer)
                 {
                     foreach (var res in Settings.data.Device_Resolution_All)
                     {
-                        string str = string.Format("{0}:{1}", res.width, res.height);
-                        options.Add(str);
+                        options.Add(string.Format("{0}:{1}", res.width, res.height));
                     }
                 }
                 dropdown_Pixel.AddOptions(options);
