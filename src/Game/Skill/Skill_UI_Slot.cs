@@ -95,13 +95,13 @@ namespace Game.Skill
             if (!active && skill_Item_Info.cost > Item.Item_Mgr.Singleton.Get_Item_Data(Item.E_Item_Name.阳光).cost)
             {
                 Debug.Log("cont_buy");
-                if (skill_Icon.TryGetComponent<Animator>(out var a))
+                if (skill_Icon.TryGetComponent<Animator>(out var animator))
                 {
-                    a.SetTrigger("shok");
+                    animator.SetTrigger("shok");
                 }
-                if (TryGetComponent<Audio_Player>(out var b))
+                if (TryGetComponent<Audio_Player>(out var audio_Player))
                 {
-                    b.Play_Audio("Buy_Cant");
+                    audio_Player.Play_Audio("Buy_Cant");
                 }
                 return;
             }

@@ -98,7 +98,7 @@ namespace Game.UI.Panel
 
             // Relies on the enum's numeric value: Hide must be 0 and Show non-zero for the pause
             // list to be told false and true.
-            bool bool_State = Convert.ToBoolean(state);
+            bool show = Convert.ToBoolean(state);
 
             float duration = 0;
 
@@ -143,7 +143,7 @@ namespace Game.UI.Panel
 
             if (gamePause)
             {
-                GameManager.Change_Game_Pause_List(bool_State, gameObject.name);
+                GameManager.Change_Game_Pause_List(show, gameObject.name);
             }
         }
 

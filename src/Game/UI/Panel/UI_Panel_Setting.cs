@@ -40,10 +40,10 @@ namespace Game.UI.Panel
                 dropdown_Pixel.AddOptions(options);
                 dropdown_Pixel.onValueChanged.AddListener(delegate
                 {
-                    string[] ss = dropdown_Pixel.options[dropdown_Pixel.value].text.Split(":");
-                    if (ss.Length > 1)
+                    string[] parts = dropdown_Pixel.options[dropdown_Pixel.value].text.Split(":");
+                    if (parts.Length > 1)
                     {
-                        Settings.Set_Resolution(new Vector2Int(int.Parse(ss[0]), int.Parse(ss[1])), true);
+                        Settings.Set_Resolution(new Vector2Int(int.Parse(parts[0]), int.Parse(parts[1])), true);
                     }
                 });
                 // Shows the current resolution when it is listed.

@@ -273,9 +273,9 @@ namespace Game.UI.Panel
         void Set_Shop_Active() {
             Debug.Log("set_shop");
             // 只要存在小于当前界面等级的 没购买 优先购买 则不能被点击
-            List<Item_UI_Slot> t0 = list_Item_Data.FindAll(i => ! i.Data.Count_Is_Max);
+            List<Item_UI_Slot> list_Not_Max = list_Item_Data.FindAll(i => ! i.Data.Count_Is_Max);
             foreach(Item_UI_Slot slot in list_Item_Data) {
-                if(t0.FindAll(i => i.Data.quality < slot.Data.quality).Count > 0) {
+                if(list_Not_Max.FindAll(i => i.Data.quality < slot.Data.quality).Count > 0) {
                     slot.Button_Click.interactable = false;
                 }
                 else if(item_Shop_Info_Slot.Data.quality < slot.Data.quality - 1) {
@@ -285,10 +285,10 @@ namespace Game.UI.Panel
 
             // 刷新植物等级
             // 直接放进去比较
-            List<Item_UI_Slot> t1 = list_Item_Data.FindAll(i => i.Data.quality == 2);
-            List<Item_UI_Slot> t2 = list_Item_Data.FindAll(i => i.Data.quality == 3);
-            List<Item_UI_Slot> rt_2 = t1.FindAll(i => ! i.Data.Count_Is_Max);
-            List<Item_UI_Slot> rt_3 = t2.FindAll(i => ! i.Data.Count_Is_Max);
+            List<Item_UI_Slot> list_Grade_2 = list_Item_Data.FindAll(i => i.Data.quality == 2);
+            List<Item_UI_Slot> list_Grade_3 = list_Item_Data.FindAll(i => i.Data.quality == 3);
+            List<Item_UI_Slot> rt_2 = list_Grade_2.FindAll(i => ! i.Data.Count_Is_Max);
+            List<Item_UI_Slot> rt_3 = list_Grade_3.FindAll(i => ! i.Data.Count_Is_Max);
             // When all grade-2 upgrades are bought on a grade-1 plant, a grade-up to 2 is offered.
             // The same holds for grade 3 on a grade-2 plant; a plant just raised to 2 for free
             // waits for the grade-3 upgrades of its rebuilt list, which rt_3 has not seen.
@@ -309,13 +309,13 @@ namespace Game.UI.Panel
             // rebuilt at once.
             if(list_pool == null || list_pool.Count < 1) {
                 item_Shop_Info_Slot.Data.quality = Up_lv;
-                List<Item_UI_Slot> t3 = list_Item_Data.FindAll(i => i.Data.quality == Up_lv + 1);
-                if(t3 == null || t3.Count < 1) {
+                List<Item_UI_Slot> list_Grade_Next = list_Item_Data.FindAll(i => i.Data.quality == Up_lv + 1);
+                if(list_Grade_Next == null || list_Grade_Next.Count < 1) {
                     Update_Shop_Group(item_Shop_Info_Slot);
                     return;
                 }
 
-                foreach(Item_UI_Slot item in t3) {
+                foreach(Item_UI_Slot item in list_Grade_Next) {
                     item.Button_Click.interactable = true;
                 }
 
