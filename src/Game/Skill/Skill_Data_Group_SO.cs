@@ -43,22 +43,22 @@ namespace Game.Skill
 
                 Skill_Data_Info info = data_List.Find(item => item.name == cells[0]);
 
-                Skill_Data_Base data2 = new Skill_Data_Base();
+                Skill_Data_Base level_Data = new Skill_Data_Base();
                 // Rows whose name matches no skill are dropped. A parse failure throws and aborts
                 // the rest of the import, because nothing catches it.
                 if (info != null)
                 {
-                    data2.damage_Type = 0;
-                    data2.skill_Type = (E_Skill_Type)Enum.Parse(typeof(E_Skill_Type), cells[11]);
-                    data2.value = float.Parse(cells[3]);
-                    data2.cd = float.Parse(cells[4]);
-                    data2.duration = float.Parse(cells[5]);
-                    data2.rate = float.Parse(cells[6]);
-                    data2.lenth = float.Parse(cells[7]);
-                    data2.count = int.Parse(cells[8]);
-                    data2.amount = int.Parse(cells[9]);
-                    data2.cost = int.Parse(cells[10]);
-                    info.value_List.Add(data2);
+                    level_Data.damage_Type = 0;
+                    level_Data.skill_Type = (E_Skill_Type)Enum.Parse(typeof(E_Skill_Type), cells[11]);
+                    level_Data.value = float.Parse(cells[3]);
+                    level_Data.cd = float.Parse(cells[4]);
+                    level_Data.duration = float.Parse(cells[5]);
+                    level_Data.rate = float.Parse(cells[6]);
+                    level_Data.lenth = float.Parse(cells[7]);
+                    level_Data.count = int.Parse(cells[8]);
+                    level_Data.amount = int.Parse(cells[9]);
+                    level_Data.cost = int.Parse(cells[10]);
+                    info.value_List.Add(level_Data);
                 }
             }
             foreach (Skill_Data_Info item in data_List)
