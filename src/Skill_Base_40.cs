@@ -10,17 +10,14 @@ public class Skill_Base_40 : Skill_Base
 {
     protected override void On_Skill_Init()
     {
-        Character_Base chara = null;
-        Spawn_Mgr.Singleton.Get_Prefab_Real(info.tag).TryGetComponent(out Character_Base weapon);
-
-        chara = weapon;
+        Spawn_Mgr.Singleton.Get_Prefab_Real(info.tag).TryGetComponent(out Character_Base chara);
         if (chara?.Weapon)
         {
             chara?.Weapon.onKill.RemoveListener(Skill);
             chara?.Weapon.onKill.AddListener(Skill);
         }
-        var charters = Character_Mgr.Singleton.Get_Character_Group(info.tag);
-        foreach (var item in charters)
+        var characters = Character_Mgr.Singleton.Get_Character_Group(info.tag);
+        foreach (var item in characters)
         {
             chara = item;
             if (chara?.Weapon)

@@ -8,9 +8,7 @@ public class Skill_Base_58 : Skill_Base
     protected override void On_Skill_Init()
     {
         //上下区域爆炸技能
-        Character_Base character = null;
-        Singleton_Mono<Game.Spawn.Spawn_Mgr>.Singleton.Get_Prefab_Real(this.info.tag).TryGetComponent(out Character_Base character_Base);
-        character = character_Base;
+        Singleton_Mono<Game.Spawn.Spawn_Mgr>.Singleton.Get_Prefab_Real(this.info.tag).TryGetComponent(out Character_Base character);
 
         // Remove then add so a weapon keeps one real-attack listener even if init repeats.
         if (character?.Weapon)
@@ -60,13 +58,13 @@ public class Skill_Base_58 : Skill_Base
             // Blast vfx is shown only for boom weapons with a vfx, returned after 3 seconds.
             if (owner.Weapon is Weapon_Base_Boom)
             {
-                Weapon_Base_Boom weapon_Shoot = owner.Weapon as Weapon_Base_Boom;
-                if (weapon_Shoot.vfx != null)
+                Weapon_Base_Boom weapon_Boom = owner.Weapon as Weapon_Base_Boom;
+                if (weapon_Boom.vfx != null)
                 {
-                    GameObject gameObject = Object.Instantiate(weapon_Shoot.vfx);
-                    gameObject.transform.position = position;
+                    GameObject vfx_Instance = Object.Instantiate(weapon_Boom.vfx);
+                    vfx_Instance.transform.position = position;
 
-                    Singleton_Mono<Spawn_Mgr>.Singleton.Retrun(gameObject, 3f, Attack_Type.other);
+                    Singleton_Mono<Spawn_Mgr>.Singleton.Retrun(vfx_Instance, 3f, Attack_Type.other);
                 }
             }
         }

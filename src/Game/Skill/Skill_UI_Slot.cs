@@ -56,7 +56,7 @@ namespace Game.Skill
             {
                 // Passive cards show their final cost and hide the key hint; active cards hide the
                 // count text instead.
-                skill_Cost_Text.Set_Text((int)skill.Data.Set_Data_Final().cost, true);
+                skill_Cost_Text.Set_Text(skill.Data.Set_Data_Final().cost, true);
                 keycode_UI?.gameObject.SetActive(false);
             }
             else
@@ -95,13 +95,13 @@ namespace Game.Skill
             if (!active && skill_Item_Info.cost > Item.Item_Mgr.Singleton.Get_Item_Data(Item.E_Item_Name.阳光).cost)
             {
                 Debug.Log("cont_buy");
-                if (skill_Icon.TryGetComponent<Animator>(out var a))
+                if (skill_Icon.TryGetComponent<Animator>(out var animator))
                 {
-                    a.SetTrigger("shok");
+                    animator.SetTrigger("shok");
                 }
-                if (TryGetComponent<Audio_Player>(out var b))
+                if (TryGetComponent<Audio_Player>(out var audio_Player))
                 {
-                    b.Play_Audio("Buy_Cant");
+                    audio_Player.Play_Audio("Buy_Cant");
                 }
                 return;
             }
@@ -132,14 +132,14 @@ namespace Game.Skill
                     Map_Mgr.Singleton.Set_Plant_model(skill_Item_Info.name.Split("_")[2]);
                 }
                 Event_Module.Cal(E_Event_Name.Skill_Select.ToString(), this);
-                // Passive cards enter plant mode and register Return_plant and Plant_acion through
+                // Passive cards enter plant mode and register Return_plant and Plant_Action through
                 // events, instead of releasing the skill right away.
                 if (skill.Info.passive)
                 {
                     Character.Character_Mgr.Singleton.Player.GetComponent<Spine_Filp>().Plating = true;
                     Event_Module.Cal("switch_Mode");
                     Event_Module.Cal<UnityEngine.Events.UnityAction>("Delage", Return_plant);
-                    Event_Module.Cal<UnityEngine.Events.UnityAction>("Add_Plant_Action", Plant_acion);
+                    Event_Module.Cal<UnityEngine.Events.UnityAction>("Add_Plant_Action", Plant_Action);
                     return;
                 }
                 skill_CD_UI?.SetActive(true);
@@ -194,7 +194,7 @@ namespace Game.Skill
                 Show_Plant();
             }
         }
-        public void Plant_acion()
+        public void Plant_Action()
         {
             // Plants only when the preview sits on a valid tile, then hides the preview and the
             // plant button.
@@ -213,8 +213,7 @@ namespace Game.Skill
             if (Physics.Raycast(Character.Character_Mgr.Singleton.Player.check_Point.position, Vector3.down, out RaycastHit hit, 9999, 1 << 31))
             {
                 Debug.Log("dddd");
-                Vector3 _val = hit.point;
-                if (Map_Mgr.Singleton.get_Tile_info(_val, out var val))
+                if (Map_Mgr.Singleton.get_Tile_info(hit.point, out var val))
                 {
                     // The preview moves in both branches; only its colour shows whether the tile
                     // is valid. The tile's y value is used as world z.
@@ -250,9 +249,8 @@ namespace Game.Skill
             if (EventSystem.current.IsPointerOverGameObject()) return;
             if (Physics.Raycast(ray, out RaycastHit hit, 9999, 1 << 31))
             {
-                Vector3 _point = hit.point;
                 // Passes 2 to TrySet_Map_Tile. Sun is deducted only after the tile is accepted.
-                if (Map_Mgr.Singleton.TrySet_Map_Tile(_point, out Vector3 point, 2))
+                if (Map_Mgr.Singleton.TrySet_Map_Tile(hit.point, out Vector3 point, 2))
                 {
                     skill.Set_Pos(new Vector3(point.x, 0, point.y));
                     skill.Release();

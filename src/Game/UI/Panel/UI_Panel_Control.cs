@@ -66,8 +66,8 @@ namespace Game.UI.Panel
         {
             // Each handler is removed before being added so a repeated On_Init never registers it
             // twice.
-            Event_Module.Del<Image>(E_Event_Name.UI_Cursor_Image_Set.ToString(), On_Curosor_Image_Set);
-            Event_Module.Add<Image>(E_Event_Name.UI_Cursor_Image_Set.ToString(), On_Curosor_Image_Set);
+            Event_Module.Del<Image>(E_Event_Name.UI_Cursor_Image_Set.ToString(), On_Cursor_Image_Set);
+            Event_Module.Add<Image>(E_Event_Name.UI_Cursor_Image_Set.ToString(), On_Cursor_Image_Set);
 
             Event_Module.Del(E_Event_Name.Game_Start.ToString(), on_game_start);
             Event_Module.Add(E_Event_Name.Game_Start.ToString(), on_game_start);
@@ -195,22 +195,22 @@ namespace Game.UI.Panel
             // Fired before the delay so firing is hidden throughout the switch animation.
             Event_Module.Cal("Hide_fire");
 
-            float duraiotn = -1;
+            float duration = -1;
             if(Weapon_Mode_Btn.TryGetComponent<Anim_Player>(out var anim))
             {
-                duraiotn = anim.Play_Anim("Click");      
+                duration = anim.Play_Anim("Click");      
             }
             // Runs on GameManager so the switch still completes if this panel is deactivated
             // mid-animation.
-            Singleton_Mono<GameManager>.Singleton.StartCoroutine(C_Player_Weapon_Switch(duraiotn));
+            Singleton_Mono<GameManager>.Singleton.StartCoroutine(C_Player_Weapon_Switch(duration));
         }
 
-        IEnumerator C_Player_Weapon_Switch(float duraiotn)
+        IEnumerator C_Player_Weapon_Switch(float duration)
         {
             // The switch lands 0.5 s before the click animation ends, e.g. 1.2 s gives 0.7 s; with
             // no animation the wait is -1.5 s, which ends at once.
-            duraiotn -= 0.5f;
-            yield return new WaitForSeconds(duraiotn);
+            duration -= 0.5f;
+            yield return new WaitForSeconds(duration);
 
             if (Weapon_Mode_Btn)
             {
@@ -256,7 +256,7 @@ namespace Game.UI.Panel
             game_Score_Text?.Set_Text(score);
         }
 
-        void On_Curosor_Image_Set(Image image)
+        void On_Cursor_Image_Set(Image image)
         {
             // A null image hides the cursor icon.
             cursor_Slot_Img.gameObject.SetActive(image != null);
@@ -282,8 +282,7 @@ namespace Game.UI.Panel
                         // casting down onto layer 31.
                         if (Physics.Raycast(Singleton_Mono<Character_Mgr>.Singleton.Player.check_Point.position, Vector3.down, out var hit, 9999, 1 << 31))
                         {
-                            Vector3 pos = hit.point;
-                            Singleton_Mono<Map_Mgr>.Singleton.Get_Tile_Point(pos, out var tile_Pos);
+                            Singleton_Mono<Map_Mgr>.Singleton.Get_Tile_Point(hit.point, out var tile_Pos);
 
                             Singleton_Mono<Map_Mgr>.Singleton.Dig.transform.position = new Vector3(tile_Pos.x, 0, tile_Pos.y);
                         }
@@ -296,8 +295,7 @@ namespace Game.UI.Panel
 
                         if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out var hit2, 9999, 1 << 31))
                         {
-                            Vector3 pos = hit2.point;
-                            Vector3Int v3_int = Singleton_Mono<Map_Mgr>.Singleton.Map_Generator.Grid.WorldToCell(pos);
+                            Vector3Int v3_int = Singleton_Mono<Map_Mgr>.Singleton.Map_Generator.Grid.WorldToCell(hit2.point);
 
                             // Cells with negative coordinates leave the cursor where it was;
                             // return also skips the rest of Update.

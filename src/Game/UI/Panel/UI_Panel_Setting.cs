@@ -27,25 +27,23 @@ namespace Game.UI.Panel
                     foreach (var res in Settings.data.Device_Resolution_All)
                     {
                         // A 1080 by 2400 screen becomes "2400:1080".
-                        string str = string.Format("{0}:{1}", res.height, res.width);
-                        options.Add(str);
+                        options.Add(string.Format("{0}:{1}", res.height, res.width));
                     }
                 }
                 if (Application.platform == RuntimePlatform.WindowsPlayer)
                 {
                     foreach (var res in Settings.data.Device_Resolution_All)
                     {
-                        string str = string.Format("{0}:{1}", res.width, res.height);
-                        options.Add(str);
+                        options.Add(string.Format("{0}:{1}", res.width, res.height));
                     }
                 }
                 dropdown_Pixel.AddOptions(options);
                 dropdown_Pixel.onValueChanged.AddListener(delegate
                 {
-                    string[] ss = dropdown_Pixel.options[dropdown_Pixel.value].text.Split(":");
-                    if (ss.Length > 1)
+                    string[] parts = dropdown_Pixel.options[dropdown_Pixel.value].text.Split(":");
+                    if (parts.Length > 1)
                     {
-                        Settings.Set_Resolution(new Vector2Int(int.Parse(ss[0]), int.Parse(ss[1])), true);
+                        Settings.Set_Resolution(new Vector2Int(int.Parse(parts[0]), int.Parse(parts[1])), true);
                     }
                 });
                 // Shows the current resolution when it is listed.

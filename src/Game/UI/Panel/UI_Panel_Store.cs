@@ -146,9 +146,9 @@ namespace Game.UI.Panel
         /// <summary>
         ///     初始化商店界面
         /// </summary>
-        /// <param name="itme_Type"></param>
-        void Show_Shop_Group(Item_UI_Slot itme_Type) {
-            Cur_itme_Type = itme_Type.Data.tag;
+        /// <param name="item_UI_Slot"></param>
+        void Show_Shop_Group(Item_UI_Slot item_UI_Slot) {
+            Cur_itme_Type = item_UI_Slot.Data.tag;
             lv_btn.gameObject.SetActive(false);
             item_Shop_Panel.gameObject.SetActive(true);
             item_Group_Shop.gameObject.Get_Childrens_Component<Transform>(true, true);
@@ -156,13 +156,13 @@ namespace Game.UI.Panel
             // 初始化配置
             list_Item_Data.Clear();
             list_Item_Group.Clear();
-            grand_tmp.text = itme_Type.Data.quality.ToString();
+            grand_tmp.text = item_UI_Slot.Data.quality.ToString();
             // 生效
             foreach(Item_Data_Base item_data in Singleton_Mono<Item_Mgr>.Singleton.Get_List_Item_Pool_Data()){
                 // Shows upgrades with this plant's tag up to one grade above the plant. With grade
                 // 1, grades 0, 1 and 2 show and grade 3 does not.
-                if(item_data.tag == itme_Type.Data.tag &&
-                    item_data.quality < (itme_Type.Data.quality + 2) && (!item_data.name.Contains("解锁"))) {
+                if(item_data.tag == item_UI_Slot.Data.tag &&
+                    item_data.quality < (item_UI_Slot.Data.quality + 2) && (!item_data.name.Contains("解锁"))) {
                     Item_UI_Slot item_Instance = Instantiate(item_Shop_Prefab, item_Group_Shop);
                     if(item_Instance) {
                         item_Instance.gameObject.SetActive(true);
@@ -204,7 +204,7 @@ namespace Game.UI.Panel
             // list stays empty.
             if(list_Item_Data.Count > 0) {
                 //显示该植物
-                Set_Shop_Info_Slot(itme_Type);
+                Set_Shop_Info_Slot(item_UI_Slot);
                 Set_Shop_Active();
             }
         }
@@ -213,18 +213,18 @@ namespace Game.UI.Panel
         /// Same rebuild as Show_Shop_Group but it keeps lv_btn and the panel as they are and does
         /// not run Set_Shop_Active afterwards.
         /// </summary>
-        public void Update_Shop_Group(Item_UI_Slot itme_Type) {
+        public void Update_Shop_Group(Item_UI_Slot item_UI_Slot) {
            // 初始化界面
             item_Group_Shop.gameObject.Get_Childrens_Component<Transform>(true, true);
 
             // 初始化配置
             list_Item_Data.Clear();
             list_Item_Group.Clear();
-            grand_tmp.text = itme_Type.Data.quality.ToString();
+            grand_tmp.text = item_UI_Slot.Data.quality.ToString();
             // 生效
             foreach(Item_Data_Base item_data in Singleton_Mono<Item_Mgr>.Singleton.Get_List_Item_Pool_Data()){
-                if(item_data.tag == itme_Type.Data.tag &&
-                    item_data.quality < (itme_Type.Data.quality + 2) && (!item_data.name.Contains("解锁"))) {
+                if(item_data.tag == item_UI_Slot.Data.tag &&
+                    item_data.quality < (item_UI_Slot.Data.quality + 2) && (!item_data.name.Contains("解锁"))) {
                     Item_UI_Slot item_Instance = Instantiate(item_Shop_Prefab, item_Group_Shop);
                     if(item_Instance) {
                         item_Instance.gameObject.SetActive(true);
@@ -273,9 +273,9 @@ namespace Game.UI.Panel
         void Set_Shop_Active() {
             Debug.Log("set_shop");
             // 只要存在小于当前界面等级的 没购买 优先购买 则不能被点击
-            List<Item_UI_Slot> t0 = list_Item_Data.FindAll(i => ! i.Data.Count_Is_Max);
+            List<Item_UI_Slot> list_Not_Max = list_Item_Data.FindAll(i => ! i.Data.Count_Is_Max);
             foreach(Item_UI_Slot slot in list_Item_Data) {
-                if(t0.FindAll(i => i.Data.quality < slot.Data.quality).Count > 0) {
+                if(list_Not_Max.FindAll(i => i.Data.quality < slot.Data.quality).Count > 0) {
                     slot.Button_Click.interactable = false;
                 }
                 else if(item_Shop_Info_Slot.Data.quality < slot.Data.quality - 1) {
@@ -285,10 +285,10 @@ namespace Game.UI.Panel
 
             // 刷新植物等级
             // 直接放进去比较
-            List<Item_UI_Slot> t1 = list_Item_Data.FindAll(i => i.Data.quality == 2);
-            List<Item_UI_Slot> t2 = list_Item_Data.FindAll(i => i.Data.quality == 3);
-            List<Item_UI_Slot> rt_2 = t1.FindAll(i => ! i.Data.Count_Is_Max);
-            List<Item_UI_Slot> rt_3 = t2.FindAll(i => ! i.Data.Count_Is_Max);
+            List<Item_UI_Slot> list_Grade_2 = list_Item_Data.FindAll(i => i.Data.quality == 2);
+            List<Item_UI_Slot> list_Grade_3 = list_Item_Data.FindAll(i => i.Data.quality == 3);
+            List<Item_UI_Slot> rt_2 = list_Grade_2.FindAll(i => ! i.Data.Count_Is_Max);
+            List<Item_UI_Slot> rt_3 = list_Grade_3.FindAll(i => ! i.Data.Count_Is_Max);
             // When all grade-2 upgrades are bought on a grade-1 plant, a grade-up to 2 is offered.
             // The same holds for grade 3 on a grade-2 plant; a plant just raised to 2 for free
             // waits for the grade-3 upgrades of its rebuilt list, which rt_3 has not seen.
@@ -309,13 +309,13 @@ namespace Game.UI.Panel
             // rebuilt at once.
             if(list_pool == null || list_pool.Count < 1) {
                 item_Shop_Info_Slot.Data.quality = Up_lv;
-                List<Item_UI_Slot> t3 = list_Item_Data.FindAll(i => i.Data.quality == Up_lv + 1);
-                if(t3 == null || t3.Count < 1) {
+                List<Item_UI_Slot> list_Grade_Next = list_Item_Data.FindAll(i => i.Data.quality == Up_lv + 1);
+                if(list_Grade_Next == null || list_Grade_Next.Count < 1) {
                     Update_Shop_Group(item_Shop_Info_Slot);
                     return;
                 }
 
-                foreach(Item_UI_Slot item in t3) {
+                foreach(Item_UI_Slot item in list_Grade_Next) {
                     item.Button_Click.interactable = true;
                 }
 
