@@ -24,7 +24,7 @@ public class Camera_Mgr :Singleton_Mono<Camera_Mgr>
   [SerializeField]
   bool cusorShow;
   [Event_Enum]
-  public enum E_Event_Name_Cameara
+  public enum E_Event_Name_Camera
   {
     Camera_Target_Add,
     Camera_Target_Remove,
@@ -45,7 +45,7 @@ public class Camera_Mgr :Singleton_Mono<Camera_Mgr>
     {
       cameraInput = input;
     }
-    Set_Cusor(cusorLock, cusorShow);
+    Set_Cursor(cusorLock, cusorShow);
     // Calling this directly adds a Camera_Taget already in the scene without waiting for
     // Game_Start.
     On_Game_Start();
@@ -62,7 +62,7 @@ public class Camera_Mgr :Singleton_Mono<Camera_Mgr>
   {
 
   }
-  public void Set_Cusor(bool locked, bool show)
+  public void Set_Cursor(bool locked, bool show)
   {
     cusorLock = locked;
     cusorShow = show;
@@ -107,40 +107,40 @@ public class Camera_Mgr :Singleton_Mono<Camera_Mgr>
       Add_Target(New_Target(target.transform));
     }
   }
-  public void Set_Target_Weight(Transform how, float weight)
+  public void Set_Target_Weight(Transform member, float weight)
   {
-    // how must already be in the group, because FindMember gives no usable index otherwise.
-    cinemachineTargetGroup.m_Targets[cinemachineTargetGroup.FindMember(how)].weight = weight;
+    // member must already be in the group, because FindMember gives no usable index otherwise.
+    cinemachineTargetGroup.m_Targets[cinemachineTargetGroup.FindMember(member)].weight = weight;
   }
   // The weight before a timed change and the coroutine that puts it back, by transform.
   Dictionary<Transform, (float weight, Coroutine back)> weight_Back = new();
-  public void Set_Target_Weight_Duration(Transform how, float weight)
+  public void Set_Target_Weight_Duration(Transform member, float weight)
   {
     // ref writes straight into the group's array. The old weight is put back by the coroutine
     // after 2 s; a call before that replaces the pending coroutine and keeps the old weight.
-    ref var target = ref cinemachineTargetGroup.m_Targets[cinemachineTargetGroup.FindMember(how)];
-    float proeight = target.weight;
-    if (weight_Back.TryGetValue(how, out var back)) { StopCoroutine(back.back); proeight = back.weight; }
+    ref var target = ref cinemachineTargetGroup.m_Targets[cinemachineTargetGroup.FindMember(member)];
+    float weight_Pre = target.weight;
+    if (weight_Back.TryGetValue(member, out var back)) { StopCoroutine(back.back); weight_Pre = back.weight; }
     target.weight = weight;
-    weight_Back[how] = (proeight, StartCoroutine(IE_Set_Target_Weight(how, proeight)));
+    weight_Back[member] = (weight_Pre, StartCoroutine(IE_Set_Target_Weight(member, weight_Pre)));
   }
-  IEnumerator IE_Set_Target_Weight(Transform how, float weight)
+  IEnumerator IE_Set_Target_Weight(Transform member, float weight)
   {
     yield return new WaitForSeconds(2f);
-    Set_Target_Weight(how, weight);
-    weight_Back.Remove(how);
+    Set_Target_Weight(member, weight);
+    weight_Back.Remove(member);
   }
   public void Set_Shake(Vector3 dir = default)
   {
     // The default velocity is saved and restored so that a directional shake does not change later
     // default shakes. A zero dir shakes with the default.
-    var fix = cameraShake.m_DefaultVelocity;
+    var velocity_Default = cameraShake.m_DefaultVelocity;
     if (dir != Vector3.zero)
     {
       cameraShake.m_DefaultVelocity = dir;
     }
     cameraShake.GenerateImpulse();
-    cameraShake.m_DefaultVelocity = fix;
+    cameraShake.m_DefaultVelocity = velocity_Default;
   }
   public void Switch_LookAt(Transform from_Target, Transform to_Target, bool IsSmooth)
   {
