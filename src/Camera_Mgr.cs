@@ -34,11 +34,9 @@ public class Camera_Mgr :Singleton_Mono<Camera_Mgr>
   }
   protected override void On_Awake()
   {
-    E_Event_Name event_Name = E_Event_Name.Game_Start;
     // Removing before adding keeps a repeated On_Awake from registering On_Game_Start twice.
-    Event_Module.Del(event_Name.ToString(), On_Game_Start);
-    event_Name = E_Event_Name.Game_Start;
-    Event_Module.Add(event_Name.ToString(), On_Game_Start);
+    Event_Module.Del(E_Event_Name.Game_Start.ToString(), On_Game_Start);
+    Event_Module.Add(E_Event_Name.Game_Start.ToString(), On_Game_Start);
     // Only a CinemachineFreeLook child is taken. Without one, cameraInput stays unset.
     cameraBase = GetComponentInChildren<CinemachineFreeLook>();
     if (cameraBase!= null && cameraBase.TryGetComponent<CinemachineInputProvider>(out var input))
