@@ -1,6 +1,6 @@
 /// <summary>
 /// Values follow declaration order, so append new names. Audio_Play also exists as a separate
-/// E_Event_Name_Aduio member.
+/// E_Event_Name_Audio member.
 /// </summary>
 public enum E_Event_Name {
     Audio_Play,
