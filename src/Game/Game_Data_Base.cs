@@ -40,14 +40,14 @@ namespace Game
 
 
 
-        protected abstract void On_Improt_Data_Done();
+        protected abstract void On_Import_Data_Done();
 
 
         /// <summary>
         /// With clear false the imported rows are appended to what data_List already holds; the
         /// JSON path replaces the whole list regardless of clear.
         /// </summary>
-        public virtual void Improt_Data(bool clear, bool json)
+        public virtual void Import_Data(bool clear, bool json)
         {
             // Reset on every import, so the save toggle must be ticked again after each import.
             save = false;
@@ -65,7 +65,7 @@ namespace Game
 
                     if (json)
                     {
-                        // The JSON path returns here, so Sort_Data and On_Improt_Data_Done run
+                        // The JSON path returns here, so Sort_Data and On_Import_Data_Done run
                         // only for the comma-separated format.
                         data_List = Newtonsoft.Json.JsonConvert.DeserializeObject<List<T>>(data_CSV.text);
                         return;
@@ -104,7 +104,7 @@ namespace Game
                     // file's order.
                     Sort_Data(data_Name_All_List);
 
-                    On_Improt_Data_Done();
+                    On_Import_Data_Done();
                 }
             }
         }

@@ -32,7 +32,7 @@ public class Import_Tests
         var so = Table<Spawn_Data_Group_SO, Spawn_Data_Base>(
             "僵尸_DEL旧,1,1,1\n僵尸_铁桶,10,1,4\n僵尸_普通,50~80,2,3~5\n,,,\n僵尸_后,1,1,1\n",
             new List<Spawn_Data_Base> { new Spawn_Data_Base { name = "僵尸_删" }, new Spawn_Data_Base { name = "僵尸_普通", prefab = prefab } });
-        so.Improt_Data(false, false);
+        so.Import_Data(false, false);
         Assert.Equal(new[] { "僵尸_铁桶", "僵尸_普通" }, so.data_List.ConvertAll(r => r.name));
         var row = so.data_List[1];
         Assert.Same(prefab, row.prefab);
@@ -44,12 +44,12 @@ public class Import_Tests
     public void Character_and_Item_imports_read_their_columns()
     {
         var so = Table<Character_Data_Group_SO, Character_Data_Base>("DEL_甲,1,,1,1,1,1,1,1,,,1,,,1,1\n植物_豌豆射手,1.5,,10,0.5,6,1,2,8,,,100,,,1,3\n");
-        so.Improt_Data(true, false);
+        so.Import_Data(true, false);
         var c = Assert.Single(so.data_List);
         Assert.Equal(("植物_豌豆射手", 1.5f, 10f, 2, 100f, 1, 3), (c.name, c.move_Speed, c.damage, c.damage_Count, c.health, c.team, c.lv));
 
         var items = Table<Item_Data_Group_SO, Item_Data_Base>("阳光,{name},Item,0,{name},50,1~3,1.5,-1,甲;乙,加,2,其他,#FF0000\n");
-        items.Improt_Data(true, false);
+        items.Import_Data(true, false);
         var i = Assert.Single(items.data_List);
         Assert.Equal(("阳光", "Item", false, 50f, 3f, 1.5f, -1, 2, "其他"), (i.item_Name, i.type, i.shop, i.cost, i.cost_Up.max, i.cost_Mult, i.count_Max, i.info.Count, i.tag));
         Assert.Equal(Color.red, i.color);
@@ -61,8 +61,8 @@ public class Import_Tests
     {
         var so = Table<Skill_Data_Group_SO, Skill_Data_Info>("技能_甲,1,说a;说b,升级_豌豆,2,7\nDEL技能,0,x,x,1,1\n技能_乙,0,说,其他,1,8\n",
             value_Csv: "技能_甲,,,1.5,3,0,0,0,2,0,25,ATK\nDEL技能,,,9,9,9,9,9,9,9,9,ATK\n技能_丙,,,1,1,1,1,1,1,1,1,DEF\n技能_甲,,,2.5,2,0,0,0,3,0,50,BUF\n\n");
-        so.Improt_Data(true, false);
-        so.Improt_Data_Value();
+        so.Import_Data(true, false);
+        so.Import_Data_Value();
         Assert.Equal(new[] { "技能_甲", "技能_乙" }, so.data_List.ConvertAll(s => s.name));
         var a = so.data_List[0];
         Assert.Equal((true, 2, "升级_豌豆", 7, 2), (a.passive, a.info.Count, a.tag, a.id, a.Lv_Max));

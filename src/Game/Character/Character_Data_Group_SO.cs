@@ -91,7 +91,7 @@ namespace Game.Character
             }
         }
 
-        protected override void On_Improt_Data_Done()
+        protected override void On_Import_Data_Done()
         {
             Gen_Character_List_Name_Enum();
         }

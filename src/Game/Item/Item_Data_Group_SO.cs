@@ -89,7 +89,7 @@ namespace Game.Item
                     data_List.Add(item_Data);
                 }
             }
-            On_Improt_Data_Done();
+            On_Import_Data_Done();
         }
         protected override void Add_Data(string[] data_Row_Cell)
         {
@@ -182,7 +182,7 @@ namespace Game.Item
             }
         }
         #endregion
-        protected override void On_Improt_Data_Done()
+        protected override void On_Import_Data_Done()
         {
             Gen_Item_Name_Enum();
             Gen_Item_Tag_Enum();

@@ -16,7 +16,7 @@ namespace Game.Skill
         /// Rebuilds each skill's level list from the value sheet, with one row per level in file
         /// order.
         /// </summary>
-        public void Improt_Data_Value()
+        public void Import_Data_Value()
         {
             foreach (Skill_Data_Info data in data_List)
             {
@@ -70,7 +70,7 @@ namespace Game.Skill
                 }
             }
         }
-        public void Improt_Data()
+        public void Import_Data()
         {
             string[] row = data_CSV.text.Split('\n');
             Debug.Log(row.Length);
@@ -130,7 +130,7 @@ namespace Game.Skill
                 data_List.Add(data);
             }
         }
-        protected override void On_Improt_Data_Done()
+        protected override void On_Import_Data_Done()
         {
             Gen_Skill_List_Name_Enum();
         }

@@ -69,7 +69,7 @@ namespace Game.Spawn
             data_List.Add(iData);
         }
 
-        protected override void On_Improt_Data_Done()
+        protected override void On_Import_Data_Done()
         {
             Gen_List_Name_Enum();
             Gen_List_Name_Type_Enum();
