@@ -105,7 +105,7 @@ public class GameManager : Singleton_Mono<GameManager>
         MGR_Wave?.Init();
 
 
-        // Persists across the scene loads that Game_New and Gmae_Min trigger.
+        // Persists across the scene loads that Game_New and Game_Main trigger.
         DontDestroyOnLoad(this);
         StartCoroutine(IE_FPS_Get());
     }
@@ -249,7 +249,7 @@ public class GameManager : Singleton_Mono<GameManager>
     }
 
 
-    static void Gmae_Min()
+    static void Game_Main()
     {
         Transition_Module.Load_Scene_Asyn(E_Scene_Name.Main, false, () =>
         {
