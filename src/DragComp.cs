@@ -16,7 +16,7 @@ public class DragComp : MonoBehaviour
     private void OnMouseDrag()
     {
         Vector3 position = Input.mousePosition;
-        this.transform.position = TranlateScreenToWorld(position);
+        this.transform.position = TranslateScreenToWorld(position);
     }
 
     /// <summary>
@@ -26,7 +26,7 @@ public class DragComp : MonoBehaviour
     private void OnMouseUp()
     {
         Collider2D[] hits
-            = Physics2D.OverlapPointAll(TranlateScreenToWorld(Input.mousePosition));
+            = Physics2D.OverlapPointAll(TranslateScreenToWorld(Input.mousePosition));
 
         foreach (var hit in hits)
         {
@@ -42,7 +42,7 @@ public class DragComp : MonoBehaviour
     }
 
     // 스크린 위치를 월드 방향으로 반환하는 함수
-    public static Vector3 TranlateScreenToWorld(Vector3 position)
+    public static Vector3 TranslateScreenToWorld(Vector3 position)
     {
         // Depth is dropped so callers always get a point on the 2D plane.
         Vector3 worldPos = Camera.main.ScreenToWorldPoint(position);
