@@ -17,9 +17,9 @@ public class Test_control : MonoBehaviour
   public TextMeshProUGUI frame_text;
   public TextMeshProUGUI enemy_cont_text;
   public Character_Base Player;
-  private float last_frame_rate;
+  private float last_rate_time;
   private float frame_cont;
-  float Updta_frame=0.2f;
+  float Update_frame=0.2f;
   // Start is called before the first frame update
   void Start()
   {
@@ -38,10 +38,9 @@ public class Test_control : MonoBehaviour
   }
   public void Lister_Value_change(float value)
   {
-    float slide_percent = value;
     // The speed is clamped to 1..5, cut down to a multiple of 0.1, then raised by 0.1. For
     // example, Max_Speed 5 at 0.47 gives 2.35, then about 2.3, then 2.4.
-    Cur_Speed = Mathf.Clamp((Max_Speed * slide_percent), 1, 5) - Mathf.Clamp((Max_Speed * slide_percent), 1, 5)%0.1f + 0.1f;
+    Cur_Speed = Mathf.Clamp((Max_Speed * value), 1, 5) - Mathf.Clamp((Max_Speed * value), 1, 5)%0.1f + 0.1f;
     slide_text.text = "游戏速度X " + Cur_Speed.ToString("0.0");
     Time.timeScale = Cur_Speed;
   }
@@ -54,9 +53,9 @@ public class Test_control : MonoBehaviour
   public void UPdata_rate()
   {
     // The text refreshes at most every 0.2 s and uses a single frame's unscaled deltaTime.
-    if (Time.time > last_frame_rate + Updta_frame)
+    if (Time.time > last_rate_time + Update_frame)
     {
-      last_frame_rate = Time.time;
+      last_rate_time = Time.time;
       frame_text.text = "帧率:" + (1 / Time.unscaledDeltaTime).ToString("0.00");
     }
   }
