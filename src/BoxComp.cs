@@ -21,7 +21,7 @@ public class BoxComp : MonoBehaviour {
     {
         if (transform.childCount == 0)
         {
-            GameObject go = Instantiate(WallnutPrefab) as GameObject;
+            GameObject go = Instantiate(WallnutPrefab);
 
             go.transform.parent = this.transform;
             go.transform.localPosition = Vector3.zero;

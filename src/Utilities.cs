@@ -26,7 +26,7 @@ public static class Utilities
         {
             for (int i = 0; i < result.Count; i++)
             {
-                if ((Object)result[i] == parent)
+                if (result[i] == parent)
                     continue;
                 Object.DestroyImmediate(result[i].gameObject);
             }
@@ -74,7 +74,6 @@ public static class Utilities
     {
         // Quadratic Bezier curve: t = 0 gives start, t = 1 gives end, and t = 0.5 gives 0.25 start
         // + 0.5 center + 0.25 end.
-        Vector3 pos = (1 - t) * (1 - t) * start + 2 * t * (1 - t) * center + t * t * end;
-        return pos;
+        return (1 - t) * (1 - t) * start + 2 * t * (1 - t) * center + t * t * end;
     }
 }
