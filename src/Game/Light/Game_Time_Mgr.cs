@@ -90,10 +90,9 @@ namespace Game.Light
             //! 初始化天色
             if (game_Time_Random)
             {
-                // Range(0, 2) with integers returns 0 or 1, so only the first two time types are
+                // Range(0, End) with integers returns 0 or 1, so only the first two time types are
                 // ever picked at random.
-                int time = UnityEngine.Random.Range(0, 2);
-                game_Time_Type = (E_Game_Time_Type)time;
+                game_Time_Type = (E_Game_Time_Type)UnityEngine.Random.Range(0, (int)E_Game_Time_Type.End);
             }
             Switch_Light();
         }
