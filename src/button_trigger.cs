@@ -50,11 +50,11 @@ public class button_trigger : MonoBehaviour
         {
             if (!finge_dict.ContainsKey(Input.GetTouch(i).fingerId))
             {
-                var x = Instantiate(text, text_parent).GetComponent<TextMeshProUGUI>();
-                x.text = "fingeID=" + Input.GetTouch(i).fingerId.ToString() + ",TouchNumb=" + i.ToString();
+                var label = Instantiate(text, text_parent).GetComponent<TextMeshProUGUI>();
+                label.text = "fingeID=" + Input.GetTouch(i).fingerId.ToString() + ",TouchNumb=" + i.ToString();
                 //本轮没被记录、新开的手指
 
-                finge_dict.Add(Input.GetTouch(i).fingerId, x.gameObject);
+                finge_dict.Add(Input.GetTouch(i).fingerId, label.gameObject);
             }
         }
 

@@ -63,16 +63,16 @@ namespace Game.Audio
 
         public AudioClip Get_Clip_Random_Index(out int index)
         {
-            int a = 0;
+            int clip_Index = 0;
             if(clips.Count > 0) {
                 // With the int form of Random.Range the upper bound is excluded, so the index
                 // always stays inside the list.
-                a = Random.Range(0, clips.Count);
+                clip_Index = Random.Range(0, clips.Count);
             }
             else {
                 Debug.Log(name + "NULL_CLIPS");
             }
-            index = a;
+            index = clip_Index;
 
             // Null when the list is empty or the chosen entry is unassigned, but index is still
             // set, to 0 when the list is empty.

@@ -65,7 +65,7 @@ namespace Game.Save
 
 
         }
-        void On_Game_End(int intdex)
+        void On_Game_End(int index)
         {
         }
 
