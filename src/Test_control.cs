@@ -103,7 +103,7 @@ public class Test_control : MonoBehaviour
       ;
     info_text.text = info;
   }
-  public void Spaw_Test(string name)
+  public void Spawn_Test(string name)
   {
     Singleton_Mono<Spawn_Mgr>.Singleton.Create_Obj(name);
   }
