@@ -212,7 +212,7 @@ public class Achievement_Count : MonoBehaviour
 
     }
   }
-  public void Field_Plant_Count(string plant_name)
+  public void Filed_Plant_Count(string plant_name)
   {
     
   }

@@ -26,7 +26,7 @@ public class Test_control : MonoBehaviour
     // The time scale is reset here and in OnDestroy so a changed game speed does not outlive this
     // panel.
     Time.timeScale = 1f;
-    Skip_btn.onClick.AddListener(Singleton_Mono<Wave_Mgr>.Singleton.Skill_wave);
+    Skip_btn.onClick.AddListener(Singleton_Mono<Wave_Mgr>.Singleton.Skip_wave);
     Player =Singleton_Mono<Character_Mgr>.Singleton.Player;    
     // This replaces any slider set in the Inspector with the Slider on this object.
     game_slider = GetComponent<Slider>();
@@ -103,7 +103,7 @@ public class Test_control : MonoBehaviour
       ;
     info_text.text = info;
   }
-  public void Spawn_Test(string name)
+  public void Spaw_Test(string name)
   {
     Singleton_Mono<Spawn_Mgr>.Singleton.Create_Obj(name);
   }

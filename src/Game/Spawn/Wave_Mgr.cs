@@ -367,7 +367,7 @@ namespace Game.Spawn
 
         }
 
-        public void Skill_wave()
+        public void Skip_wave()
         {
 
             if (cur_state == Wave_state.Wave_action)
